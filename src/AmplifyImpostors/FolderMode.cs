@@ -1,0 +1,11 @@
+namespace AmplifyImpostors
+{
+	/// <summary>
+	/// Where generated impostor assets are written.
+	/// </summary>
+	public enum FolderMode
+	{
+		RelativeToPrefab,
+		Global,
+	}
+}

@@ -1,0 +1,84 @@
+/// <summary>
+/// Grouped by item family; values may be stored or sent by index, so append new ones at the end.
+/// </summary>
+public enum AnimationType
+{
+    NONE,
+
+    ONEHANDED_TINY_IDLE,
+
+    ONEHANDED_SMALL_IDLE,
+    ONEHANDED_SMALL_SWING_SLOW,
+    ONEHANDED_SMALL_SWING_FAST,
+    ONEHANDED_SMALL_SWING_HIT_SLOW,
+    ONEHANDED_SMALL_SWING_HIT_FAST,
+
+    ONEHANDED_LARGE_IDLE,
+    ONEHANDED_LARGE_SWING_SLOW,
+    ONEHANDED_LARGE_SWING_FAST,
+    ONEHANDED_LARGE_SWING_HIT_SLOW,
+    ONEHANDED_LARGE_SWING_HIT_FAST,
+
+    ONEHANDED_ROUND_IDLE,
+    ONEHANDED_ROUND_EAT,
+
+    TWOHANDED_LARGE_IDLE,
+    TWOHANDED_LARGE_SWING_SLOW,
+    TWOHANDED_LARGE_SWING_FAST,
+    TWOHANDED_LARGE_SWING_HIT_SLOW,
+    TWOHANDED_LARGE_SWING_HIT_FAST,
+
+    TWOHANDED_ROUND_IDLE,
+    TWOHANDED_ROUND_EAT,
+
+    BOW_IDLE,
+    BOW_PRIMARY,
+    BOW_SECONDARY_IDLE,
+    BOW_SECONDARY,
+    BOW_RELOAD,
+
+    SPEAR_IDLE,
+    SPEAR_PRIMARY,
+    SPEAR_SECONDARY_IDLE,
+    SPEAR_SECONDARY,
+
+    GUN_SMALL_IDLE,
+    GUN_SMALL_PRIMARY,
+    GUN_SMALL_SECONDARY,
+    GUN_SMALL_RELOAD,
+    GUN_LARGE_IDLE,
+    GUN_LARGE_PRIMARY,
+    GUN_LARGE_SECONDARY,
+    GUN_LARGE_RELOAD,
+
+    HOE_PRIMARY,
+
+    LIGHTER_IDLE,
+    LIGHTER_PRIMARY,
+
+    COMPASS_IDLE,
+
+    /// <summary>
+    /// Late additions sit after the original groups, so the order is not strictly by family.
+    /// </summary>
+    TWOHANDED_SUPER_LARGE_IDLE,
+
+    ONEHANDED_HANDLE_IDLE,
+
+    TORCH_IDLE,
+
+    GUN_LARGE_SECONDARY_IDLE,
+
+    ROD_IDLE,
+    ROD_PRIMARY,
+    ROD_SECONDARY_IDLE,
+    ROD_SECONDARY,
+    ROD_RELOAD,
+    
+    /// <summary>
+    /// Enter, hold and exit phases of the spyglass, in playing order.
+    /// </summary>
+    SPYGLASS_IN,
+    SPYGLASS_IDLE,
+    SPYGLASS_OUT,
+}

@@ -1,0 +1,9 @@
+/// <summary>
+/// Order matters wherever the value is stored as an integer.
+/// </summary>
+public enum AudioRollOffCurveType
+{
+    Constant,
+    Linear,
+    Logarithmic
+}

@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public class BaseObjectProxy : MonoBehaviour
+{
+    public MeshFilter MeshFilter;
+
+    public MeshRenderer MeshRenderer;
+}

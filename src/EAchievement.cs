@@ -1,0 +1,42 @@
+/// <summary>
+/// Values may map to platform achievement ids by index, so append and never reorder or remove.
+/// </summary>
+public enum EAchievement
+{
+    HORRIFIC_PACIFIC,
+    BACKPACKER,
+    BACK_TO_THE_STONE_AGE,
+    LOOK_WHAT_I_HAVE_CREATED,
+    KNIFE_SKILLS,
+    CRABBY_PATTY,
+    FISHING_SEASON_IS_OPEN,
+    ISLAND_HOPPER,
+    DAY_10,
+    HERMIT,
+    VEGETARIAN,
+    HUNTER_OF_THE_HIGH_SEAS,
+    NEW_THREADS,
+    FISH_ARE_FRIENDS,
+    THE_SEAS_HARVEST,
+    MOVING_UP,
+    GREEN_THUMB,
+    HORTICULTURALIST,
+    ANOTHER_DAY_ANOTHER_SHORE,
+    WORKING_WITH_MY_HANDS,
+    UNCHAINED_MELODY,
+    DAY_20,
+    POWAH,
+    NOMAD,
+    DA_VINCI,
+    CALL_ME_AHAB,
+    COLUMBUS,
+    LEAN_MEAN_CRAFTING_MACHINE,
+    INDUSTRIAL_FASHION,
+    ARCHAEOLOGIST,
+    SPECIAL_PACKAGE,
+    GOTTA_CRAFT_EM_ALL,
+    DAY_50,
+    DAY_100,
+    OUT_OF_THE_FRYING_PAN,
+    MAGNETS
+}

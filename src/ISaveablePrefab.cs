@@ -1,0 +1,5 @@
+/// A saveable interface for prefab references.
+public interface ISaveablePrefab : ISaveableReference
+{
+    string PrefabId { get; set; }
+}

@@ -1,0 +1,7 @@
+namespace Prinelix
+{
+    /// <summary>
+    /// Event signature with no arguments.
+    /// </summary>
+    public delegate void EmptyEventHandler();
+}

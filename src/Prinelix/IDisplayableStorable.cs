@@ -1,0 +1,11 @@
+namespace Prinelix
+{
+    /// <summary>
+    /// A storable item with display text.
+    /// </summary>
+    public interface IDisplayableStorable : IStorable
+    {
+        string GetDisplayName();
+        string GetDescription();
+    }
+}

@@ -1,0 +1,12 @@
+using UnityEngine;
+
+namespace Prinelix
+{
+    /// <summary>
+    /// Exposes a world rotation.
+    /// </summary>
+    public interface IHaveRotation
+    {
+        Quaternion Rotation { get; }
+    }
+}

@@ -1,0 +1,10 @@
+namespace Prinelix
+{
+    /// <summary>
+    /// Declares the skill needed to act on the object.
+    /// </summary>
+    public interface INeedSkills
+    {
+        SkillType SkillRequired { get; }
+    }
+}

@@ -1,0 +1,10 @@
+namespace Prinelix
+{
+    /// <summary>
+    /// A named effect applied to a player.
+    /// </summary>
+    public interface IPlayerEffect
+    {
+        string Name { get; }
+    }
+}

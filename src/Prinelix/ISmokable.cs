@@ -1,0 +1,10 @@
+namespace Prinelix
+{
+    /// <summary>
+    /// Exposes the Smoking component.
+    /// </summary>
+    public interface ISmokable
+    {
+        Smoking Smoking { get; }
+    }
+}

@@ -1,0 +1,10 @@
+namespace Prinelix
+{
+    /// <summary>
+    /// Exposes the Splitting component.
+    /// </summary>
+    public interface ISplittable
+    {
+        Splitting Splitting { get; }
+    }
+}

@@ -1,0 +1,74 @@
+using UnityEngine;
+using UnityEngine.Events;
+
+using Prinelix.Events;
+using Prinelix.Obfuscated.Users;
+using Prinelix.PlayerSkills;
+using Prinelix.Utilities;
+using Prinelix.Rpc;
+
+namespace Prinelix
+{
+    /// <summary>
+    /// This class represents an <see cref="InteractiveObject"/> mission goal that can be
+    /// damaged and destroyed.
+    /// </summary>
+    public class InteractiveObject_GOAL : InteractiveObject, IDisintegratable
+    {
+        /// <summary>
+        /// Called when this object is destroyed.
+        /// </summary>
+        [HideInInspector]
+        public UnityEvent Destroyed;
+
+        [HideInInspector]
+        public UnityEvent Resetted;
+        
+        /// <summary>
+        /// Resets this object.
+        /// </summary>
+        public void Reset()
+        {
+            HealthPoints = OriginalHealthPoints;
+
+            // Notify the event.
+            if (Resetted != null) { Resetted(); }
+        }
+
+        /// <summary>
+        /// Damage this object.
+        /// </summary>
+        public override void Damage(float damage, IBase damager)
+        {
+            // Get it if it is a pickupable.
+            IPickupable pickupable = damager as IPickupable;
+
+            // Do experience.
+            BaseUtilities.DoPlayerDamageExperience_Hunting(pickupable);
+
+            // Check if any multipliers should be applied.
+            BaseUtilities.DoPlayerDamageMultipliers_Hunting(ref damage, pickupable);
+
+            // Call event
+            OnDamaged(damage, damager);
+        }
+
+        /// <summary>
+        /// Destroys this object the immediate other events are called.
+        /// </summary>
+        public override void Destroy()
+        {
+            // Do meat hunting experience boost.
+            EventManager.RaiseEvent(new ExperienceEvent(LastPlayerIdToDamageThis, Skills.HUNTING, ExpSource.MONSTER_KILL));
+
+            // Update animals killed stat
+            EventManager.RaiseEvent(new AddStatsEvent(LastPlayerIdToDamageThis, new Stats() { AnimalsKilled = 1 }));
+
+            // Notify the event.
+            if (Destroyed != null) { Destroyed(); }
+
+            // Destroy this object.
+            BravaNia.Destroy(gameObject);
+        }
+    }
+}

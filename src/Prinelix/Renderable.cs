@@ -1,0 +1,12 @@
+using System;
+using UnityEngine;
+
+namespace Prinelix
+{
+    [Serializable]
+    public class Renderable
+    {
+        public Mesh Mesh;
+        public Material Material;
+    }
+}

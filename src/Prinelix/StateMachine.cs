@@ -1,0 +1,157 @@
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Reflection;
+using UnityEngine;
+
+namespace Prinelix {
+    /// <summary>
+    /// Handlers are found by reflection as "&lt;state&gt;_&lt;suffix&gt;" on the subclass; missing
+    /// handlers fall back to no-ops.
+    /// </summary>
+    public class StateMachine<T> : MonoBehaviour, IFixedTick where T : MonoBehaviour {
+        private object _currentState;
+        private object _previousState;
+
+        private Dictionary<object, Dictionary<string, Delegate>> _methodCache =
+            new Dictionary<object, Dictionary<string, Delegate>>();
+
+        private IEnumerator EnterStateEnumerator;
+        private IEnumerator ExitStateEnumerator;
+
+        public object CurrentState {
+            get => _currentState;
+            set {
+                // Setting the current state again does nothing, so enter and exit do not rerun.
+                if (_currentState != null && _currentState.Equals(value)) {
+                    return;
+                }
+
+                _previousState = _currentState;
+                _currentState = value;
+
+                ApplyStateChange();
+            }
+        }
+
+        /// <summary>
+        /// The LateUpdate and trigger/collision delegates are looked up but never called here.
+        /// </summary>
+        private Action DoUpdate = DoNothing;
+        private Action DoLateUpdate = DoNothing;
+        private Action DoFixedUpdate = DoNothing;
+        private Action<Collider> DoOnTriggerEnter = DoNothingCollider;
+        private Action<Collider> DoOnTriggerExit = DoNothingCollider;
+        private Action<Collision> DoOnCollisionEnter = DoNothingCollision;
+        private Action<Collision> DoOnCollisionExit = DoNothingCollision;
+        private Func<IEnumerator> EnterState = DoNothingCoroutine;
+        private Func<IEnumerator> ExitState = DoNothingCoroutine;
+
+
+        /// <summary>
+        /// Ticked at quarter rate, so state updates run less often than every physics step.
+        /// </summary>
+        public FixedTickRate Rate => FixedTickRate.Quarter;
+        bool IFixedTick.Active => isActiveAndEnabled;
+
+
+        private static void DoNothing() {
+        }
+
+        private static void DoNothingCollider(Collider collider) {
+        }
+
+        private static void DoNothingCollision(Collision collider) {
+        }
+
+        private static IEnumerator DoNothingCoroutine() {
+            yield break;
+        }
+
+        private void Update() {
+            if (LevelLoader.IsLoading(gameObject)) {
+                return;
+            }
+
+            DoUpdate();
+        }
+
+        public virtual void FixedTick() {
+            if (LevelLoader.IsLoading(gameObject)) {
+                return;
+            }
+
+            DoFixedUpdate();
+        }
+
+        protected virtual void OnEnable() {
+            FixedTicker.Instance?.Add(this);
+        }
+
+        protected virtual void OnDisable() {
+            FixedTicker.Instance?.Remove(this);
+        }
+
+        private void GetCurrentStateMethods() {
+            DoUpdate = GetDelegate("Update", DoNothing);
+            DoLateUpdate = GetDelegate("LateUpdate", DoNothing);
+            DoFixedUpdate = GetDelegate("FixedUpdate", DoNothing);
+            DoOnTriggerEnter = GetDelegate("OnTriggerEnter", DoNothingCollider);
+            DoOnTriggerExit = GetDelegate("OnTriggerExit", DoNothingCollider);
+            DoOnCollisionEnter = GetDelegate("OnCollisionEnter", DoNothingCollision);
+            DoOnCollisionExit = GetDelegate("OnCollisionExit", DoNothingCollision);
+            EnterState = GetDelegate("EnterState", DoNothingCoroutine);
+            ExitState = GetDelegate("ExitState", DoNothingCoroutine);
+        }
+
+        private TDelegate GetDelegate<TDelegate>(string mth, TDelegate def) where TDelegate : class {
+            // Cached per state object and name, so reflection runs once per state and suffix.
+            if (!_methodCache.TryGetValue(_currentState, out var methods)) {
+                methods = new Dictionary<string, Delegate>();
+                _methodCache[_currentState] = methods;
+            }
+
+            if (!methods.TryGetValue(mth, out var method)) {
+                var mInfo = GetType().GetMethod(_currentState + "_" + mth,
+                    BindingFlags.Public | BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.FlattenHierarchy);
+                if (mInfo != null) {
+                    // Lets an enter/exit handler return void; the wrapper yields null and
+                    // StartCoroutine gets no routine.
+                    if (typeof(TDelegate) == typeof(Func<IEnumerator>) && mInfo.ReturnType != typeof(IEnumerator)) {
+                        var voidAct = Delegate.CreateDelegate(typeof(Action), this, mInfo) as Action;
+                        Func<IEnumerator> voidToIEnumeratorConverter = () => {
+                            voidAct();
+                            return null;
+                        };
+                        method = voidToIEnumeratorConverter;
+                    }
+                    else {
+                        method = Delegate.CreateDelegate(typeof(TDelegate), this, mInfo);
+                    }
+                }
+                else {
+                    // The fallback is cached too, so a missing handler is not looked up again.
+                    method = def as Delegate;
+                }
+
+                methods[mth] = method;
+            }
+
+            return method as TDelegate;
+        }
+
+        private void ApplyStateChange() {
+            if (ExitState != null) {
+                // ExitState still holds the old state's delegate until the lookup below replaces
+                // it.
+                StartCoroutine(ExitState());
+            }
+
+            GetCurrentStateMethods();
+
+            if (EnterState != null) {
+                StartCoroutine(EnterState());
+            }
+        }
+    }
+}

@@ -1,0 +1,3 @@
+namespace Prinelix.UI.Crafting
+{
+}

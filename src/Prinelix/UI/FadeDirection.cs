@@ -1,0 +1,11 @@
+namespace Prinelix.UI
+{
+	/// <summary>
+	/// The direction of a screen fade.
+	/// </summary>
+	public enum FadeDirection
+	{
+		In,
+		Out,
+	}
+}

@@ -1,0 +1,11 @@
+namespace Prinelix.UI
+{
+	/// <summary>
+	/// The crosshair style, switched while interacting.
+	/// </summary>
+	public enum HudCrosshair
+	{
+       DEFAULT,
+       INTERACTING,
+	}
+}

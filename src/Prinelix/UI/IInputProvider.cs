@@ -1,0 +1,12 @@
+using System;
+
+namespace Prinelix.UI
+{
+	public interface IInputProvider
+	{
+		/// <summary>
+		/// True while any key is held.
+		/// </summary>
+		Boolean AnyKey { get; }
+	}
+}
