@@ -1,0 +1,152 @@
+// Stand-in for UnityEngine.Bounds (Unity engine): axis-aligned bounding box with real containment and ray tests.
+using System;
+using System.Globalization;
+
+namespace UnityEngine
+{
+    /// <summary>Axis-aligned box stored as center and extents (half size).</summary>
+    [Serializable]
+    public struct Bounds : IEquatable<Bounds>
+    {
+        private Vector3 _center;
+        private Vector3 _extents;
+
+        public Bounds(Vector3 center, Vector3 size)
+        {
+            _center = center;
+            _extents = size * 0.5f;
+        }
+
+        public Vector3 center
+        {
+            get { return _center; }
+            set { _center = value; }
+        }
+
+        public Vector3 size
+        {
+            get { return _extents * 2f; }
+            set { _extents = value * 0.5f; }
+        }
+
+        public Vector3 extents
+        {
+            get { return _extents; }
+            set { _extents = value; }
+        }
+
+        public Vector3 min
+        {
+            get { return _center - _extents; }
+            set { SetMinMax(value, max); }
+        }
+
+        public Vector3 max
+        {
+            get { return _center + _extents; }
+            set { SetMinMax(min, value); }
+        }
+
+        public void SetMinMax(Vector3 min, Vector3 max)
+        {
+            _extents = (max - min) * 0.5f;
+            _center = min + _extents;
+        }
+
+        public void Encapsulate(Vector3 point)
+        {
+            SetMinMax(Vector3.Min(min, point), Vector3.Max(max, point));
+        }
+
+        public void Encapsulate(Bounds bounds)
+        {
+            Encapsulate(bounds.center - bounds.extents);
+            Encapsulate(bounds.center + bounds.extents);
+        }
+
+        public bool Contains(Vector3 point)
+        {
+            Vector3 lo = min;
+            Vector3 hi = max;
+            return point.x >= lo.x && point.x <= hi.x && point.y >= lo.y && point.y <= hi.y && point.z >= lo.z && point.z <= hi.z;
+        }
+
+        public bool Intersects(Bounds bounds)
+        {
+            Vector3 aMin = min, aMax = max, bMin = bounds.min, bMax = bounds.max;
+            return aMin.x <= bMax.x && aMax.x >= bMin.x && aMin.y <= bMax.y && aMax.y >= bMin.y && aMin.z <= bMax.z && aMax.z >= bMin.z;
+        }
+
+        public Vector3 ClosestPoint(Vector3 point)
+        {
+            Vector3 lo = min;
+            Vector3 hi = max;
+            return new Vector3(Mathf.Clamp(point.x, lo.x, hi.x), Mathf.Clamp(point.y, lo.y, hi.y), Mathf.Clamp(point.z, lo.z, hi.z));
+        }
+
+        public bool IntersectRay(Ray ray)
+        {
+            float distance;
+            return IntersectRay(ray, out distance);
+        }
+
+        /// <summary>Slab test; distance is where the ray enters the box (negative if the origin is inside).</summary>
+        public bool IntersectRay(Ray ray, out float distance)
+        {
+            Vector3 lo = min;
+            Vector3 hi = max;
+            Vector3 o = ray.origin;
+            Vector3 d = ray.direction;
+            float tMin = float.NegativeInfinity;
+            float tMax = float.PositiveInfinity;
+            for (int i = 0; i < 3; i++)
+            {
+                if (MathF.Abs(d[i]) < 1e-12f)
+                {
+                    if (o[i] < lo[i] || o[i] > hi[i])
+                    {
+                        distance = 0f;
+                        return false;
+                    }
+                }
+                else
+                {
+                    float t1 = (lo[i] - o[i]) / d[i];
+                    float t2 = (hi[i] - o[i]) / d[i];
+                    if (t1 > t2)
+                    {
+                        float tmp = t1;
+                        t1 = t2;
+                        t2 = tmp;
+                    }
+                    tMin = MathF.Max(tMin, t1);
+                    tMax = MathF.Min(tMax, t2);
+                    if (tMin > tMax)
+                    {
+                        distance = 0f;
+                        return false;
+                    }
+                }
+            }
+            if (tMax < 0f)
+            {
+                distance = 0f;
+                return false;
+            }
+            distance = tMin;
+            return true;
+        }
+
+        public static bool operator ==(Bounds lhs, Bounds rhs) { return lhs.center == rhs.center && lhs.extents == rhs.extents; }
+        public static bool operator !=(Bounds lhs, Bounds rhs) { return !(lhs == rhs); }
+
+        public bool Equals(Bounds other) { return _center.Equals(other._center) && _extents.Equals(other._extents); }
+        public override bool Equals(object other) { return other is Bounds b && Equals(b); }
+        public override int GetHashCode() { return _center.GetHashCode() ^ (_extents.GetHashCode() << 2); }
+
+        public override string ToString()
+        {
+            return "Center: " + _center.ToString() + ", Extents: " + _extents.ToString();
+        }
+    }
+}

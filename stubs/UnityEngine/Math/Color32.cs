@@ -1,0 +1,45 @@
+// Stand-in for UnityEngine.Color32 (Unity engine): RGBA color with byte components.
+using System;
+using System.Globalization;
+
+namespace UnityEngine
+{
+    /// <summary>RGBA color in bytes; converts to and from Color (components scaled by 255 and rounded).</summary>
+    [Serializable]
+    public struct Color32
+    {
+        public byte r;
+        public byte g;
+        public byte b;
+        public byte a;
+
+        public Color32(byte r, byte g, byte b, byte a)
+        {
+            this.r = r;
+            this.g = g;
+            this.b = b;
+            this.a = a;
+        }
+
+        public static implicit operator Color32(Color c)
+        {
+            return new Color32(ToByte(c.r), ToByte(c.g), ToByte(c.b), ToByte(c.a));
+        }
+
+        public static implicit operator Color(Color32 c)
+        {
+            return new Color(c.r / 255f, c.g / 255f, c.b / 255f, c.a / 255f);
+        }
+
+        private static byte ToByte(float f)
+        {
+            return (byte)MathF.Round(Mathf.Clamp01(f) * 255f);
+        }
+
+        public override string ToString()
+        {
+            NumberFormatInfo nf = CultureInfo.InvariantCulture.NumberFormat;
+            return "RGBA(" + r.ToString(nf) + ", " + g.ToString(nf) + ", " + b.ToString(nf) + ", " + a.ToString(nf) + ")";
+        }
+    }
+}

@@ -1,0 +1,79 @@
+// Stand-in for UnityEngine.LayerMask (Unity engine): 32-bit layer mask and the project's layer-name table.
+using System;
+
+namespace UnityEngine
+{
+    /// <summary>Bit mask of layers; converts implicitly to and from int.</summary>
+    [Serializable]
+    public struct LayerMask
+    {
+        /// <summary>Layer names by index (32 slots); starts with Unity's built-in layers; the owner may fill the rest.</summary>
+        public static readonly string[] LayerNames = new string[32]
+        {
+            "Default", "TransparentFX", "Ignore Raycast", "", "Water", "UI", "", "",
+            "", "", "", "", "", "", "", "",
+            "", "", "", "", "", "", "", "",
+            "", "", "", "", "", "", "", "",
+        };
+
+        private int _mask;
+
+        public int value
+        {
+            get { return _mask; }
+            set { _mask = value; }
+        }
+
+        public static implicit operator int(LayerMask mask) { return mask._mask; }
+
+        public static implicit operator LayerMask(int intVal)
+        {
+            LayerMask m;
+            m._mask = intVal;
+            return m;
+        }
+
+        public static string LayerToName(int layer)
+        {
+            if (layer < 0 || layer >= LayerNames.Length)
+            {
+                return "";
+            }
+            return LayerNames[layer] ?? "";
+        }
+
+        public static int NameToLayer(string layerName)
+        {
+            if (string.IsNullOrEmpty(layerName))
+            {
+                return -1;
+            }
+            for (int i = 0; i < LayerNames.Length; i++)
+            {
+                if (LayerNames[i] == layerName)
+                {
+                    return i;
+                }
+            }
+            return -1;
+        }
+
+        public static int GetMask(params string[] layerNames)
+        {
+            if (layerNames == null)
+            {
+                throw new ArgumentNullException(nameof(layerNames));
+            }
+            int mask = 0;
+            foreach (string name in layerNames)
+            {
+                int layer = NameToLayer(name);
+                if (layer != -1)
+                {
+                    mask |= 1 << layer;
+                }
+            }
+            return mask;
+        }
+    }
+}

@@ -1,0 +1,112 @@
+// Stand-in for UnityEngine.Vector2 (Unity engine): 2D vector with Unity's formulas and tolerance.
+using System;
+using System.Globalization;
+
+namespace UnityEngine
+{
+    /// <summary>2D vector; converts implicitly to and from Vector3 (z dropped / zero).</summary>
+    [Serializable]
+    public struct Vector2 : IEquatable<Vector2>
+    {
+        public const float kEpsilon = 0.00001f;
+
+        public float x;
+        public float y;
+
+        public Vector2(float x, float y)
+        {
+            this.x = x;
+            this.y = y;
+        }
+
+        public float this[int index]
+        {
+            get
+            {
+                switch (index)
+                {
+                    case 0: return x;
+                    case 1: return y;
+                    default: throw new IndexOutOfRangeException("Invalid Vector2 index!");
+                }
+            }
+            set
+            {
+                switch (index)
+                {
+                    case 0: x = value; break;
+                    case 1: y = value; break;
+                    default: throw new IndexOutOfRangeException("Invalid Vector2 index!");
+                }
+            }
+        }
+
+        public static Vector2 zero { get { return new Vector2(0f, 0f); } }
+
+        public float magnitude { get { return MathF.Sqrt(x * x + y * y); } }
+        public float sqrMagnitude { get { return x * x + y * y; } }
+
+        public Vector2 normalized
+        {
+            get
+            {
+                Vector2 v = this;
+                v.Normalize();
+                return v;
+            }
+        }
+
+        public void Normalize()
+        {
+            float mag = magnitude;
+            if (mag > kEpsilon)
+            {
+                this = this / mag;
+            }
+            else
+            {
+                this = zero;
+            }
+        }
+
+        public static Vector2 Scale(Vector2 a, Vector2 b) { return new Vector2(a.x * b.x, a.y * b.y); }
+        public static Vector2 Min(Vector2 a, Vector2 b) { return new Vector2(MathF.Min(a.x, b.x), MathF.Min(a.y, b.y)); }
+        public static Vector2 Max(Vector2 a, Vector2 b) { return new Vector2(MathF.Max(a.x, b.x), MathF.Max(a.y, b.y)); }
+
+        public static Vector2 Lerp(Vector2 a, Vector2 b, float t)
+        {
+            t = Mathf.Clamp01(t);
+            return new Vector2(a.x + (b.x - a.x) * t, a.y + (b.y - a.y) * t);
+        }
+
+        public static Vector2 operator +(Vector2 a, Vector2 b) { return new Vector2(a.x + b.x, a.y + b.y); }
+        public static Vector2 operator -(Vector2 a, Vector2 b) { return new Vector2(a.x - b.x, a.y - b.y); }
+        public static Vector2 operator /(Vector2 a, Vector2 b) { return new Vector2(a.x / b.x, a.y / b.y); }
+        public static Vector2 operator *(Vector2 a, float d) { return new Vector2(a.x * d, a.y * d); }
+        public static Vector2 operator /(Vector2 a, float d) { return new Vector2(a.x / d, a.y / d); }
+
+        public static bool operator ==(Vector2 lhs, Vector2 rhs)
+        {
+            float dx = lhs.x - rhs.x;
+            float dy = lhs.y - rhs.y;
+            return dx * dx + dy * dy < kEpsilon * kEpsilon;
+        }
+
+        public static bool operator !=(Vector2 lhs, Vector2 rhs) { return !(lhs == rhs); }
+
+        public static implicit operator Vector2(Vector3 v) { return new Vector2(v.x, v.y); }
+        public static implicit operator Vector3(Vector2 v) { return new Vector3(v.x, v.y, 0f); }
+
+        public bool Equals(Vector2 other) { return x == other.x && y == other.y; }
+        public override bool Equals(object other) { return other is Vector2 v && Equals(v); }
+        public override int GetHashCode() { return x.GetHashCode() ^ (y.GetHashCode() << 2); }
+
+        public override string ToString() { return ToString("F2"); }
+
+        public string ToString(string format)
+        {
+            NumberFormatInfo nf = CultureInfo.InvariantCulture.NumberFormat;
+            return "(" + x.ToString(format, nf) + ", " + y.ToString(format, nf) + ")";
+        }
+    }
+}

@@ -1,0 +1,54 @@
+// Stand-in for UnityEngine.Vector4 (Unity engine): 4D vector with Unity's formulas and tolerance.
+using System;
+using System.Globalization;
+
+namespace UnityEngine
+{
+    /// <summary>4D vector; converts implicitly to and from Vector2/Vector3.</summary>
+    [Serializable]
+    public struct Vector4 : IEquatable<Vector4>
+    {
+        public const float kEpsilon = 0.00001f;
+
+        public float x;
+        public float y;
+        public float z;
+        public float w;
+
+        public Vector4(float x, float y, float z, float w)
+        {
+            this.x = x;
+            this.y = y;
+            this.z = z;
+            this.w = w;
+        }
+
+        public static Vector4 zero { get { return new Vector4(0f, 0f, 0f, 0f); } }
+
+        public float magnitude { get { return MathF.Sqrt(Dot(this, this)); } }
+        public float sqrMagnitude { get { return Dot(this, this); } }
+
+        public static float Dot(Vector4 a, Vector4 b) { return a.x * b.x + a.y * b.y + a.z * b.z + a.w * b.w; }
+
+        public static Vector4 operator -(Vector4 a, Vector4 b) { return new Vector4(a.x - b.x, a.y - b.y, a.z - b.z, a.w - b.w); }
+        public static Vector4 operator *(Vector4 a, float d) { return new Vector4(a.x * d, a.y * d, a.z * d, a.w * d); }
+        public static Vector4 operator /(Vector4 a, float d) { return new Vector4(a.x / d, a.y / d, a.z / d, a.w / d); }
+
+        public static bool operator ==(Vector4 lhs, Vector4 rhs) { return (lhs - rhs).sqrMagnitude < kEpsilon * kEpsilon; }
+        public static bool operator !=(Vector4 lhs, Vector4 rhs) { return !(lhs == rhs); }
+
+        public static implicit operator Vector4(Vector3 v) { return new Vector4(v.x, v.y, v.z, 0f); }
+
+        public bool Equals(Vector4 other) { return x == other.x && y == other.y && z == other.z && w == other.w; }
+        public override bool Equals(object other) { return other is Vector4 v && Equals(v); }
+        public override int GetHashCode() { return x.GetHashCode() ^ (y.GetHashCode() << 2) ^ (z.GetHashCode() >> 2) ^ (w.GetHashCode() >> 1); }
+
+        public override string ToString() { return ToString("F2"); }
+
+        public string ToString(string format)
+        {
+            NumberFormatInfo nf = CultureInfo.InvariantCulture.NumberFormat;
+            return "(" + x.ToString(format, nf) + ", " + y.ToString(format, nf) + ", " + z.ToString(format, nf) + ", " + w.ToString(format, nf) + ")";
+        }
+    }
+}

@@ -1,0 +1,33 @@
+// Stand-in for UnityEngine.Audio.AudioMixer (Unity engine): exposed parameter values kept and returned.
+using System.Collections.Generic;
+
+namespace UnityEngine.Audio
+{
+    /// <summary>An audio mixer; SetFloat keeps the value, GetFloat returns it.</summary>
+    public class AudioMixer : Object
+    {
+        private readonly Dictionary<string, float> _floats = new Dictionary<string, float>();
+
+        /// <summary>Sets an exposed parameter.</summary>
+        public bool SetFloat(string name, float value)
+        {
+            if (string.IsNullOrEmpty(name))
+            {
+                return false;
+            }
+            _floats[name] = value;
+            return true;
+        }
+
+        /// <summary>Reads an exposed parameter; false when it was never set.</summary>
+        public bool GetFloat(string name, out float value)
+        {
+            if (name != null && _floats.TryGetValue(name, out value))
+            {
+                return true;
+            }
+            value = 0f;
+            return false;
+        }
+    }
+}
