@@ -70,9 +70,9 @@ public class Achievements : MonoBehaviour, INeedPlayerComponent, ISaveable
 		else
 		{
 			_player = player;
-			// Handlers are wired only when SetPlayer runs while in game or paused; a call in any
-			// other state stores the player but subscribes nothing.
-			if((Game.State == GameState.InGame || Game.State == GameState.Paused))
+			// Handlers are wired only when SetPlayer runs while a new or loaded game is played; a
+			// call in any other state stores the player but subscribes nothing.
+			if((Game.State == GameState.NewGame_Create || Game.State == GameState.LoadGame))
 			{
 				_player.Crafter.Crafted += Crafter_Crafted;
 				_player.Statistics.Ate += Statistics_Ate;

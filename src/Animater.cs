@@ -1,5 +1,4 @@
 using Prinelix;
-using Prinelix.Combat;
 using Prinelix.Serialization;
 using Sirenix.OdinInspector;
 using Sirenix.Serialization;

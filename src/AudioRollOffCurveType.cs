@@ -3,7 +3,7 @@
 /// </summary>
 public enum AudioRollOffCurveType
 {
-    Constant,
+    Flat,
     Linear,
     Logarithmic
 }

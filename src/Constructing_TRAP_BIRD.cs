@@ -1,14 +1,10 @@
 using Prinelix;
 using Prinelix.Crafting;
-using Prinelix.EntityHit;
-using Prinelix.PlayerSkills;
 using Prinelix.Serialization;
 using Prinelix.UI;
 using Prinelix.Utilities;
 using Prinelix.Events;
-using Prinelix.Events.Network.ItemAction;
 using Prinelix.Serialization.Json;
-using Prinelix.Serialization.Binary;
 using UnityEngine;
 using UnityEngine.Events;
 using Prinelix.Obfuscated.Users;
@@ -188,7 +184,7 @@ public class Constructing_TRAP_BIRD : Constructing, IInteractable
 			notification.MessageText.SetArgs(flock.DisplayName);
 			notification.Raise();
 			
-			EventManager.RaiseEvent(new ExperienceEvent(player.Id, Skills.HUNTING, ExpSource.SMALL_KILL));
+			EventManager.RaiseEvent(new ExperienceEvent(player.Id, PlayerSkills.Skills.HUNTING, PlayerSkills.ExpSource.SMALL_KILL));
 			EventManager.RaiseEvent(new AddStatsEvent(player.Id, new Stats() { AnimalsTrapped = 1 }));
 			
 			// Collecting starts a new cooldown from now, not from the catch time.

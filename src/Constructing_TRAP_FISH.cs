@@ -3,7 +3,6 @@ using Prinelix.Crafting;
 using Prinelix.Events;
 using Prinelix.Obfuscated;
 using Prinelix.Obfuscated.Users;
-using Prinelix.PlayerSkills;
 using Prinelix.Rendering;
 using Prinelix.Serialization.Json;
 using Prinelix.UI;
@@ -372,7 +371,7 @@ public class Constructing_TRAP_FISH : ConstructionObject
 				caughtNotification.MessageText.SetArgs(new string[] { pheasantClone.DisplayName });
 				caughtNotification.Raise();
 
-				EventManager.RaiseEvent(new ExperienceEvent(player.Id, Skills.HUNTING, ExpSource.SMALL_KILL));
+				EventManager.RaiseEvent(new ExperienceEvent(player.Id, PlayerSkills.Skills.HUNTING, PlayerSkills.ExpSource.SMALL_KILL));
 				EventManager.RaiseEvent(new AddStatsEvent(player.Id, new Stats
 				{
 					AnimalsTrapped = 1

@@ -35,7 +35,7 @@ public class EnvironmentAudio : MonoBehaviour
 		}
 		// The underwater event is subscribed only outside the main menu, where volume follows
 		// Camera.main instead.
-		if (Game.State != GameState.MAIN_MENU)
+		if (Game.State != GameState.None)
 		{
 			PlayerRegistry.LocalPlayer.PlayerCamera.ToggleUnderwater += Cameras_ToggleUnderwater;
 		}
@@ -72,7 +72,7 @@ public class EnvironmentAudio : MonoBehaviour
 			_oceanCalm.volume = 0f;
 			_oceanDeep.volume = 0f;
 		}
-		else if (Game.State == GameState.MAIN_MENU)
+		else if (Game.State == GameState.None)
 		{
 			float y = Camera.main.transform.position.y;
 			// Calm surf is 0.5 at height 0 or below and silent from 10 up; at y = 4 it is 0.3.

@@ -132,6 +132,45 @@ public static class ExtensionMethods
     }
 
     /// <summary>
+    /// Frees the projectiles stuck anywhere under this transform, so they are not stored or
+    /// destroyed with the object: each goes back to the world container with its physics reset.
+    /// A projectile that is this transform itself is left alone.
+    /// </summary>
+    public static void CheckForProjectilesInChildren(this Transform transform)
+    {
+        foreach (ProjectileObject projectile in transform.GetComponentsInChildren<ProjectileObject>(true))
+        {
+            if (projectile.transform == transform)
+            {
+                continue;
+            }
+
+            projectile.transform.parent = null;
+            projectile.TransformParent = null;
+            projectile.Parent();
+            projectile.ProjectileMovement.Attached = null;
+            projectile.Reset();
+        }
+    }
+
+    /// <summary>
+    /// Destroys the projectiles stuck anywhere under this transform (at the end of the frame).
+    /// A projectile that is this transform itself is left alone.
+    /// </summary>
+    public static void DestroyProjectilesInChildren(this Transform transform)
+    {
+        foreach (ProjectileObject projectile in transform.GetComponentsInChildren<ProjectileObject>(true))
+        {
+            if (projectile.transform == transform)
+            {
+                continue;
+            }
+
+            UnityEngine.Object.Destroy(projectile.gameObject);
+        }
+    }
+
+    /// <summary>
     /// Extension method to describe if a constraint contains a certain flag
     /// </summary>
     /// <param name="value">The value being compared</param>
@@ -187,6 +226,17 @@ public static class ExtensionMethods
 
         // Navigation is a struct copy, so it must be written back to take effect.
         selectable.navigation = navigation;
+    }
+
+    /// <summary>
+    /// Expresses a rect given in the local space of one transform in the local space of another
+    /// (through world space); the result spans the two moved corners.
+    /// </summary>
+    public static Rect TransformRect(this Rect rect, Transform from, Transform to)
+    {
+        Vector3 min = to.InverseTransformPoint(from.TransformPoint(rect.min));
+        Vector3 max = to.InverseTransformPoint(from.TransformPoint(rect.max));
+        return new Rect(Mathf.Min(min.x, max.x), Mathf.Min(min.y, max.y), Mathf.Abs(max.x - min.x), Mathf.Abs(max.y - min.y));
     }
 
     public static void FocusElement(this IScrollviewViewAdapter scrollview, Transform selectable)

@@ -10,7 +10,8 @@ public enum IconType
     Fuel,
     Water,
     Completion,
-    Construction
+    Construction,
+    Empty
 }
 
 public interface IHaveAttribute

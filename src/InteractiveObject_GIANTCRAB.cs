@@ -3,7 +3,6 @@ using Prinelix;
 using Prinelix.Events;
 using Prinelix.Utilities;
 using Prinelix.Obfuscated.Users;
-using Prinelix.PlayerSkills;
 
 public class InteractiveObject_GIANTCRAB : InteractiveObject
 {
@@ -37,7 +36,7 @@ public class InteractiveObject_GIANTCRAB : InteractiveObject
     {
         // This kill is credited with the same experience source as a shark kill, to whoever dealt
         // the last damage.
-        EventManager.RaiseEvent(new ExperienceEvent(LastPlayerIdToDamageThis, Skills.HUNTING, ExpSource.SHARK_KILL));
+        EventManager.RaiseEvent(new ExperienceEvent(LastPlayerIdToDamageThis, PlayerSkills.Skills.HUNTING, PlayerSkills.ExpSource.SHARK_KILL));
         EventManager.RaiseEvent(new AddStatsEvent(LastPlayerIdToDamageThis, new Stats { AnimalsKilled = 1 }));
 
         // Kill runs before the object is destroyed so Killed listeners still see a live animal.

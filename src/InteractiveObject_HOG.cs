@@ -3,7 +3,6 @@ using Prinelix;
 using Prinelix.Events;
 using Prinelix.Utilities;
 using Prinelix.Obfuscated.Users;
-using Prinelix.PlayerSkills;
 
 public class InteractiveObject_HOG : InteractiveObject
 {
@@ -35,7 +34,7 @@ public class InteractiveObject_HOG : InteractiveObject
     public override void Destroy()
     {
         // Credited as a shark kill, like the crab.
-        EventManager.RaiseEvent(new ExperienceEvent(LastPlayerIdToDamageThis, Skills.HUNTING, ExpSource.SHARK_KILL));
+        EventManager.RaiseEvent(new ExperienceEvent(LastPlayerIdToDamageThis, PlayerSkills.Skills.HUNTING, PlayerSkills.ExpSource.SHARK_KILL));
         EventManager.RaiseEvent(new AddStatsEvent(LastPlayerIdToDamageThis, new Stats { AnimalsKilled = 1 }));
 
         _hog.Kill();

@@ -3,8 +3,8 @@ using UnityEngine;
 using Prinelix;
 using Prinelix.Events;
 using Prinelix.Serialization.Json;
+using Prinelix.Utilities;
 using Prinelix.Obfuscated.Users;
-using Prinelix.PlayerSkills;
 
 /// <summary>
 /// A sea creature whose hits are mirrored onto a Piscus_Creature and which leaves a ragdoll carcass
@@ -47,7 +47,7 @@ public class InteractiveObject_PISCUS : InteractiveObject
 
 	public override void Destroy ()
 	{
-		EventManager.RaiseEvent (new ExperienceEvent (LastPlayerIdToDamageThis, Skills.HUNTING, ExpSource.SHARK_KILL));
+		EventManager.RaiseEvent (new ExperienceEvent (LastPlayerIdToDamageThis, PlayerSkills.Skills.HUNTING, PlayerSkills.ExpSource.SHARK_KILL));
 		EventManager.RaiseEvent (new AddStatsEvent (LastPlayerIdToDamageThis, new Stats { AnimalsKilled = 1 }));
 		// The carcass must be made before Destroy, as it copies this object's live transforms and
 		// projectiles.

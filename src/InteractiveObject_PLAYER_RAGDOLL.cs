@@ -157,7 +157,7 @@ public class InteractiveObject_PLAYER_RAGDOLL : InteractiveObject, IRagdoll, IHa
 	void Die()
 	{
 		CanInteract = false;
-		CanDamage = false;
+		IsDamageable = false;
 		_player.Statistics.Die ();
 	}
 

@@ -3,7 +3,6 @@ using Prinelix;
 using Prinelix.Events;
 using Prinelix.Utilities;
 using Prinelix.Obfuscated.Users;
-using Prinelix.PlayerSkills;
 using Prinelix.Crafting;
 using Prinelix.Serialization.Json;
 
@@ -32,7 +31,7 @@ public class InteractiveObject_SNAKE : InteractiveObject
     public override void Destroy()
     {
         // Snakes count as small kills, unlike the crab and hog.
-        EventManager.RaiseEvent(new ExperienceEvent(LastPlayerIdToDamageThis, Skills.HUNTING, ExpSource.SMALL_KILL));
+        EventManager.RaiseEvent(new ExperienceEvent(LastPlayerIdToDamageThis, PlayerSkills.Skills.HUNTING, PlayerSkills.ExpSource.SMALL_KILL));
         EventManager.RaiseEvent(new AddStatsEvent(LastPlayerIdToDamageThis, new Stats { AnimalsKilled = 1 }));
 
         // No Kill call here; the snake only raises the events and leaves a ragdoll.

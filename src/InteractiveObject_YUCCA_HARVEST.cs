@@ -70,7 +70,7 @@ public class InteractiveObject_YUCCA_HARVEST : InteractiveObject_FOOD
             }
         }
 
-        //-- Destroy any child projectiles
+        //-- Free any child projectiles
         transform.CheckForProjectilesInChildren();
 
         if (Harvested != null)

@@ -278,8 +278,6 @@ public class LevelLoader : MonoBehaviour, ILoader
 					this._animationCamera.transform.position = Vector3.Lerp ( start, dest, t );
 					AudioListener.volume = t;
 
-					AudioManager.GetAudioPlayer()?.Play2D();
-
 					yield return Prinelix.Singleton<Prinelix.UI.Fader>.Instance.FadeIn_Async ( 0.6f );
 					yield return Timing.WaitForSeconds ( 1 );
 

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using Prinelix;
 using Prinelix.Crafting;
-using Prinelix.Creatures;
 using Prinelix.Events;
 using Prinelix.Obfuscated.Users;
 using Prinelix.Serialization;

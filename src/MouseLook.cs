@@ -133,12 +133,12 @@ public class MouseLook : MonoBehaviour, IAimAssist, INeedPlayerComponent
         if (_lerpAngles)
         {
             //Set float to -1 to 1
-            float vertical = _invertMouseY ? _player.Input.GetAxis(Axis.RightVertical) : -_player.Input.GetAxis(Axis.RightVertical);
+            float vertical = _invertMouseY ? _player.Input.GetAxis(RewiredAction.Look_Vertical) : -_player.Input.GetAxis(RewiredAction.Look_Vertical);
             //Clamp to view angle
             _rotationY = Mathf.Abs(vertical) * (vertical < 0 ? _verticalMin : _verticalMax);
 
             //Set float to -1 to 1
-            float horizontal = _player.Input.GetAxis(Axis.RightHorizontal);
+            float horizontal = _player.Input.GetAxis(RewiredAction.Look_Horizontal);
             //Clamp to view angle
             _rotationX = Mathf.Abs(horizontal) * (horizontal < 0 ? _horizontalMin : _horizontalMax);
 
@@ -160,9 +160,9 @@ public class MouseLook : MonoBehaviour, IAimAssist, INeedPlayerComponent
         else
         {
             // Dividing by the spyglass zoom level slows turning while zoomed in.
-            var vertical = _player.Input.GetAxis(Axis.RightVertical) * _sensitivityY / _player.SpyGlass.ZoomLevel;
+            var vertical = _player.Input.GetAxis(RewiredAction.Look_Vertical) * _sensitivityY / _player.SpyGlass.ZoomLevel;
             _rotationY += _invertMouseY ? vertical : -vertical;
-            _rotationX += _player.Input.GetAxis(Axis.RightHorizontal) * _sensitivityX / _player.SpyGlass.ZoomLevel;
+            _rotationX += _player.Input.GetAxis(RewiredAction.Look_Horizontal) * _sensitivityX / _player.SpyGlass.ZoomLevel;
 
             // Keeps yaw within one turn either way so it does not grow without bound.
             if (_rotationX < -360.0f)
@@ -339,7 +339,7 @@ public class MouseLook : MonoBehaviour, IAimAssist, INeedPlayerComponent
     {
         // The two axes are summed, so equal and opposite input also counts as not moving; the
         // timer stops rising once it reaches 30 seconds.
-        if (_player.Input.GetAxis(Axis.RightVertical) + _player.Input.GetAxis(Axis.RightHorizontal) == 0)
+        if (_player.Input.GetAxis(RewiredAction.Look_Vertical) + _player.Input.GetAxis(RewiredAction.Look_Horizontal) == 0)
         {
             if (_timeSinceLastMoved < 30)
             {

@@ -134,7 +134,7 @@ public static class Options {
             // A fresh object is made before Load, so a section that fails to parse keeps that
             // object's values, not the previous ones.
             _generalSettings = new GeneralSettings();
-            if (!_generalSettings.Load(generalField))
+            if (!TryLoad(_generalSettings, generalField))
                 Debug.LogError("Options::Load:: Could not load [general] data. \n" +
                                "General settings have been reverted to defaults.");
         } else { Debug.LogError("Options::Load:: No [general] data was found. \nGeneral settings" +
@@ -144,7 +144,7 @@ public static class Options {
         JObject graphicsField = rootObject.GetField("Graphics");
         if (graphicsField != null) {
             _graphicsSettings = new GraphicsSettings();
-            if (!_graphicsSettings.Load(graphicsField))
+            if (!TryLoad(_graphicsSettings, graphicsField))
                 Debug.LogError("Options::Load:: Could not load [graphics] data. \nGeneral settings have" +
                                " been reverted to defaults.");
         } else { Debug.LogError("Options::Load:: No [graphics] data was found. \nGraphics settings have" +
@@ -154,7 +154,7 @@ public static class Options {
         JObject audioField = rootObject.GetField("Audio");
         if (audioField != null) {
             _audioSettings = new AudioSettings();
-            if (!_audioSettings.Load(audioField))
+            if (!TryLoad(_audioSettings, audioField))
                 Debug.LogError("Options::Load:: Could not load [audio] data. \nAudio settings have been" +
                                " reverted to defaults.");
         } else { Debug.LogError("Options::Load:: No [audio] data was found. \nAudio settings have been" +
@@ -164,7 +164,7 @@ public static class Options {
         JObject inputField = rootObject.GetField("Input");
         if (inputField != null) {
             _inputSettings = new InputSettings();
-            if (!_inputSettings.Load(inputField))
+            if (!TryLoad(_inputSettings, inputField))
                 Debug.LogError("Options::Load:: Could not load [input] data. \nInput settings have" +
                                " been reverted to defaults.");
         } else { Debug.LogError("Options::Load:: No [input] data was found. \nInput settings have been" +
@@ -173,5 +173,18 @@ public static class Options {
         // Subscribers get the whole root object, so they can read fields beyond the four sections.
         if (Loaded != null)
             Loaded(rootObject);
+    }
+
+    /// <summary>
+    /// False when a section's data cannot be read, such as a required key that is missing; the
+    /// values read before the failure stay set.
+    /// </summary>
+    private static bool TryLoad(ISaveable settings, JObject data) {
+        try {
+            settings.Load(data);
+            return true;
+        } catch (Exception) {
+            return false;
+        }
     }
 }

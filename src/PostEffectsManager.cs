@@ -275,7 +275,7 @@ public class PostEffectsManager : MonoBehaviour {
 	}
 
 	void SetLensEffects(Quality_OFF_ON lensEffects) {
-		if(Prinelix.Game.State == Prinelix.GameState.MAIN_MENU)
+		if(Prinelix.Game.State == Prinelix.GameState.None)
 			lensEffects = Quality_OFF_ON.OFF;
 	}
 

@@ -17,4 +17,22 @@ public class RaycastPointSampler : IPointSampler
 		_length = length;
 		_mask = mask;
 	}
+
+	/// <summary>
+	/// Casts the stored ray from the point; false when it hits nothing on the mask.
+	/// </summary>
+	public bool TryGetSample(Vector3 worldPosition, out Sample sample)
+	{
+		sample = default(Sample);
+
+		RaycastHit hit;
+		if (!Physics.Raycast(worldPosition, _direction, out hit, _length, _mask))
+		{
+			return false;
+		}
+
+		sample.Point = hit.point;
+		sample.Normal = hit.normal;
+		return true;
+	}
 }

@@ -1,5 +1,4 @@
 using Prinelix;
-using Prinelix.Data;
 using Prinelix.UI;
 using Rewired;
 using Rewired.UI.ControlMapper;
@@ -7,6 +6,7 @@ using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
 using Prinelix.Utilities;
+using Player = Rewired.Player;
 
 /// <summary>
 /// Rewired helpers that cache each player's map category states so maps can be disabled and later
@@ -271,7 +271,7 @@ public static class RewiredUtilities
         return ReInput.players.GetPlayer(0);
     }
 
-    public static UnityEngine.UI.UserInterface GetUserInterfaceFromInput(Player input)
+    public static UnityEngine.UI.UserInterface GetUserInterfaceFromInput(this Player input)
     {
         if (Game.State == GameState.LocalRunning || Game.State == GameState.NetworkRunning)
         {

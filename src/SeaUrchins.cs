@@ -1,6 +1,5 @@
 using UnityEngine;
 using Prinelix;
-using Prinelix.GUI.Interface;
 
 public class SeaUrchins : MonoBehaviour
 {

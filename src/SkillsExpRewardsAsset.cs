@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 using UnityEngine;
-using Prinelix.PlayerSkills;
+using static Prinelix.PlayerSkills;
 
 [Serializable]
 [CreateAssetMenu(fileName = "Exp Rewards", menuName = "Player Skills/Exp Rewards")]

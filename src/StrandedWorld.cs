@@ -5,9 +5,7 @@ using System.Collections.Generic;
 using Ceto;
 using MEC;
 using Prinelix;
-using Prinelix.Environment;
 using Prinelix.Events;
-using Prinelix.Multiplayer;
 using Prinelix.Serialization;
 using Prinelix.Serialization.Json;
 using Prinelix.Terrain;
@@ -96,8 +94,8 @@ public class StrandedWorld : Singleton<StrandedWorld>, IDynamicParentProvider, I
 	{
 		switch(Game.State)
 		{
-			case GameState.Servered:
-			case GameState.Clientered:
+			case GameState.LoadGame:
+			case GameState.NewGame_Create:
 				return SaveDynamicContainer;
 			
 			default:
@@ -407,7 +405,7 @@ public class StrandedWorld : Singleton<StrandedWorld>, IDynamicParentProvider, I
     {
 		_zoneSavedObjectsLookup.Clear();
 		
-        if(Game.State == GameState.Servered) // LoadLevel
+        if(Game.State == GameState.LoadGame) // LoadLevel
         {
 			JObject envelopeData = SaveManager.LoadSaveFile(Game.Mode);
 			
@@ -556,7 +554,7 @@ public class StrandedWorld : Singleton<StrandedWorld>, IDynamicParentProvider, I
 				}
 			}
 		}
-		else if(Game.State == GameState.Clientered) // JoinLevel
+		else if(Game.State == GameState.NewGame_Create) // JoinLevel
 		{
 			int index = 0;
 			for(int y = 0; y < WORLD_ZONES; y++)
@@ -566,7 +564,7 @@ public class StrandedWorld : Singleton<StrandedWorld>, IDynamicParentProvider, I
 					Zone zone = this.Zones[index];
 					Map map = World.MapList[y, x];
 					
-					// Joining clients have no save file, so every zone starts from map data; only
+					// A new game has no save file, so every zone starts from map data; only
 					// custom maps carry objects.
 					JObject newZoneData = new JObject();
 					{

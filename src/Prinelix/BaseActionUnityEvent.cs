@@ -32,7 +32,7 @@ namespace Prinelix {
 		/// owner must be non-null. Value is reset to 0. OtherOwnerID is written only when other is
 		/// a live InteractiveObject; otherwise it keeps whatever the data already held.
 		/// </summary>
-		public static void Populate(this BaseActionEventData data, IBase owner, IBase other) {
+		public static void Populate(this BaseActionEventData data, IBase owner, IBase other = null) {
 			data.Position = owner.transform.position;
 			data.Value = 0;
 

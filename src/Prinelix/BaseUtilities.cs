@@ -1,12 +1,7 @@
 using UnityEngine;
 using System;
-using Prinelix.Crafting.Durability;
 using Prinelix.Events;
-using Prinelix.Ownership;
-using Prinelix.Projectiles;
-using Prinelix.Specialization;
 using Prinelix.Utilities;
-using Prinelix.Weathering;
 #if UNITY_EDITOR
 using UnityEditor;
 #endif

@@ -1,8 +1,6 @@
 using System;
 using System.Collections;
-using Prinelix.Multiplayer;
 using Prinelix.Utilities;
-using ExperienceEvent;
 using UnityEngine;
 
 namespace Prinelix

@@ -230,14 +230,14 @@ namespace Prinelix
 
         public static bool IsUnderwater(Transform t)
         {
-            if (Ocean.Instance == null || t == null)
+            if (Ceto.Ocean.Instance == null || t == null)
             {
                 return false;
             }
 
             // Compares height against the wave surface at the same x and z, so waves rising over a
             // point count as underwater.
-            return t.position.y < Ocean.Instance.QueryWaves(t.position.x, t.position.z) ? true : false;
+            return t.position.y < Ceto.Ocean.Instance.QueryWaves(t.position.x, t.position.z) ? true : false;
         }
 
         /// <summary>
@@ -375,7 +375,7 @@ namespace Prinelix
 
 
             //Create the screenshot
-            string name = Game.Mode == GameMode.Single ? "dynamic" : "dynamic_COOP";
+            string name = Game.Mode == GameMode.SinglePlayer ? "dynamic" : "dynamic_COOP";
             CaptureScreen(position, direction, Screen.width, Screen.height, name);
 
             //Write screenshot capture to file(used by zone map UI)

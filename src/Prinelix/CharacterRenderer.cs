@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using Options;
 using Prinelix.Utilities;
 using RootMotion.FinalIK;
 using Rewired;
@@ -171,8 +170,8 @@ namespace Prinelix
 		{
 			// _hatEasy shows only on CREATIVE and _hatHard only on HARD; any other difficulty
 			// hides both.
-			bool flag = CustomSettings.Difficulty == GameDifficulty.CREATIVE;
-			bool flag2 = CustomSettings.Difficulty == GameDifficulty.HARD;
+			bool flag = Options.CustomSettings.Difficulty == GameDifficulty.CREATIVE;
+			bool flag2 = Options.CustomSettings.Difficulty == GameDifficulty.HARD;
 			if (_hatEasy != null)
 			{
 				_hatEasy.SetActive(flag);

@@ -8,7 +8,6 @@ using Prinelix.Crafting;
 using Prinelix.Serialization;
 using Prinelix.Serialization.Json;
 using Prinelix.Utilities;
-using Prinelix.UI.Tutorial;
 
 namespace Prinelix
 {

@@ -4,7 +4,6 @@ using UnityEngine.Events;
 using Sirenix.OdinInspector;
 using Prinelix.Crafting;
 using Prinelix.Serialization.Json;
-using Prinelix.UI.Tutorial;
 using Prinelix.Utilities;
 
 namespace Prinelix

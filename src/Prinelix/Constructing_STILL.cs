@@ -1,15 +1,12 @@
 using System;
 using System.Collections.Generic;
 using Prinelix.Crafting;
-using Prinelix.TranslationServices;
 using Prinelix.Utilities;
 using Prinelix.Serialization;
-using Prinelix.Serialization.Binary;
 using Prinelix.Serialization.Json;
 using MEC;
 using UnityEngine;
 using UnityEngine.Events;
-using Prinelix.Systems;
 using Prinelix.UI;
 
 namespace Prinelix

@@ -2,14 +2,10 @@ using Prinelix.Crafting;
 using Prinelix.UI;
 using Prinelix.Utilities;
 using Prinelix.Events;
-using Prinelix.Events.Damageable;
-using Prinelix.Events.Network.ItemAction;
-using Prinelix.PlayerSkills;
 using Prinelix.Serialization;
 using UnityEngine;
 using UnityEngine.Events;
 using Prinelix.Serialization.Json;
-using Prinelix.Serialization.Binary;
 using Prinelix.Obfuscated.Users;
 
 namespace Prinelix
@@ -18,7 +14,7 @@ namespace Prinelix
 	/// Water tank under the still, holding 0..MAX_WATER units; players drink from it or refill
 	/// flasks with it.
 	/// </summary>
-	public class Constructing_STILL_COLLECTOR : MonoBehaviour, IInteractable, ISelectable, ISaveable
+	public class Constructing_STILL_COLLECTOR : MonoBehaviour, IInteractable, ISelectable, ISaveable, IHaveAttribute
 	{
 		private const int MAX_WATER = 4;
 		

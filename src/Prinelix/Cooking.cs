@@ -1,5 +1,4 @@
 using Prinelix.Serialization.Json;
-using PlayerData.Info;
 using UnityEngine;
 using UnityEngine.Events;
 

@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using Prinelix.Developer.UI;
 using UnityEngine;
-using Utilities;
 
 namespace Prinelix
 {
@@ -76,8 +75,8 @@ namespace Prinelix
                 return;
             }
 
-            float x = _player.Input.GetAxis(GameInput.Horizontal);
-            float y = _player.Input.GetAxis(GameInput.Vertical);
+            float x = _player.Input.GetAxis(RewiredAction.Move_Horizontal);
+            float y = _player.Input.GetAxis(RewiredAction.Move_Vertical);
 
             curSpeed = nrmFlySpeed;
 

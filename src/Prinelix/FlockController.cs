@@ -1,6 +1,5 @@
 using Prinelix.Events;
 using Prinelix.Utilities;
-using ExperienceEvent;
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;

@@ -97,8 +97,8 @@ namespace Prinelix
 		private float GetAltitudeInput()
 		{
 			return
-				Operator.Input.GetButton(ControllerButtons.Both.Jump) ? -1 :
-				Operator.Input.GetButton(ControllerButtons.Both.TurboSprint) ? 1 :
+				Operator.Input.GetButton(RewiredAction.Jump) ? -1 :
+				Operator.Input.GetButton(RewiredAction.Sprint) ? 1 :
 				0;
 		}
 		/// <summary>

@@ -112,7 +112,7 @@ namespace Prinelix
 			EventManager.RemoveListener<OptionsAppliedEvent>(EventManager_OptionsApplied);
 		}
 
-		private void SubscribeToInputEvents(Player input)
+		private void SubscribeToInputEvents(Rewired.Player input)
 		{
 			if(input == null)
 			{
@@ -154,7 +154,7 @@ namespace Prinelix
 			input.AddInputEventDelegate(Rewired_HotkeyButtonReleased, UpdateLoopType.Update, InputActionEventType.ButtonJustReleased, HotkeyAction9);
 		}
 
-		private void UnsubscribeFromInputEvents(Player input)
+		private void UnsubscribeFromInputEvents(Rewired.Player input)
 		{
 			if(input == null) return;
 

@@ -1,5 +1,4 @@
 using Prinelix.Crafting;
-using Prinelix.Entities.Items;
 using Prinelix.UI;
 
 namespace Prinelix

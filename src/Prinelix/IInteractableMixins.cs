@@ -1,6 +1,5 @@
 using System.Collections;
 
-using Prinelix.Scenes;
 using Prinelix.Utilities;
 
 namespace Prinelix

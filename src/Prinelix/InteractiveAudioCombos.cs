@@ -18,7 +18,7 @@ namespace Prinelix
         public class AudioTypeCombo
         {
             [SerializeField]
-            private CraftingType _type = CraftingType.None;
+            private CraftingType _type = CraftingType.Empty;
 
             [SerializeField]
             private AudioClip[] _audioClips = null;

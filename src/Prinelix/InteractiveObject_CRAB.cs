@@ -134,7 +134,7 @@ namespace Prinelix
             // creature.
             IsDamageable = false;
             IsKinematic = false;
-            IsDraggable = true;
+            CanDrag = true;
 
             CanPickUp = true;
 
@@ -180,7 +180,7 @@ namespace Prinelix
 
                 IsDamageable = false;
                 IsKinematic = false;
-                IsDraggable = true;
+                CanDrag = true;
 
                 CanPickUp = true;
 

@@ -8,7 +8,6 @@ using Prinelix.Serialization.Json;
 using Prinelix.Events;
 using Prinelix.Utilities;
 using Prinelix.Utilities.Reflection;
-using Prinelix.Utilities.Exceptions;
 
 namespace Prinelix {
 
@@ -106,7 +105,7 @@ public class InteractiveObject_FOOD : InteractiveObject, ISmokable, IAttachable,
 	private bool _spoilable;
 
     [SerializeField]
-	private MeatProvenance _provenance;
+	private MeatProvenance _provenance = MeatProvenance.UNSET;
 
     [SerializeField]
 	private UnityEvent _onStored;

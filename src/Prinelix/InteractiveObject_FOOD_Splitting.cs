@@ -3,7 +3,6 @@ using UnityEngine;
 using UnityEngine.Serialization;
 using Prinelix;
 using Prinelix.Utilities;
-using Prinelix.Utilities.Exceptions;
 
 namespace Prinelix {
 

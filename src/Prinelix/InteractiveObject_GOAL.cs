@@ -3,9 +3,7 @@ using UnityEngine.Events;
 
 using Prinelix.Events;
 using Prinelix.Obfuscated.Users;
-using Prinelix.PlayerSkills;
 using Prinelix.Utilities;
-using Prinelix.Rpc;
 
 namespace Prinelix
 {
@@ -32,7 +30,7 @@ namespace Prinelix
             HealthPoints = OriginalHealthPoints;
 
             // Notify the event.
-            if (Resetted != null) { Resetted(); }
+            if (Resetted != null) { Resetted.Invoke(); }
         }
 
         /// <summary>
@@ -59,13 +57,13 @@ namespace Prinelix
         public override void Destroy()
         {
             // Do meat hunting experience boost.
-            EventManager.RaiseEvent(new ExperienceEvent(LastPlayerIdToDamageThis, Skills.HUNTING, ExpSource.MONSTER_KILL));
+            EventManager.RaiseEvent(new ExperienceEvent(LastPlayerIdToDamageThis, PlayerSkills.Skills.HUNTING, PlayerSkills.ExpSource.MONSTER_KILL));
 
             // Update animals killed stat
             EventManager.RaiseEvent(new AddStatsEvent(LastPlayerIdToDamageThis, new Stats() { AnimalsKilled = 1 }));
 
             // Notify the event.
-            if (Destroyed != null) { Destroyed(); }
+            if (Destroyed != null) { Destroyed.Invoke(); }
 
             // Destroy this object.
             BravaNia.Destroy(gameObject);

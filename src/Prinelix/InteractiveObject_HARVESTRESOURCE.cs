@@ -1,3 +1,4 @@
+using Prinelix.Utilities;
 using UnityEngine;
 
 namespace Prinelix

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using UnityEngine;
 using Prinelix.Crafting;
 using Prinelix.Utilities;
-using Prinelix.Crafting.LearnableSystem;
 using Prinelix.Serialization.Json;
 using Prinelix.Events;
 

@@ -3,9 +3,7 @@ using Prinelix.Utilities;
 using Prinelix.Events;
 using UnityEngine.Events;
 using UnityEngine.Serialization;
-using Prinelix.Localization;
 using Prinelix.Serialization.Json;
-using Prinelix.Multiplayer;
 using Prinelix.Obfuscated.Users;
 
 namespace Prinelix
@@ -96,13 +94,13 @@ namespace Prinelix
             _isAlive = false;
             if(killerId != -1)
             {
-                EventManager.RaiseEvent(new ExperienceEvent.ExperienceEvent(killerId, PlayerSkills.Skills.HUNTING, PlayerSkills.ExpSource.SMALL_KILL));
+                EventManager.RaiseEvent(new ExperienceEvent(killerId, PlayerSkills.Skills.HUNTING, PlayerSkills.ExpSource.SMALL_KILL));
                 EventManager.RaiseEvent(new AddStatsEvent(killerId, new Stats() { AnimalsKilled = 1 }));
             }
             _flockChild?.Kill();
             IsDamageable = false;
             IsKinematic = false;
-            IsDraggable = true;
+            CanDrag = true;
             CanPickUp = true;
             _interactiveCollider.enabled = true;
             // The bird is detached from its flock container and placed in the save container, so
@@ -140,7 +138,7 @@ namespace Prinelix
                 BravaNia.Destroy(_flockChild);
                 IsDamageable = false;
                 IsKinematic = false;
-                IsDraggable = true;
+                CanDrag = true;
                 CanPickUp = true;
                 _interactiveCollider.enabled = true;
             }

@@ -48,7 +48,7 @@ namespace Prinelix
                     PlatformLocalizedText storeText = new PlatformLocalizedText();
                     storeText.SetTerm("INVENTORY_MENU_NTF_ITEM_STORED_DESC");
                     storeText.SetArgs(rewardCopy.DisplayName);
-                    storeText.SetActions((int)KeybindAction.TOGGLE_INVENTORY_MENU);
+                    storeText.SetActions(RewiredAction.Inventory_Menu);
                     LocalizedNotification notification = new LocalizedNotification(new Notification());
                     notification.Priority = NotificationPriority.Immediate;
                     notification.Duration = 8.0f;

@@ -65,7 +65,7 @@ namespace Prinelix
 
                 for (int i = 0; i < amountToSpawn; i++)
                 {
-                    SaveablePrefab saveable = Prefabs.CreatePrefabFromId(key, default(Prinelix.Serialization.Json.JObject));
+                    SaveablePrefab saveable = Prefabs.CreatePrefabFromId(key);
                     // Items are scattered inside a unit sphere centred 1 unit above the object.
                     saveable.transform.position = transform.position + Vector3.up * _height + Random.insideUnitSphere;
 

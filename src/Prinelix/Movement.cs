@@ -397,12 +397,12 @@ namespace Prinelix
 
         public float GetHorizontalInput()
         {
-            return _player.Input.GetAxis(Key.Horizontal);
+            return _player.Input.GetAxis(RewiredAction.Move_Horizontal);
         }
 
         public float GetVerticalInput()
         {
-            return _doubleTap ? 1 : _player.Input.GetAxis(Key.Vertical);
+            return _doubleTap ? 1 : _player.Input.GetAxis(RewiredAction.Move_Vertical);
         }
 
         private Quaternion GetRotation()
@@ -1824,11 +1824,11 @@ namespace Prinelix
             }
 
             // Reset back to normal when neg key is pressed
-            if (_player.Input.GetNegativeButtonDown(Key.Vertical))
+            if (_player.Input.GetNegativeButtonDown(RewiredAction.Move_Vertical))
             {
                 _doubleTap = false;
             }
-            else if (_player.Input.GetButtonDown(Key.Vertical))
+            else if (_player.Input.GetButtonDown(RewiredAction.Move_Vertical))
             {
                 // Two forward presses within 0.2 s switch on auto walk, which holds vertical input
                 // at 1 until back is pressed.
@@ -1848,15 +1848,15 @@ namespace Prinelix
             _inputX = GetHorizontalInput();
             _inputY = GetVerticalInput();
 
-            _inputJumpPress = _player.Input.GetButtonDown(Key.Jump);
-            _inputJumpPressUp = _player.Input.GetButtonUp(Key.Jump);
-            _inputClimb = _player.Input.GetButton(Key.Jump);
+            _inputJumpPress = _player.Input.GetButtonDown(RewiredAction.Jump);
+            _inputJumpPressUp = _player.Input.GetButtonUp(RewiredAction.Jump);
+            _inputClimb = _player.Input.GetButton(RewiredAction.Jump);
 
-            _inputCrouchPress = _player.Input.GetButtonDown(Key.Crouch);
-            _inputCrouch = _player.Input.GetButton(Key.Crouch);
+            _inputCrouchPress = _player.Input.GetButtonDown(RewiredAction.Crouch);
+            _inputCrouch = _player.Input.GetButton(RewiredAction.Crouch);
 
-            _inputSprintPress = _player.Input.GetButtonDown(Key.Sprint);
-            _inputSprint = _player.Input.GetButton(Key.Sprint);
+            _inputSprintPress = _player.Input.GetButtonDown(RewiredAction.Sprint);
+            _inputSprint = _player.Input.GetButton(RewiredAction.Sprint);
 
             _inputModifyFactor = 1f;
             // Exactly diagonal full input is scaled by 1/sqrt(2) (0.7071) so diagonal speed

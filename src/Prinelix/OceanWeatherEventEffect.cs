@@ -21,12 +21,12 @@ namespace Prinelix {
 		/// </summary>
 		public override void InitializeEffect (global::WeatherEvent weather) {
 			base.InitializeEffect (weather);
-			if (Ocean.Instance == null) {
+			if (Ceto.Ocean.Instance == null) {
 				return;
 			}
 
 			if (_spectrum == null) {
-				_spectrum = Ocean.Instance.Spectrum;
+				_spectrum = Ceto.Ocean.Instance.Spectrum;
 			}
 
 			_previousOceanProperties = new OceanProperties();
@@ -36,7 +36,7 @@ namespace Prinelix {
 		}
 
 		public override void UpdateEffect (float normalizedFade) {
-			if (Ocean.Instance == null) {
+			if (Ceto.Ocean.Instance == null) {
 				return;
 			}
 			
@@ -67,7 +67,7 @@ namespace Prinelix {
 		}
 
 		public override void Cease () {
-			if (Ocean.Instance == null) {
+			if (Ceto.Ocean.Instance == null) {
 				return;
 			}
 

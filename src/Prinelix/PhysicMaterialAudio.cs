@@ -9,7 +9,7 @@ namespace Prinelix
     [Serializable]
     public class PhysicMaterialAudio
     {
-        public PhysicMaterial Material = null;
+        public PhysicMaterial Material;
         public AudioClip[] Clips = null;
     }
 }

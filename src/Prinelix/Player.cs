@@ -1,4 +1,3 @@
-using Prinelix.Attributes;
 using Prinelix.Crafting;
 using Prinelix.Serialization;
 using Prinelix.Serialization.Json;
@@ -6,7 +5,6 @@ using Prinelix.UI;
 using Renmelia;
 using Rewired;
 using UnityEngine;
-using GameManager = Prinelix.GameManager;
 
 namespace Prinelix
 {

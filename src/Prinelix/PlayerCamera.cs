@@ -107,7 +107,7 @@ namespace Prinelix {
 			// CheckCameraMode can restore it once the game leaves the menu.
 			_cameraMode = (mode == CameraViewMode.FIRST_PERSON) ? PlayerCameraMode.First : PlayerCameraMode.Third;
 			_optionsCameraView = _cameraMode;
-			if(Game.State == GameState.MAIN_MENU)
+			if(Game.State == GameState.None)
 				_cameraMode = PlayerCameraMode.First;
 			ChangeCameraMode(_cameraMode);
 		}

@@ -8,7 +8,6 @@ using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
 using UnityEngine.SceneManagement;
-using Settings = Prinelix.UI.Settings;
 
 namespace Prinelix
 {

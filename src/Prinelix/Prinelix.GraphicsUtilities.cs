@@ -29,7 +29,7 @@ namespace Prinelix
         {
             int frameRate;
             float refreshRate = UnityEngine.Screen.currentResolution.refreshRate;
-            if (fixedFrameRate == Quality_FixedFrameRate.UNLIMITED)
+            if (fixedFrameRate == Quality_FixedFrameRate.OFF)
             {
                 // -1 lets Unity use the platform default rate.
                 frameRate = -1;
@@ -37,13 +37,13 @@ namespace Prinelix
             }
             else
             {
-                // The first space-separated word of the Description is read as the rate. Outside
-                // 30–120 it falls back to 60, and a non-number uses the display refresh rate
-                // unchecked.
+                // The number before the closing _FPS of the Description key (for example
+                // QUALITY_FIXED_FRAME_RATE_30_FPS) is read as the rate. Outside 30–120 it falls
+                // back to 60, and a non-number uses the display refresh rate unchecked.
                 string key = fixedFrameRate.GetAttribute<DescriptionAttribute>().Text;
-                string[] words = key.Split(' ');
+                string[] words = key.Split('_');
                 int result;
-                if (int.TryParse(words[0], out result))
+                if (int.TryParse(words[words.Length - 2], out result))
                 {
                     if (result < 30 || result > 120)
                     {

@@ -347,6 +347,11 @@ namespace Prinelix
 	/// </summary>
 	public enum MeatProvenance
 	{
+		/// <summary>
+		/// Food that is not meat; setting it leaves the display name alone.
+		/// </summary>
+		[Description("", "")]
+		UNSET = -1,
 		[Description("ITEM_MEAT_PROVENANCE_OTHER", "")]
 		Other = 0,
 		[Description("ITEM_MEAT_PROVENANCE_FISH", "")]

@@ -1,5 +1,3 @@
-using Prinelix.Crafting.Recipes;
-using Prinelix.Entities.Items;
 using Prinelix.Events;
 
 namespace Prinelix

@@ -127,7 +127,7 @@ namespace Prinelix
 		{
 			_skinning                           =   true;
 			_controller.CurrentHandler          =   this;
-			_player.Input.SetAndCacheMapsEnabled(false);
+			_player.Input.SetAndCacheMapsEnabled(false, 0);
 			_player.PlayerCamera.Freeze(true);
 			_player.PlayerUI.Refresh(RefreshUIMode.Clear);
 			_player.Character.HideCurrentItem();
@@ -172,11 +172,11 @@ namespace Prinelix
 			yield return Timing.WaitForSeconds(2.67f);
 			knifeProxy.SetActive(false);
 
-            // The hand proxy only ever shows rawhide or small meat, whatever the actual meat size
-            // is.
+            // The hand proxy only ever shows rawhide or the first meat proxy, whatever the actual
+            // meat size is.
             InteractiveType rewardType          =   rawhideAvailable ? 
-                                                        (InteractiveType)Content.Rawhide:
-                                                        (InteractiveType)Content.SmallOtherMeat;
+                                                        InteractiveType.CRAFTING_RAWHIDE:
+                                                        InteractiveType.FOOD_MEAT;
 			GameObject rewardProxy              =   _player.Holder.Proxies.GetProxy(new Crafting.CraftingType(AttributeType.None, rewardType));
 			rewardProxy.SetActive(true);
 
@@ -184,7 +184,7 @@ namespace Prinelix
 			rewardProxy.SetActive(false);
 			Skin(skinnable, true);
 
-			_player.Input.SetAndCacheMapsEnabled(true);
+			_player.Input.SetAndCacheMapsEnabled(true, 0);
 			_player.PlayerCamera.Freeze(false);
 			_player.Character.ShowCurrentItem();
 

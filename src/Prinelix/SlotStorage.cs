@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Prinelix;
-using Prinelix.InteractiveExtension;
+using Prinelix.Crafting;
 using Prinelix.Serialization;
 using Prinelix.Serialization.Json;
 using Prinelix.Utilities;

@@ -4,8 +4,6 @@ using Prinelix;
 using Prinelix.Events;
 using Prinelix.Serialization.Json;
 using Prinelix.Utilities;
-using Prinelix.Utilities.Exceptions;
-using Prinelix.Utilities.Values;
 
 namespace Prinelix {
 /// <summary>

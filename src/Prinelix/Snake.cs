@@ -1,7 +1,6 @@
 using System;
 using System.Collections;
 using Prinelix.Utilities;
-using Options;
 using UnityEngine;
 
 namespace Prinelix {
@@ -67,12 +66,12 @@ namespace Prinelix {
 
         private void SetDifficultyParams() {
             _attackDamage = _normalAttackDamage;
-            if (CustomSettings.Difficulty == GameDifficulty.HARD) {
+            if (Options.CustomSettings.Difficulty == GameDifficulty.HARD) {
                 _attackDamage = _hardAttackDamage;
             }
 
             // Passive wildlife keeps the damage value but stops attacks from starting.
-            var noDamage = CustomSettings.Wildlife == GameWildlife.PASSIVE;
+            var noDamage = Options.CustomSettings.Wildlife == GameWildlife.PASSIVE;
 
             if (noDamage) {
                 _canAttack = false;

@@ -4,7 +4,6 @@ using MEC;
 using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
-using Options = global::Options;
 
 namespace Prinelix
 {
@@ -60,7 +59,7 @@ namespace Prinelix
                 };
             }
 
-            if (Game.State == GameState.Menu)
+            if (Game.State == GameState.None)
             {                
                 PlayTrack(TrackType.MainMenu);
             }

@@ -4,7 +4,7 @@ using Prinelix.Events;
 namespace Prinelix
 {
 	/// <summary>
-	/// Only raises TrackEvents for the serialized track; Fade is never sent from here.
+	/// Only raises TrackEvents for the serialized track; Play_Instantly is never sent from here.
 	/// </summary>
 	public class SoundtrackTrigger : MonoBehaviour
 	{

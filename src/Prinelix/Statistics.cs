@@ -9,7 +9,6 @@ using Prinelix.Serialization;
 using Prinelix.Serialization.Json;
 using Prinelix.UI;
 using MEC;
-using ObjectPooling;
 using UnityEngine;
 using UnityEngine.Serialization;
 
@@ -51,10 +50,10 @@ namespace Prinelix
         private bool _extremeCalorieBurn;
         private float _nutrientBurnFactor;
 
-        private float _health;
-        private float _calories;
-        private float _fluids;
-        private float _sleep;
+        private float _health = HEALTH_POINTS_MAXIMUM;
+        private float _calories = CALORIE_POINTS_MAXIMUM;
+        private float _fluids = THIRST_POINTS_MAXIMUM;
+        private float _sleep = SLEEP_POINTS_MAXIMUM;
 
         #region for medical system
         private float _fibres;
@@ -62,15 +61,15 @@ namespace Prinelix
         private float _proteins;
         #endregion
 
-        private float _stamina;
-        private float _maxStamina;
+        private float _stamina = 100f;
+        private float _maxStamina = 100f;
         private bool _outOfBreath;
-        private float _drownTime;
+        private float _drownTime = 10f;
         private float _drownTimer;
-        private float _oxygen;
-        private float _maxOxygen;
-        private float _oxygenRegainSpeed;
-        private float _oxygenDrainSpeed;
+        private float _oxygen = 100f;
+        private float _maxOxygen = 100f;
+        private float _oxygenRegainSpeed = 20f;
+        private float _oxygenDrainSpeed = 2f;
 
         public float bodyTemperature;
         public float environmentTemperature;
@@ -93,7 +92,7 @@ namespace Prinelix
         private bool _oxygenRestored;
         private bool _drowningRestored;
 
-        private HashSet<PlayerEffect> _playerEffects;
+        private HashSet<PlayerEffect> _playerEffects = new HashSet<PlayerEffect>(new PlayerEffectComparer());
 
         private IPlayer _player;
 
@@ -292,6 +291,7 @@ namespace Prinelix
             // Falls back to a null-object speech controller when there is no player UI, so
             // _speech.Play never needs a null check.
             _speech = (IPlayerSpeech)_player.PlayerUI?.GetController<PlayerSpeech>() ?? NullObject<NullPlayerSpeech>.Instance;
+            _poll = true;
         }
 
         private void SetDifficultyParams()
@@ -358,8 +358,8 @@ namespace Prinelix
             if (LevelLoader.IsLoadingScene())
                 return;
 
-            // _poll is only ever read here, so polling stays off unless something outside this
-            // class sets it; a paused game (timeScale 0) also halts all vitals.
+            // Polling starts once SetPlayer has given this component its player; a paused game
+            // (timeScale 0) also halts all vitals.
             if (!_poll || Time.timeScale == 0) return;
 
             _velocity = Mathf.Clamp(_controller.velocity.magnitude, 0, 20);
@@ -412,6 +412,7 @@ namespace Prinelix
             }
             // UpdateVitals is reached only when no effect expired and none knocked the player out
             // this frame.
+            UpdatePlayerTemperature(temperature);
             UpdateVitals(healthy);
         }
 
@@ -767,9 +768,10 @@ namespace Prinelix
         private bool CheckDiarrhoea(InteractiveType type)
         {
             FoodRecord record;
-            // Only food types with an existing record are tracked; an unknown type never causes
-            // diarrhoea and is not added.
-            _foodRecords.TryGetValue( type, out record );
+            // A food type gets its record the first time it is eaten; the third serving within
+            // 10 game minutes of the last one (see UpdateFoods_InvokeRepeating) makes the player sick.
+            if (!_foodRecords.TryGetValue( type, out record ))
+                _foodRecords.Add( type, record = new FoodRecord { AmountSick = 3 } );
             if (record != null)
             {
                 record.AmountEaten++;

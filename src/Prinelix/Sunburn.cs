@@ -1,5 +1,4 @@
 using Prinelix.Serialization.Json;
-using Prinelix.Weather;
 using UnityEngine;
 
 namespace Prinelix
@@ -86,7 +85,7 @@ namespace Prinelix
                 // application, so repeated applications keep delaying it.
                 if (Time.time - _lastNotification > 30)
                 {
-                    IPlayerSpeech speech = _player.PlayerUI.GetController<PlayerSpeech>() ?? NullObject<NullPlayerSpeech>.Instance;
+                    IPlayerSpeech speech = (IPlayerSpeech)_player.PlayerUI.GetController<PlayerSpeech>() ?? NullObject<NullPlayerSpeech>.Instance;
                     speech.Play("STATUS_SUNBURN", _player.Gender, _player.Movement.IsUnderwater);
                 }
                 _lastNotification = Time.time;

@@ -2,21 +2,6 @@ using Prinelix.Events;
 
 namespace Prinelix
 {
-	public enum TrackType
-	{
-		MenuSlides,
-		WaterStill,
-		PriorityTarget,
-		Helicopter
-	}
-
-	public enum TrackEventType
-	{
-		Play,
-		Fade,
-		Stop
-	}
-
 	/// <summary>
 	/// Immutable message: the track and the action are fixed at construction and can only be read
 	/// afterwards.

@@ -166,8 +166,8 @@ namespace Prinelix
             // input is polled.
             if (!_2dView.Visible)
             {
-                RewiredUtilities.SetAndCacheMapsEnabled(_player.Input, true, (int)UIActionMap.Watches);
-                RewiredUtilities.SetAndCacheMapsEnabled(_player.Input, false, (int)UIActionMap.Default);
+                RewiredUtilities.SetAndCacheMapsEnabled(_player.Input, true, RewiredMapCategory.Watch);
+                RewiredUtilities.SetAndCacheMapsEnabled(_player.Input, false, RewiredMapCategory.Default);
                 _player.PlayerUI.Suspend(true);
 
                 _2dView.SetTemperatureUnits(Options.GeneralSettings.Temperature);
@@ -200,14 +200,14 @@ namespace Prinelix
             _2dView.SetPhysical((Mathf.Floor(_player.PlayerSkills.PhysicalDisplayedPercent * 7f)) / 7f);
             _2dView.SetCraftsmanship((Mathf.Floor(_player.PlayerSkills.CraftsmanshipDisplayedPercent * 7f)) / 7f);
 
-            // Watch steps the mode forward and Radial back; Watch wins if both are pressed in the
-            // same frame.
-            if (_player.Input.GetButtonDown((int)Game.Action.Watch))
+            // Cycle forward steps the mode forward and cycle backward back; forward wins if both are
+            // pressed in the same frame.
+            if (_player.Input.GetButtonDown(RewiredAction.Watch_Cycle_Forward))
             {
                 _2dView.CycleWatchModeForward();
                 _onWatchModeChanged?.Invoke();
             }
-            else if (_player.Input.GetButtonDown((int)Game.Action.Radial))
+            else if (_player.Input.GetButtonDown(RewiredAction.Watch_Cycle_Backward))
             {
                 _2dView.CycleWatchModeBackward();
                 _onWatchModeChanged?.Invoke();
@@ -225,8 +225,8 @@ namespace Prinelix
             // Show.
             if (_2dView.Visible)
             {
-                RewiredUtilities.SetAndCacheMapsEnabled(_player.Input, false, (int)UIActionMap.Watches);
-                RewiredUtilities.SetAndCacheMapsEnabled(_player.Input, true, (int)UIActionMap.Default);
+                RewiredUtilities.SetAndCacheMapsEnabled(_player.Input, false, RewiredMapCategory.Watch);
+                RewiredUtilities.SetAndCacheMapsEnabled(_player.Input, true, RewiredMapCategory.Default);
 
                 _player.PlayerUI.Suspend(false);
 

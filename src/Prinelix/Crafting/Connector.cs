@@ -81,8 +81,8 @@ namespace Prinelix.Crafting
             // Only check for same type.
             if (_checkType && _type != connector.Type) { return false; }
 
-            // Tier0 means no tier limit. Otherwise pieces above the maximum tier are refused.
-            if (_maximumTier != AttributeType.Tier0 && _constructing.CraftingType.AttributeType > _maximumTier)
+            // None means no tier limit. Otherwise pieces above the maximum tier are refused.
+            if (_maximumTier != AttributeType.None && _constructing.CraftingType.AttributeType > _maximumTier)
             {
                 return false;
             }

@@ -1,7 +1,5 @@
 using System;
 using UnityEngine;
-using UM = UME.Builder.Module;
-using UT = UME.Builder.Type;
 
 namespace Prinelix.Crafting
 {

@@ -7,7 +7,7 @@ namespace Prinelix.Crafting
 		public override void Hold(bool holding)
 		{
 			// Holding the hoe switches the crafter state and releasing it turns the crafter off.
-			base.Owner.Crafter.State = (holding ? CrafterState.What_IsThis : CrafterState.Off);
+			base.Owner.Crafter.State = (holding ? CrafterState.FARMING : CrafterState.NORMAL);
 			base.Hold(holding);
 		}
 	}

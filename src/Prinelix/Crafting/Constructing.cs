@@ -1,7 +1,5 @@
 using System;
 using System.Collections.Generic;
-using Prinelix.Attributes;
-using Prinelix.Scenes;
 using Prinelix.Serialization.Json;
 using Prinelix.Utilities;
 using Smooth.Slinq;

@@ -154,7 +154,7 @@ namespace Prinelix.Crafting
 
 			// Seabed must be below the ocean surface and no deeper than 100, which matches the
 			// raycast length in GetAnchorPlacement.
-			if(height < Ocean.Instance.level
+			if(height < Ceto.Ocean.Instance.level
 				&& height >= -100)
 			{
 				return true;

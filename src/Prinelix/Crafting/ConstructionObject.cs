@@ -1,5 +1,4 @@
 using Prinelix.Utilities;
-using PlayerData.Info;
 using Sirenix.OdinInspector;
 using UnityEngine;
 using UnityEngine.Events;

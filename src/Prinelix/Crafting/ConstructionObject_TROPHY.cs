@@ -1,7 +1,5 @@
 using Prinelix.Crafting;
 using Prinelix.Events;
-using Prinelix.PlayerSkills;
-using Prinelix.Rpc;
 using Prinelix.Serialization.Json;
 using UnityEngine;
 

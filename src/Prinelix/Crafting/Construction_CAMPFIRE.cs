@@ -13,7 +13,7 @@ namespace Prinelix.Crafting
     /// Campfire construction that burns fuel over game time, cooks one attached food item and gives
     /// cooking experience to players within range while anything on it is still uncooked.
     /// </summary>
-    public class Construction_CAMPFIRE : Constructing, IInteractable, IIgnitable
+    public class Construction_CAMPFIRE : Constructing, IInteractable, IIgnitable, IHaveAttribute
     {
         #region Constants
 

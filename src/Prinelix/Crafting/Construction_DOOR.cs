@@ -7,7 +7,7 @@ namespace Prinelix.Crafting
     /// <summary>
     /// Door construction that opens on any interaction, whatever the player holds.
     /// </summary>
-    public class Construction_DOOR : Constructing, IInteractable, IDoor
+    public class Construction_DOOR : Constructing, IInteractable, IDoor, IHaveAttribute
     {
         #region Variables
 

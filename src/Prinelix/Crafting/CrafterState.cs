@@ -17,5 +17,9 @@ namespace Prinelix.Crafting
 		/// Crafter station is in viewing the options to create a new seed.
 		/// </summary>
 		FARMING,
+		/// <summary>
+		/// Crafter station is not showing any options, e.g. while no crafting tool is held.
+		/// </summary>
+		NORMAL,
 	}
 }

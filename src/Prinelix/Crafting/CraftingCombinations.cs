@@ -2,7 +2,6 @@ using Prinelix.UI.Crafting;
 using System.Collections.Generic;
 using System.Linq;
 using Prinelix.Serialization.Json;
-using Prinelix.Serialization.LocalCoop;
 using Prinelix.Utilities;
 using UnityEngine;
 using Prinelix.UI;

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using Prinelix.Serialization.Json;
-using Prinelix.Serialization.LocalCoop;
 using Prinelix.Utilities;
 using UnityEngine;
 

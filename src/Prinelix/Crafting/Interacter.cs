@@ -1,5 +1,4 @@
 using Prinelix.Language;
-using Prinelix.Types;
 using Prinelix.Utilities;
 using MEC;
 using Rewired;

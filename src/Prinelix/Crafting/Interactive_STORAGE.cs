@@ -1,7 +1,6 @@
 using System;
 using Prinelix.Crafting;
 using Prinelix.Events;
-using Prinelix.Health;
 using Prinelix.Obfuscated;
 using Prinelix.Obfuscated.Users;
 using Prinelix.Serialization;

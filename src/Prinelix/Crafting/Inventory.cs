@@ -71,7 +71,7 @@ namespace Prinelix.Crafting
                 PlatformLocalizedText text = new PlatformLocalizedText();
                 text.SetTerm("INVENTORY_MENU_NTF_ITEM_STORED_DESC");
                 text.SetArgs(new string[] { pickupable.DisplayName });
-                text.SetActions(new int[] { (int)Rewired.Action.Inventory });
+                text.SetActions(new int[] { RewiredAction.Inventory_Menu });
 
                 UI.LocalizedNotification notification = new LocalizedNotification(new UI.Notification());
                 notification.Priority = NotificationPriority.Immediate;

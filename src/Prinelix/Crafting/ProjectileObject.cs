@@ -148,7 +148,7 @@ namespace Prinelix.Crafting
 
                         JObject parentObject = attachedData.GetField("Parent");
                         string parentName = parentObject.GetValue<string>();
-                        Transform parent = obj.transform.FindNestedChild(parentName);
+                        Transform parent = obj.transform.FindInChildren(parentName);
                         
                         ProjectileHit hit = new ProjectileHit(parent, obj);
                         Pierce(hit);

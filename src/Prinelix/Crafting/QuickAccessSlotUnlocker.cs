@@ -1,4 +1,5 @@
 using Prinelix.Events;
+using Prinelix.Utilities;
 using UnityEngine;
 using UnityEngine.Events;
 

@@ -1,4 +1,3 @@
-using Prinelix.Config;
 using Prinelix.Utilities;
 using Rewired;
 using Sirenix.OdinInspector;

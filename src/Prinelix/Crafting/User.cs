@@ -128,7 +128,7 @@ namespace Prinelix.Crafting
 
 		private IEnumerator Use_Sequence(IUseable useable)
 		{
-			yield return _player.Character.Animater.Play(useable.Primary, useable.Use, startActionAtPercentage: true);
+			yield return _player.Character.Animater.Play(useable.Primary, useable.Use);
 		}
 
 		private IEnumerator UseOnObject_Sequence(IUseable useable, IBase obj)
@@ -136,7 +136,7 @@ namespace Prinelix.Crafting
 			yield return _player.Character.Animater.Play(obj.IsDamageable ? useable.PrimaryOnObject : useable.Primary, () => 
 			{
 				useable.UseOnObject(obj);
-			}, startActionAtPercentage: true);
+			});
 		}
 		
 		private IEnumerator SecondaryAction_Sequence(IChargeable chargeable)
@@ -165,7 +165,7 @@ namespace Prinelix.Crafting
 						// A full charge takes clip.length / _zoomSpeed, scaled by the fraction
 						// still left to charge. A 1s clip at speed 2 and start 1 gives 0.5s.
 						var chargeDuration = (clip.length * startPercentage) / _zoomSpeed;
-						var animRoutine = _player.Character.Animater.Play(chargeable.SecondaryIdle, startPercentage: startPercentage, initialSpeed: _zoomSpeed);
+						var animRoutine = _player.Character.Animater.Play(chargeable.SecondaryIdle, percentage: startPercentage, speed: _zoomSpeed);
 						Coroutine zoomRoutine = null;
 						if (zoom)
 						{
@@ -209,7 +209,7 @@ namespace Prinelix.Crafting
 				{
 					// Release secondary
 					_player.Character.NoNull(true);
-					yield return _player.Character.Animater.Play(chargeable.Secondary, chargeable.UseSecondary, startActionAtPercentage: true);
+					yield return _player.Character.Animater.Play(chargeable.Secondary, chargeable.UseSecondary);
 					chargeable.PostSecondary();
 					// The reload happens only if the same object is still held and can fire again.
 					// Otherwise the loop stops.
@@ -217,7 +217,7 @@ namespace Prinelix.Crafting
 					if (reloading)
 					{
 						_player.Character.Animater.Play(chargeable.Idle);
-						yield return _player.Character.Animater.Play(chargeable.ReloadAnimation, () => chargeable.Reload(null), startActionAtPercentage: true);
+						yield return _player.Character.Animater.Play(chargeable.ReloadAnimation, () => chargeable.Reload(null));
 					}
 
 					used = reloading;
@@ -260,8 +260,8 @@ namespace Prinelix.Crafting
 				var startPercentage = percentage;
 				var chargeDuration = (clip.length * startPercentage) / _zoomSpeed;
 				var zoomRoutine = StartCoroutine(ZoomOut_Sequence(chargeDuration, startPercentage));
-				var animRoutine = _player.Character.Animater.Play(type, startPercentage: startPercentage, 
-					initialSpeed: -_zoomSpeed, startActionAtPercentage: true); // Dezoom
+				var animRoutine = _player.Character.Animater.Play(type, percentage: startPercentage, 
+					speed: -_zoomSpeed); // Dezoom
 
 				bool interrupted = false;
 				float timer = 0;

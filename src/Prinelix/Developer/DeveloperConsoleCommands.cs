@@ -5,10 +5,8 @@ using System.Text;
 using UnityEngine;
 
 using Prinelix.UI;
-using Prinelix.UI.UGUI;
 using Prinelix.Utilities.UGUI;
 
-using Options;
 
 namespace Prinelix.Developer
 {
@@ -90,7 +88,7 @@ namespace Prinelix.Developer
 
 			// Only accepted at the main menu, so the scale is in place before a game session
 			// starts.
-			if (Game.State != GameState.MainMenu)
+			if (Game.State != GameState.None)
 				return "Failed. Time scale can only be set at main menu.";
 
 			int value;
@@ -146,21 +144,21 @@ namespace Prinelix.Developer
 			builder.Append("\n");
 
 			builder.Append("Graphics Settings:\n");
-			builder.AppendFormat("Preset:                 [{0}]\n", GraphicsSettings.Preset);
-			builder.AppendFormat("Resolution:             [{0}]\n", GraphicsSettings.Resolution);
-			builder.AppendFormat("Fixed Frame Rate:       [{0}]\n", GraphicsSettings.FixedFrameRate);
-			builder.AppendFormat("Vertical Sync:          [{0}]\n", GraphicsSettings.VerticalSync);
-			builder.AppendFormat("Full Screen:            [{0}]\n", GraphicsSettings.FullScreen);
-			builder.AppendFormat("Field Of View:          [{0}]\n", GraphicsSettings.FieldOfView);
-			builder.AppendFormat("Draw Distance:          [{0}]\n", GraphicsSettings.DrawDistance);
-			builder.AppendFormat("Texture Quality:        [{0}]\n", GraphicsSettings.TextureQuality);
-			builder.AppendFormat("Shadow Quality:         [{0}]\n", GraphicsSettings.ShadowQuality);
-			builder.AppendFormat("Shader Quality:         [{0}]\n", GraphicsSettings.ShaderQuality);
-			builder.AppendFormat("Antialiasing:           [{0}]\n", GraphicsSettings.Antialiasing);
-			builder.AppendFormat("Ambient Occlusion:      [{0}]\n", GraphicsSettings.AmbientOcclusion);
-			builder.AppendFormat("Motion Blur:            [{0}]\n", GraphicsSettings.MotionBlur);
-			builder.AppendFormat("Bloom:                  [{0}]\n", GraphicsSettings.Bloom);
-			builder.AppendFormat("Lens Effects:           [{0}]\n", GraphicsSettings.LensEffects);
+			builder.AppendFormat("Preset:                 [{0}]\n", Options.GraphicsSettings.Preset);
+			builder.AppendFormat("Resolution:             [{0}]\n", Options.GraphicsSettings.Resolution);
+			builder.AppendFormat("Fixed Frame Rate:       [{0}]\n", Options.GraphicsSettings.FixedFrameRate);
+			builder.AppendFormat("Vertical Sync:          [{0}]\n", Options.GraphicsSettings.VerticalSync);
+			builder.AppendFormat("Full Screen:            [{0}]\n", Options.GraphicsSettings.FullScreen);
+			builder.AppendFormat("Field Of View:          [{0}]\n", Options.GraphicsSettings.FieldOfView);
+			builder.AppendFormat("Draw Distance:          [{0}]\n", Options.GraphicsSettings.DrawDistance);
+			builder.AppendFormat("Texture Quality:        [{0}]\n", Options.GraphicsSettings.TextureQuality);
+			builder.AppendFormat("Shadow Quality:         [{0}]\n", Options.GraphicsSettings.ShadowQuality);
+			builder.AppendFormat("Shader Quality:         [{0}]\n", Options.GraphicsSettings.ShaderQuality);
+			builder.AppendFormat("Antialiasing:           [{0}]\n", Options.GraphicsSettings.Antialiasing);
+			builder.AppendFormat("Ambient Occlusion:      [{0}]\n", Options.GraphicsSettings.AmbientOcclusion);
+			builder.AppendFormat("Motion Blur:            [{0}]\n", Options.GraphicsSettings.MotionBlur);
+			builder.AppendFormat("Bloom:                  [{0}]\n", Options.GraphicsSettings.Bloom);
+			builder.AppendFormat("Lens Effects:           [{0}]\n", Options.GraphicsSettings.LensEffects);
 			builder.Append("\n");
 
 			builder.Append("Audio Settings:\n");

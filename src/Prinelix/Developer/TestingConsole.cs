@@ -54,8 +54,8 @@ namespace Prinelix.Developer
 		{
 			_open = true;
 			_view.Show();
-			RewiredUtilities.SetAndCacheMapsEnabled(RewiredUtilities.Players, false, (int)RewiredMapCategories.CONSOLE);
-			RewiredUtilities.SetAndCacheMapsEnabled(Rewired.ReInput.players.GetPlayer(0), true, (int)RewiredMapCategories.MENU);
+			RewiredUtilities.SetAndCacheMapsEnabled(RewiredUtilities.Players, false, RewiredMapCategory.Default);
+			RewiredUtilities.SetAndCacheMapsEnabled(Rewired.ReInput.players.GetPlayer(0), true, RewiredMapCategory.Menu);
 			// The cursor state is captured on every Show, so Hide restores whatever was set before
 			// opening.
 			_cursorLockMode = Cursor.lockState;
@@ -70,10 +70,10 @@ namespace Prinelix.Developer
 			{
 				_open = false;
 				_view.Hide();
-				// Hide disables STANDARD and enables MENU, not the categories Show changed, so the
-				// two are not mirror images.
-				RewiredUtilities.SetAndCacheMapsEnabled(Rewired.ReInput.players.GetPlayer(0), false, (int)RewiredMapCategories.STANDARD);
-				RewiredUtilities.SetAndCacheMapsEnabled(RewiredUtilities.Players, true, (int)RewiredMapCategories.MENU);
+				// Hide disables Default for player 0 and enables Menu for all, not the reverse of
+				// Show, so the two are not mirror images.
+				RewiredUtilities.SetAndCacheMapsEnabled(Rewired.ReInput.players.GetPlayer(0), false, RewiredMapCategory.Default);
+				RewiredUtilities.SetAndCacheMapsEnabled(RewiredUtilities.Players, true, RewiredMapCategory.Menu);
 				Cursor.lockState = _cursorLockMode;
 				Cursor.visible = _cursorVisibility;
 			}

@@ -1,4 +1,3 @@
-using Prinelix.Outlines;
 using Prinelix.Serialization.Json;
 using UnityEngine;
 using UnityEngine.Events;

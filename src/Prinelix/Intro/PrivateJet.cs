@@ -487,12 +487,12 @@ namespace Prinelix.Intro
 
             _sceneContainer.Destroy();
 
-            Game.State = GameState.NewGame;
+            Game.State = GameState.NewGame_Create;
             Fader.Instance.FadeOut(0f);
 
             var mainMenuPresenter = FindObjectOfType<MainMenuPresenter>();
 
-            // Without a MainMenuPresenter, the state is still set to NewGame but no level is
+            // Without a MainMenuPresenter, the state is still set to NewGame_Create but no level is
             // loaded.
             if(mainMenuPresenter == null)
             {

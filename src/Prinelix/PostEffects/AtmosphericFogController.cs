@@ -65,14 +65,14 @@ namespace Prinelix.PostEffects
 		private void OnPreRender()
 		{
 			// With no ocean present, the fog's enabled state is left as it was.
-			if (Ocean.Instance == null)
+			if (Ceto.Ocean.Instance == null)
 			{
 				return;
 			}
 
 			// Level 0 with a max displacement of 2 gives -1.02, so the camera counts as underwater
 			// only below most wave troughs.
-			float waterLevel = Ocean.Instance.level - Ocean.Instance.FindMaxDisplacement(true) * 0.51f;
+			float waterLevel = Ceto.Ocean.Instance.level - Ceto.Ocean.Instance.FindMaxDisplacement(true) * 0.51f;
 			bool underwater = _camera.transform.position.y < waterLevel;
 			
 			_settings.enabled.Override(!underwater);

@@ -68,9 +68,9 @@ namespace Prinelix.PostEffects
                 }
             }
 
-            if (controlUnderwaterMode && Ocean.Instance != null && Ocean.Instance.UnderWater)
+            if (controlUnderwaterMode && Ceto.Ocean.Instance != null && Ceto.Ocean.Instance.UnderWater)
             {
-                var underwater = Ocean.Instance.UnderWater;
+                var underwater = Ceto.Ocean.Instance.UnderWater;
 
                 if (!m_underWaterIsVisible)
                 {
@@ -130,7 +130,7 @@ namespace Prinelix.PostEffects
 
         private bool UnderWaterIsVisible(Camera cam)
         {
-            if (Ocean.Instance == null)
+            if (Ceto.Ocean.Instance == null)
             {
                 return false;
             }
@@ -144,7 +144,7 @@ namespace Prinelix.PostEffects
                 _query.posX = camPos.x;
                 _query.posZ = camPos.z;
                 _query.mode = QUERY_MODE.CLIP_TEST;
-                Ocean.Instance.QueryWaves(_query);
+                Ceto.Ocean.Instance.QueryWaves(_query);
 
                 // A clipped spot counts as having no water there.
                 if (_query.result.isClipped)
@@ -155,7 +155,7 @@ namespace Prinelix.PostEffects
 
             // The water level is raised by the largest wave displacement, so a camera just above a
             // crest still counts; level 0 with displacement 1.5 gives 1.5.
-            float wlIfExpanded = Ocean.Instance.FindMaxDisplacement(true) + Ocean.Instance.level;
+            float wlIfExpanded = Ceto.Ocean.Instance.FindMaxDisplacement(true) + Ceto.Ocean.Instance.level;
 
             if (camPos.y < wlIfExpanded)
             {

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using Prinelix.Events;
-using Options;
 using Sirenix.OdinInspector;
 using UnityEngine;
 
@@ -52,7 +51,7 @@ namespace Prinelix.Rendering
         
         private void EventManager_OptionsApplied(OptionsAppliedEvent e)
         {
-            var billboardDensity = (int) GraphicsSettings.BillboardDensity;
+            var billboardDensity = (int) Options.GraphicsSettings.BillboardDensity;
             // In Career the density value is never below the numeric value of MEDIUM.
             if (Game.Mode == GameMode.Career)
             {
@@ -129,7 +128,7 @@ namespace Prinelix.Rendering
         {
             // At LOW density or in Career, dynamic impostors are replaced by the shared
             // DummyImpostor.
-            if (id == DYNAMIC_ID && (GraphicsSettings.BillboardDensity == Quality_LOW_HIGH.LOW || Game.Mode == GameMode.Career))
+            if (id == DYNAMIC_ID && (Options.GraphicsSettings.BillboardDensity == Quality_BillboardDensity.LOW || Game.Mode == GameMode.Career))
             {
                 return DummyImpostor.Instance;
             }

@@ -8,6 +8,7 @@ using MEC;
 
 using JetBrains.Annotations;
 using Sirenix.OdinInspector;
+using Prinelix.Utilities;
 
 namespace Prinelix.UI
 {

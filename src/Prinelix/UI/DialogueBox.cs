@@ -4,12 +4,12 @@ using UnityEngine.UI;
 
 using Rewired;
 
-using Prinelix.Translation;
 using Prinelix.UI;
 using Prinelix.Utilities;
 
 namespace Prinelix.UI
 {
+    using Player = Rewired.Player;
     /// <summary>
     /// Scene-wide dialogue host. Only the first instance is kept, and its statics track the active
     /// and previous boxes.

@@ -13,6 +13,7 @@ using UnityEngine.UI;
 
 namespace Prinelix.UI
 {
+	using Player = Rewired.Player;
 	/// <summary>
 	/// Modal dialog whose buttons are built from a DialogueButton preset or up to three custom
 	/// labels; every outcome raises one of Accept, Decline or Cancel and then destroys the dialog.

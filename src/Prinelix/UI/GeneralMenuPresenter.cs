@@ -194,7 +194,7 @@ namespace Prinelix.UI
 
             // Language can only be changed from the main menu; elsewhere the button is shown but
             // disabled.
-            _view.LanguageButton.Enabled = Game.State == GameState.MainMenu;
+            _view.LanguageButton.Enabled = Game.State == GameState.None;
         }
 
         private void GeneralMenuApplyButton_Click(object sender)

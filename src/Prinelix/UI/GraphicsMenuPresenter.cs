@@ -206,8 +206,8 @@ namespace Prinelix.UI
             _view.PresetButton.Initialize(presets);
 
             //Window Controls
-            var resolutionData = new[] { new nb<int, int>(Screen.width, Screen.height) }
-                .Union(Screen.resolutions.Select(r => new nb<int, int>(r.width, r.height)))
+            var resolutionData = new[] { new { Width = Screen.width, Height = Screen.height } }
+                .Union(Screen.resolutions.Select(r => new { Width = r.width, Height = r.height }))
                 .Distinct()
                 .OrderBy(res => res.Width)
                 .ThenBy(res => res.Height)
@@ -450,13 +450,13 @@ namespace Prinelix.UI
         }
 
         /// <summary>
-        /// Frame-rate cap and vertical sync are kept exclusive. Any cap other than AUTO resets sync
-        /// to its first entry and locks it. AUTO unlocks it.
+        /// Frame-rate cap and vertical sync are kept exclusive. Any cap other than OFF resets sync
+        /// to its first entry and locks it. OFF unlocks it.
         /// </summary>
         private void CheckFixedFrameRate()
         {
             Quality_FixedFrameRate item = (Quality_FixedFrameRate)_view.FixedFrameRateButton.SelectedIndex;
-            if (item == Quality_FixedFrameRate.AUTO)
+            if (item == Quality_FixedFrameRate.OFF)
             {
                 _view.VerticalSyncButton.Enabled = true;
                 return;

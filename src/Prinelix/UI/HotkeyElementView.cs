@@ -28,10 +28,10 @@ namespace Prinelix.UI
 			_lockedIcon.Enabled = locked;
 		}
 		
-		private void HotkeyData_CraftingTypeValueChanged(Crafting.CraftingType craftingType)
+		private void HotkeyData_CraftingTypeValueChanged(Prinelix.Crafting.CraftingType craftingType)
 		{
 			// CraftingType.Empty means the slot is unbound, so the icon is hidden.
-			_icon.Enabled = craftingType != Crafting.CraftingType.Empty;
+			_icon.Enabled = craftingType != Prinelix.Crafting.CraftingType.Empty;
 			if(_icon.Enabled)
 			{
 				_icon.Sprite = Icons.GetSmallIcon(craftingType.AttributeType, craftingType.InteractiveType);

@@ -3,7 +3,6 @@ using Prinelix.Events;
 using Prinelix.Language;
 using Prinelix.Utilities;
 using MEC;
-using Options;
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -149,8 +148,8 @@ namespace Prinelix.UI
         public void LoadOptions()
         {
             // Item names and their action prompts are shown only under the ITEM_NAMES setting.
-            _showAction = GeneralSettings.HudInformation == Quality_HUDInformation.ITEM_NAMES;
-            _showCursor = GeneralSettings.ShowCrosshair == Quality_OFF_ON.ON;
+            _showAction = Options.GeneralSettings.HudInformation == Quality_HUDInformation.ITEM_NAMES;
+            _showCursor = Options.GeneralSettings.ShowCrosshair == Quality_OFF_ON.ON;
 
 
             Refresh(RefreshUIMode.Refresh);
@@ -249,7 +248,7 @@ namespace Prinelix.UI
         {
             if (_suspended) return;
 
-            var selectable = obj as Crafting.ISelectable;
+            var selectable = obj as ISelectable;
             if (!selectable.IsNullOrDestroyed())
             {
                 // Cancel the fade sequence

@@ -1,5 +1,4 @@
 using UnityEngine;
-using Utility;
 
 namespace Prinelix.UI
 {

@@ -9,5 +9,7 @@ namespace Prinelix.UI
 	public interface IFilledImageViewAdapter : IImageViewAdapter
 	{
 		Single Fill { get; set; }
+
+		void SmoothFill(Single fill, Single speed);
 	}
 }

@@ -11,7 +11,6 @@ using UnityEngine.UI;
 using Prinelix;
 using Prinelix.Language;
 using Prinelix.UI;
-using Prinelix.UserInterface;
 using Prinelix.Utilities.Reflection;
 
 using static Options;
@@ -21,6 +20,7 @@ using Prinelix.Utilities;
 
 namespace Prinelix.UI
 {
+    using Player = Rewired.Player;
     public class InputMenuPresenter : MonoBehaviour, IOptionPanel
     {
         // Assigned player enumeration

@@ -45,7 +45,7 @@ namespace Prinelix.UI
 
             InteractiveObjectClassification classification = Value.GetClassification();
             // Items with no classification show an empty label.
-            if (classification == InteractiveObjectClassification.None)
+            if (classification == InteractiveObjectClassification.NONE)
                 return String.Empty;
 
             // The classification enum's Description attribute holds the label text.

@@ -1,7 +1,6 @@
 using Prinelix.Events;
 using Prinelix.Crafting;
 using Prinelix.PostEffects;
-using Prinelix.Values;
 using System;
 using System.Collections.Generic;
 using UnityEngine;
@@ -48,7 +47,7 @@ namespace Prinelix.UI
 
         public override void CheckInput()
         {
-            if (Input.GetButtonUp((int)global::Rewired.Action.Inventory))
+            if (Input.GetButtonUp(RewiredAction.Inventory_Menu))
             {
                 if (!_menu.Open)
                 {
@@ -77,14 +76,14 @@ namespace Prinelix.UI
 
         public override void CheckInput()
         {
-            if (Input.GetButtonDown((int)global::Rewired.Action.Inventory))
+            if (Input.GetButtonDown(RewiredAction.Inventory_Menu))
             {
                 if (!_menu.Open)
                 {
                     _menu.Show();
                 }
             }
-            else if (!Input.GetButton((int)global::Rewired.Action.Inventory))
+            else if (!Input.GetButton(RewiredAction.Inventory_Menu))
             {
                 if (_menu.Open)
                 {
@@ -114,9 +113,9 @@ namespace Prinelix.UI
         /// <summary>
         /// When set, clicking an item moves it into this storage instead of selecting it.
         /// </summary>
-        public ISlotStorage<Crafting.IPickupable> DestinationStorage { get; set; } // transition storage - this gets set and cleared within the manager
+        public ISlotStorage<IPickupable> DestinationStorage { get; set; } // transition storage - this gets set and cleared within the manager
 
-        public ISlotStorage<Crafting.IPickupable> Storage { get; private set; }
+        public ISlotStorage<IPickupable> Storage { get; private set; }
 
         public bool Open => _open;
         IPlayer INeedPlayerComponent.Player => _player;
@@ -163,11 +162,11 @@ namespace Prinelix.UI
 
             switch (global::Options.InputSettings.ToggleRadialMenus)
             {
-                case global::Options.Value.Toggle:
+                case Quality_OFF_ON.ON:
                     _input = new ToggleRadialMenuInput(this, input);
                     _input.OpenKeyUp += RadialMenuInput_OpenKeyUp;
                     break;
-                case global::Options.Value.Hold:
+                case Quality_OFF_ON.OFF:
                 default:
                     _input = new RockerRadialMenuInput(this, input);
                     _input.OpenKeyUp += RadialMenuInput_OpenKeyUp;
@@ -207,11 +206,11 @@ namespace Prinelix.UI
             _radialPresenter.UpdateSelector();
 
             // The positive and negative sides of the same axis move the selection left and right.
-            if (_player.Input.GetButtonDown((int)global::Rewired.Action.Changeweapon))
+            if (_player.Input.GetButtonDown(RewiredAction.Radial_Menu_Navigation))
             {
                 _radialPresenter.NavigateLeft();
             }
-            else if (_player.Input.GetNegativeButtonDown((int)global::Rewired.Action.Changeweapon))
+            else if (_player.Input.GetNegativeButtonDown(RewiredAction.Radial_Menu_Navigation))
             {
                 _radialPresenter.NavigateRight();
             }
@@ -280,8 +279,8 @@ namespace Prinelix.UI
 
             Storage.Open();
 
-            _player.Input.SetAndCacheMapsEnabled(true, (int)MapCategory.UI); // Enable the inventory controls
-            _player.Input.SetAndCacheMapsEnabled(false, (int)MapCategory.Move); // Disable the movement controls
+            _player.Input.SetAndCacheMapsEnabled(true, RewiredMapCategory.Inventory); // Enable the inventory controls
+            _player.Input.SetAndCacheMapsEnabled(false, RewiredMapCategory.Default); // Disable the movement controls
 
             _player.PlayerCamera.MouseLook.Freeze(true);
             // Clears the main HUD; it is restored when the open key is released.
@@ -303,8 +302,8 @@ namespace Prinelix.UI
             }
 
             // Undo Show's map changes in reverse.
-            _player.Input.SetAndCacheMapsEnabled(false, (int)MapCategory.UI);
-            _player.Input.SetAndCacheMapsEnabled(true, (int)MapCategory.Move);
+            _player.Input.SetAndCacheMapsEnabled(false, RewiredMapCategory.Inventory);
+            _player.Input.SetAndCacheMapsEnabled(true, RewiredMapCategory.Default);
 
             _player.PlayerCamera.MouseLook.Freeze(false);
 

@@ -1,4 +1,3 @@
-using Prinelix.AI;
 using Prinelix.Crafting;
 using Prinelix.Language;
 using Prinelix.Utilities;

@@ -1,12 +1,10 @@
 using Rewired;
-using Prinelix.AI;
 using Prinelix.Crafting;
 using Prinelix.Events;
 using Prinelix.Language;
 using Prinelix.PostEffects;
 using Prinelix.Utilities;
 using System.Collections.Generic;
-using Prinelix.Values;
 
 namespace Prinelix.UI
 {

@@ -1,6 +1,5 @@
 using Prinelix.Language;
 using Prinelix.Utilities;
-using RewiredConsts;
 using UnityEngine;
 using UnityEngine.UI;
 namespace Prinelix.UI

@@ -104,7 +104,7 @@ namespace Prinelix.UI
             _loadingScreenPresenter.Hide();
 
             // Just restart into the cartographer menu if that's where we were
-            if (Game.PreviousState == GameState.Editing)
+            if (Game.PreviousState == GameState.MapEditor)
             {
                 Fader.Instance.ResetFade(FadeMode.Solid, FadeDirection.Out);
                 CartographerButton_Click(null);
@@ -135,7 +135,7 @@ namespace Prinelix.UI
         IEnumerator<float> LoadWorld()
         {
             var saveFileExists = SaveManager.ValidateSaveFile(GameMode.SinglePlayer) ||
-                SaveManager.ValidateSaveFile(GameMode.Cooperative);
+                SaveManager.ValidateSaveFile(GameMode.Coop);
             var worldExists = World.CheckWorldSeedFileExists();
 
             LoadingResult loadResult;
@@ -389,7 +389,7 @@ namespace Prinelix.UI
                 var stats = AccountUsers.Get().GetUserStats().SessionStats;
                 UpdateUserStats(stats);
             }
-            else if (Game.State == GameState.Forever || Game.State == GameState.Coop)
+            else if (Game.State == GameState.NewGame_Create || Game.State == GameState.LoadGame)
             {
                 // In game, the stats shown are the live day count and session length, floored to
                 // whole seconds.
@@ -455,7 +455,7 @@ namespace Prinelix.UI
             if (isValidSavefile) _view.ContinueButton.Show();
             else _view.ContinueButton.Hide();
 
-            var isValidCoopSavefile = SaveManager.ValidateSaveFile(GameMode.Cooperative);
+            var isValidCoopSavefile = SaveManager.ValidateSaveFile(GameMode.Coop);
             if (isValidCoopSavefile)
             {
                 _view.ContinueCoopButton.Show();
@@ -485,7 +485,7 @@ namespace Prinelix.UI
         void RewiredPlayer_EscapeButtonDown(InputActionEventData eventData)
         {
             // Ignore input if main menu should not be opened
-            if (_suspend || _childPanelOpen || Game.State == GameState.None || Game.State == GameState.Starting || LevelLoader.IsLoading())
+            if (_suspend || _childPanelOpen || Game.State == GameState.None || Game.State == GameState.NewGame_Showcase || LevelLoader.IsLoading())
             {
                 return;
             }
@@ -531,7 +531,7 @@ namespace Prinelix.UI
         {
             // Starting a new game may replace an existing save. When a save of either mode passes
             // the version check, the player must confirm first.
-            var isValidSingleplayerFile = SaveManager.CheckSaveFileVersion(GameMode.SinglePlayer) || SaveManager.CheckSaveFileVersion(GameMode.Cooperative);
+            var isValidSingleplayerFile = SaveManager.CheckSaveFileVersion(GameMode.SinglePlayer) || SaveManager.CheckSaveFileVersion(GameMode.Coop);
             if (isValidSingleplayerFile)
             {
                 var dialogue = DialogueBox.Show(_currentPlayerInput, "MAIN_MENU_DB_NEW_GAME_TITLE", "MAIN_MENU_DB_NEW_GAME_DESC", DialogueButton.YesNo, DialogueIcon.None, DialogueType.Base);
@@ -545,7 +545,7 @@ namespace Prinelix.UI
 
         void ContinueButton_Click(object sender)
         {
-            StartGame(1, GameState.Coop, 3);
+            StartGame(1, GameState.LoadGame, 3);
         }
 
         void ContinueCoopButton_Click(object sender)
@@ -558,7 +558,7 @@ namespace Prinelix.UI
                 return;
             }
 
-            StartGame(2, GameState.Coop, 3);
+            StartGame(2, GameState.LoadGame, 3);
         }
 
         void CartographerButton_Click(object sender)
@@ -642,21 +642,21 @@ namespace Prinelix.UI
 
             // Determine game parameters
             int players = 1;
-            GameState state = GameState.Starting;
+            GameState state = GameState.NewGame_Showcase;
             int scene = 2;
             if (settings.Mode == NewGameMode.Cooperative)
             {
                 players = 2;
-                state = GameState.Forever;
+                state = GameState.NewGame_Create;
                 scene = 3;
             }
 
             Options.CustomSettings = new CustomSettings(settings);
 
-            // Original worlds start at once. A random world starts at once only if one was already
+            // Existing worlds start at once. A random world starts at once only if one was already
             // generated this session; otherwise the randomize dialogue runs first and starts the
             // game from its callback. Any other world mode starts nothing here.
-            if (settings.World == NewGameWorldMode.Original || 
+            if (settings.World == NewGameWorldMode.Existing || 
                 settings.World == NewGameWorldMode.Random && NEW_RANDOM_WORLD_CREATED)
             {
                 StartGame(players, state, scene);
@@ -677,8 +677,8 @@ namespace Prinelix.UI
             Game.State = state;
 
             // The custom fade uses the background image last given to the fader. It is chosen only
-            // for the Coop state, and only when a 1p background file was found.
-            var mode = state == GameState.Coop && _customBgd ? FadeMode.Custom : FadeMode.Solid;
+            // for the LoadGame state, and only when a 1p background file was found.
+            var mode = state == GameState.LoadGame && _customBgd ? FadeMode.Custom : FadeMode.Solid;
 
             Fader.Instance.FadeOut(3, mode, () => {            
                 LoadLevel(scene, LoadSceneMode.Additive);

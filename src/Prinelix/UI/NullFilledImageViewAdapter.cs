@@ -11,5 +11,6 @@ namespace Prinelix.UI
 		public Sprite Sprite { get; set; }
 		
 		public float Fill { get; set; }
+		public void SmoothFill(float fill, float speed) { }
 	}
 }

@@ -153,16 +153,16 @@ namespace Prinelix.UI
         {
             // Both MenuBack and Cancel route to the same handler, so either action closes the
             // menu.
-            _currentPlayerInput.AddInputEventDelegate(Rewired_BackButtonPressed, Rewired.UpdateLoopType.Update, Rewired.InputActionEventType.ButtonJustPressed, (int)SpecialActionNames.MenuBack);
-            _currentPlayerInput.AddInputEventDelegate(Rewired_BackButtonPressed, Rewired.UpdateLoopType.Update, Rewired.InputActionEventType.ButtonJustPressed, (int)SpecialActionNames.Cancel);
+            _currentPlayerInput.AddInputEventDelegate(Rewired_BackButtonPressed, Rewired.UpdateLoopType.Update, Rewired.InputActionEventType.ButtonJustPressed, RewiredAction.UI_Escape);
+            _currentPlayerInput.AddInputEventDelegate(Rewired_BackButtonPressed, Rewired.UpdateLoopType.Update, Rewired.InputActionEventType.ButtonJustPressed, RewiredAction.UI_Cancel);
         }
 
         private void UnsubscribeFromInputEvents()
         {
             // Null-conditional because Hide can run from the parent's HideView before Show ever
             // set a player.
-            _currentPlayerInput?.RemoveInputEventDelegate(Rewired_BackButtonPressed, Rewired.UpdateLoopType.Update, Rewired.InputActionEventType.ButtonJustPressed, (int)SpecialActionNames.MenuBack);
-            _currentPlayerInput?.RemoveInputEventDelegate(Rewired_BackButtonPressed, Rewired.UpdateLoopType.Update, Rewired.InputActionEventType.ButtonJustPressed, (int)SpecialActionNames.Cancel);
+            _currentPlayerInput?.RemoveInputEventDelegate(Rewired_BackButtonPressed, Rewired.UpdateLoopType.Update, Rewired.InputActionEventType.ButtonJustPressed, RewiredAction.UI_Escape);
+            _currentPlayerInput?.RemoveInputEventDelegate(Rewired_BackButtonPressed, Rewired.UpdateLoopType.Update, Rewired.InputActionEventType.ButtonJustPressed, RewiredAction.UI_Cancel);
         }
 
         public void Save()

@@ -1,4 +1,3 @@
-using Prinelix.Lean;
 using UnityEngine;
 
 namespace Prinelix.UI

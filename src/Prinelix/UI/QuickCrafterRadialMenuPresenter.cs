@@ -1,5 +1,4 @@
 using Prinelix.PostEffects;
-using Prinelix.Utilities.Time;
 
 namespace Prinelix.UI
 {
@@ -58,7 +57,7 @@ namespace Prinelix.UI
             {
                 // Runs after base layout so every active element is marked against the current
                 // PreviousComboName.
-                item.ElementType = item.SelectedValue.Value.Name == PreviousComboName ? QuickCrafterRadialElementType.Repeat : QuickCrafterRadialElementType.Standard;
+                item.ElementType = item.SelectedValue.Value.Name == PreviousComboName ? QuickCrafterRadialElementType.Repeat : QuickCrafterRadialElementType.Base;
             }
         }
     }

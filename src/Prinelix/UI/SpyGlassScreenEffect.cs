@@ -27,7 +27,7 @@ namespace Prinelix.UI
 
             // Uses the null controller when the camera lacks MainMenuEffectsController, so the
             // calls below need no null checks.
-            _menuEffects = _player.PlayerCamera.Camera.GetComponent<MainMenuEffectsController>() ?? NullObject<NullMenuEffectsController>.Instance;
+            _menuEffects = (IMenuEffectsController)_player.PlayerCamera.Camera.GetComponent<MainMenuEffectsController>() ?? NullObject<NullMenuEffectsController>.Instance;
         }
 
         private void Start()

@@ -8,6 +8,7 @@ using CraftingRaycaster = Prinelix.Crafting.Raycaster;
 
 namespace Prinelix.UI
 {
+    using Player = Rewired.Player;
     /// <summary>
     /// Radial menu over the storage the player is aimed at. Opening and closing are separate: Hide
     /// restores input and camera, while the storage itself is only closed by RadialMenuReset when
@@ -58,7 +59,7 @@ namespace Prinelix.UI
             _player = player;
             _raycaster = _player.GameInput.Raycaster;
             _gameAction.PlayerActionRequiredDescription = "PLAYER_ACTION_PRESS";
-            _gameAction.ElementRequiredId = (int)PrinelixPlayerActionType.Inventory;
+            _gameAction.ElementRequiredId = RewiredAction.Inventory_Menu;
             _gameAction.ResultingActionDescription = "ITEM_INTERACTION_DESCRIPTION_OPEN";
             _gameActions.Add(_gameAction);
             InitializeInput(_player.Input);
@@ -84,7 +85,7 @@ namespace Prinelix.UI
 
             switch (Options.InputSettings.ToggleRadialMenus)
             {
-                case ToggleRadialMenusOption.Toggle: { _input = new ToggleRadialMenuInput(this, input); } break;
+                case Quality_OFF_ON.ON: { _input = new ToggleRadialMenuInput(this, input); } break;
                 default: { _input = new RockerRadialMenuInput(this, input); } break;
             }
             _input.OpenKeyUp += RadialMenuInput_OpenKeyUp;
@@ -111,14 +112,14 @@ namespace Prinelix.UI
             _radialPresenter.UpdateSelector();
 
             // Only one direction per frame; the positive press wins if both are down.
-            if (_player.Input.GetButtonDown((int)PrinelixPlayerActionType.RotateInventory))
+            if (_player.Input.GetButtonDown(RewiredAction.Radial_Menu_Navigation))
             {
                 _radialPresenter.NavigateLeft();
             }
             // we want holding to rotate within the same item, so negative button may conflict with this
             // but single pressing the negative should go to the next item rather than further down the list
             // so we support that for that secondary usage
-            else if (_player.Input.GetNegativeButtonDown((int)PrinelixPlayerActionType.RotateInventory))
+            else if (_player.Input.GetNegativeButtonDown(RewiredAction.Radial_Menu_Navigation))
             {
                 _radialPresenter.NavigateRight();
             }
@@ -227,8 +228,8 @@ namespace Prinelix.UI
             // The storage is opened before the menu is built; RadialMenuReset is what closes it
             // again.
             _storage.Open();
-            _player.Input.SetAndCacheMapsEnabled(true, (int)PrinelixPlayerActionType.StorageMenuInputMap);
-            _player.Input.SetAndCacheMapsEnabled(false, (int)PrinelixPlayerActionType.MovementMap);
+            _player.Input.SetAndCacheMapsEnabled(true, RewiredMapCategory.Inventory);
+            _player.Input.SetAndCacheMapsEnabled(false, RewiredMapCategory.Default);
             // we want to lock the camera down while we are in the radial menu
             _player.PlayerCamera.MouseLook.Freeze(true);
             // hide the reg ui
@@ -253,10 +254,10 @@ namespace Prinelix.UI
             }
 
             // reset some of the stuff we changed when showing the inventory
-            _player.Input.SetAndCacheMapsEnabled(false, (int)PrinelixPlayerActionType.StorageMenuInputMap);
+            _player.Input.SetAndCacheMapsEnabled(false, RewiredMapCategory.Inventory);
             // Mirrors Show in reverse, but leaves the storage open and the player UI cleared;
             // those are undone by RadialMenuReset.
-            _player.Input.SetAndCacheMapsEnabled(true, (int)PrinelixPlayerActionType.MovementMap);
+            _player.Input.SetAndCacheMapsEnabled(true, RewiredMapCategory.Default);
             _player.PlayerCamera.MouseLook.Freeze(false);
             _radialPresenter.Hide();
             _open = false;

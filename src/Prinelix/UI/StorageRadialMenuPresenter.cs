@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using Prinelix.Language;
-using Prinelix.Language.Text;
 using Prinelix.PostEffects;
 using Prinelix.Utilities;
 using UnityEngine;

@@ -291,7 +291,7 @@ namespace Prinelix.UI
         {
             // Clears the previous labels first so repeated calls do not stack duplicates. An empty
             // list leaves the container empty.
-            BravaNia.DestroyAllChildren(_statusLabelsContainer);
+            BravaNia.DestroyAllChildren(_statusLabelsContainer.Transform);
 
             foreach (string label in labels)
             {

@@ -89,6 +89,7 @@ namespace Prinelix.UI
         {
             TMPOptionCategoryHeader header = Instantiate(_optionCategoryHeaderPrefab);
             header.transform.SetParent(panel.GetCategoriesContainer(), false);
+            _optionCategoryHeaders.Add(header);
 
             return header;
         }

@@ -39,7 +39,7 @@ namespace Prinelix.UI
 
         private IEnumerator<float> Vomit_Sequence(float vomitTime)
         {
-            AudioManager.GetAudioPlayer().Play3D(_player.Gender == Gender.MALE ? _clips : _clipsFemale, transform.position, AudioMixerChannel.FX, AudioRollOffDistance.Near, AudioPlayMode.Single);
+            AudioManager.GetAudioPlayer().Play3D(_player.Gender == PlayerGender.Male ? _clips : _clipsFemale, transform.position, AudioMixerChannel.FX, AudioRollOffDistance.Near, AudioPlayMode.Single);
             _view.time = 0;
             _view.Play(true);
             yield return Timing.WaitForSeconds(vomitTime);

@@ -8,7 +8,7 @@ namespace Prinelix.Utilities
 		/// Get the value squared.
 		/// </summary>
 		/// <param name="value">Value to get.</param>
-		public static float Sqr(float value)
+		public static float Sqr(this float value)
 		{
 			return value * value;
 		}
@@ -24,7 +24,7 @@ namespace Prinelix.Utilities
 		/// <param name="min">   The minimum.</param>
 		/// <param name="max">   The maximum.</param>
 		/// <returns>   The wrapped value.</returns>
-		public static int IntWrap(int value, int min, int max)
+		public static int IntWrap(this int value, int min, int max)
 		{
 			// Not modular: anything below min jumps to max, e.g. IntWrap(-3, 0, 4) gives 4.
 			if (value < min)

@@ -103,4 +103,9 @@ namespace Sirenix.OdinInspector
             MethodName = methodName;
         }
     }
+
+    /// <summary>Draws a type's members inline instead of in a foldout.</summary>
+    public class InlinePropertyAttribute : Attribute
+    {
+    }
 }

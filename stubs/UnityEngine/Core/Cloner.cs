@@ -299,7 +299,8 @@ namespace UnityEngine
             }
             catch (MissingMethodException)
             {
-                return Skip;
+                // Like Unity's serializer: a class without a parameterless constructor is made uninitialized.
+                instance = System.Runtime.CompilerServices.RuntimeHelpers.GetUninitializedObject(value.GetType());
             }
             CopyFields(value, instance, value.GetType(), map, depth + 1);
             return instance;

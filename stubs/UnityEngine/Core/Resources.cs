@@ -46,6 +46,32 @@ namespace UnityEngine
             return loaded;
         }
 
+        /// <summary>The assets of a folder under Resources (text files only), by file name.</summary>
+        public static T[] LoadAll<T>(string path) where T : Object
+        {
+            List<T> assets = new List<T>();
+            string directory = Path.Combine(AppContext.BaseDirectory, "Resources", path.Replace('/', Path.DirectorySeparatorChar));
+            if (!Directory.Exists(directory))
+            {
+                return assets.ToArray();
+            }
+            string[] files = Directory.GetFiles(directory);
+            Array.Sort(files, StringComparer.Ordinal);
+            foreach (string file in files)
+            {
+                if (file.EndsWith(".meta", StringComparison.OrdinalIgnoreCase))
+                {
+                    continue;
+                }
+                T asset = Load(path + "/" + Path.GetFileNameWithoutExtension(file), typeof(T)) as T;
+                if (asset != null)
+                {
+                    assets.Add(asset);
+                }
+            }
+            return assets.ToArray();
+        }
+
         private static Object LoadUncached(string path, Type type)
         {
             string assetName = Path.GetFileName(path);

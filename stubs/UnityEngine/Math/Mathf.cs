@@ -23,6 +23,7 @@ namespace UnityEngine
         public static float Abs(float f) { return Math.Abs(f); }
         public static int Abs(int value) { return Math.Abs(value); }
         public static float Pow(float f, float p) { return MathF.Pow(f, p); }
+        public static float Log10(float f) { return MathF.Log10(f); }
 
         public static float Min(float a, float b) { return a < b ? a : b; }
         public static int Min(int a, int b) { return a < b ? a : b; }

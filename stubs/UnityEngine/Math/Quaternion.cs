@@ -239,6 +239,17 @@ namespace UnityEngine
             return Normalize(new Quaternion(a.x * wa + b.x * wb, a.y * wa + b.y * wb, a.z * wa + b.z * wb, a.w * wa + b.w * wb));
         }
 
+        /// <summary>Turns from toward to by at most maxDegreesDelta degrees.</summary>
+        public static Quaternion RotateTowards(Quaternion from, Quaternion to, float maxDegreesDelta)
+        {
+            float angle = Angle(from, to);
+            if (angle == 0f)
+            {
+                return to;
+            }
+            return SlerpUnclamped(from, to, Mathf.Min(1f, maxDegreesDelta / angle));
+        }
+
         /// <summary>Normalized linear interpolation along the shorter arc (Unity's Quaternion.Lerp).</summary>
         public static Quaternion Lerp(Quaternion a, Quaternion b, float t)
         {

@@ -73,6 +73,13 @@ namespace UnityEngine
         public static Vector2 Min(Vector2 a, Vector2 b) { return new Vector2(MathF.Min(a.x, b.x), MathF.Min(a.y, b.y)); }
         public static Vector2 Max(Vector2 a, Vector2 b) { return new Vector2(MathF.Max(a.x, b.x), MathF.Max(a.y, b.y)); }
 
+        /// <summary>The vector shortened to maxLength when it is longer.</summary>
+        public static Vector2 ClampMagnitude(Vector2 vector, float maxLength)
+        {
+            float mag = vector.magnitude;
+            return mag > maxLength ? vector / mag * maxLength : vector;
+        }
+
         public static Vector2 Lerp(Vector2 a, Vector2 b, float t)
         {
             t = Mathf.Clamp01(t);

@@ -73,8 +73,8 @@ namespace Prinelix.Developer.UI
             _view.Show();
 			// Show and Hide swap the same two map categories in opposite directions, so they must
 			// stay paired.
-			RewiredUtilities.SetAndCacheMapsEnabled(RewiredUtilities.Players, false, (int)RewiredMapCategories.CONSOLE);
-			RewiredUtilities.SetAndCacheMapsEnabled(Rewired.ReInput.players.GetPlayer(0), true, (int)RewiredMapCategories.MENU);
+			RewiredUtilities.SetAndCacheMapsEnabled(RewiredUtilities.Players, false, RewiredMapCategory.Default);
+			RewiredUtilities.SetAndCacheMapsEnabled(Rewired.ReInput.players.GetPlayer(0), true, RewiredMapCategory.Menu);
             // The placeholder is real input text, so submitting it unchanged runs it as a command.
             _view.InputField.Text = TEXT_DEFAULT;
             _view.InputField.Select();
@@ -85,8 +85,8 @@ namespace Prinelix.Developer.UI
             if (_view.Visible)
             {
                 _view.Hide();
-				RewiredUtilities.SetAndCacheMapsEnabled(Rewired.ReInput.players.GetPlayer(0), false, (int)RewiredMapCategories.MENU);
-                RewiredUtilities.SetAndCacheMapsEnabled(RewiredUtilities.Players, true, (int)RewiredMapCategories.CONSOLE);
+				RewiredUtilities.SetAndCacheMapsEnabled(Rewired.ReInput.players.GetPlayer(0), false, RewiredMapCategory.Menu);
+                RewiredUtilities.SetAndCacheMapsEnabled(RewiredUtilities.Players, true, RewiredMapCategory.Default);
             }
         }
 

@@ -1,8 +1,6 @@
 using UnityEngine;
 
 using Prinelix.UI;
-using Prinelix.UI.UGUI;
-using Prinelix.UI.Localization.UGUI;
 
 namespace Prinelix.Developer.UI
 {

@@ -1,7 +1,6 @@
 using UnityEngine;
 
 using Prinelix.UI;
-using Prinelix.UI.UGUI;
 
 namespace Prinelix.Developer.UI
 {

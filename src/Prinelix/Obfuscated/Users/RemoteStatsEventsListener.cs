@@ -129,9 +129,9 @@ namespace Prinelix.Obfuscated.Users
         {
             var stats = Obfuscated.Users.AccountUsers.Get().GetUserStats();
 
-            // Days and play time are read only during a running or paused session; otherwise the
+            // Days and play time are read only while a new or loaded game is played; otherwise the
             // stored values are saved unchanged.
-            if (Game.State == GameState.InPlay || Game.State == GameState.Paused)
+            if (Game.State == GameState.NewGame_Create || Game.State == GameState.LoadGame)
             {
                 stats.SessionStats.DaysSurvived = GameCalendar.Instance.DaysElapsed;
                 // Truncated to a whole number: 125.9 becomes 125.

@@ -68,6 +68,14 @@ namespace Prinelix.Serialization.Json
 			return _type == Type.NULL;
 		}
 
+		/// <summary>
+		/// True when there is a value object at all (a field that was found), even a JSON null.
+		/// </summary>
+		public static implicit operator bool(JObject obj)
+		{
+			return obj != null;
+		}
+
 		public static JObject CreateString(string value)
 		{
 			var obj = new JObject();

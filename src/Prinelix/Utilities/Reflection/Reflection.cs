@@ -38,7 +38,7 @@ namespace Prinelix.Utilities.Reflection
 		{
 			string enumeratorString = enumerator.ToString();
 			// GetNames orders by underlying value, so the result is a position, e.g.
-			// TrackType.Helicopter gives 3; -1 when no name matches.
+			// TrackType.Intro gives 3; -1 when no name matches.
 			string[] names = Enum.GetNames(enumerator.GetType());
 
 			for (int i = 0; i < names.Length; i++)

@@ -6,7 +6,7 @@ namespace Prinelix.Utilities.UGUI
 	public static class UGUITools
 	{
 		/// <summary> Format the string with a color </summary>
-		public static string FormatColor( string text, string color )
+		public static string FormatColor( this string text, string color )
 			=> string.Format( "<color=#{0}>{1}</color>", color, text );
 	}
 }

@@ -13,6 +13,7 @@ namespace UnityEngine
         private float _time;
         private float _sampledAt;
         private MinMaxCurve _rateOverTime = new MinMaxCurve(10f);
+        private MinMaxCurve _rateOverDistance = new MinMaxCurve(0f);
         private bool _emissionEnabled = true;
 
         /// <summary>Whether the system is playing (not paused, not stopped).</summary>
@@ -124,6 +125,13 @@ namespace UnityEngine
             {
                 get { return _system._rateOverTime; }
                 set { _system._rateOverTime = value; }
+            }
+
+            /// <summary>Particles emitted per unit moved.</summary>
+            public MinMaxCurve rateOverDistance
+            {
+                get { return _system._rateOverDistance; }
+                set { _system._rateOverDistance = value; }
             }
         }
 

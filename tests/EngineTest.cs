@@ -1,0 +1,38 @@
+using System;
+using System.IO;
+using UnityEngine;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+namespace Prinelix.Tests
+{
+	/// <summary>
+	/// Base of the tests that run the game's code on the engine stand-in: every test starts with a
+	/// reset engine, reset input and an empty data folder of its own.
+	/// </summary>
+	public abstract class EngineTest : IDisposable
+	{
+		private static readonly string _dataRoot = Path.Combine(Path.GetTempPath(), "prinelix-tests-" + Environment.ProcessId);
+
+		protected EngineTest()
+		{
+			if (Directory.Exists(_dataRoot))
+			{
+				Directory.Delete(_dataRoot, true);
+			}
+			Directory.CreateDirectory(_dataRoot);
+			Environment.SetEnvironmentVariable("PRINELIX_PERSISTENT_DATA_PATH", _dataRoot);
+			Engine.Reset();
+			Rewired.ReInput.StandIn.Reset();
+			PlayerPrefs.DeleteAll();
+		}
+
+		protected string DataPath { get { return _dataRoot; } }
+
+		public virtual void Dispose()
+		{
+			Engine.Reset();
+		}
+	}
+}
