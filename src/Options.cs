@@ -179,7 +179,7 @@ public static class Options {
     /// False when a section's data cannot be read, such as a required key that is missing; the
     /// values read before the failure stay set.
     /// </summary>
-    private static bool TryLoad(ISaveable settings, JObject data) {
+    public static bool TryLoad(this ISaveable settings, JObject data) {
         try {
             settings.Load(data);
             return true;

@@ -782,7 +782,7 @@ public class Piscus_Creature : StateMachine<Piscus_Creature>, IPlayerProximityHa
 			_playerFreezed = true;
 			if (_currentTarget.Movement)
 			{
-				_currentTarget.Movement.IsBusy += 1;
+				_currentTarget.Movement.IsBusy++;
 				_currentTarget.PlayerCamera.MouseLook.enabled = false;
 			}
 		}
@@ -791,7 +791,7 @@ public class Piscus_Creature : StateMachine<Piscus_Creature>, IPlayerProximityHa
 			_playerFreezed = false;
 			if (_currentTarget.Movement)
 			{
-				_currentTarget.Movement.IsBusy -= 1;
+				_currentTarget.Movement.IsBusy--;
 				_currentTarget.PlayerCamera.MouseLook.enabled = true;
 			}
 		}

@@ -118,6 +118,17 @@ public static class RewiredUtilities
         }
     }
 
+    /// <summary>
+    /// Sets and caches every map category at once.
+    /// </summary>
+    public static void SetAndCacheMapsEnabled(this IEnumerable<Player> inputs, bool state)
+    {
+        foreach (InputMapCategory category in ReInput.mapping.MapCategories)
+        {
+            inputs.SetAndCacheMapsEnabled(state, category.id);
+        }
+    }
+
     public static void SetAndCacheMapsEnabled(this Player input, bool state, int mapCategoryId)
     {
         // set device default state
@@ -204,7 +215,7 @@ public static class RewiredUtilities
         return state;
     }
 
-    public static bool IsActionEnabled(int playerId, int actionId)
+    public static bool IsActionEnabled(this int playerId, int actionId)
     {
         Player player = ReInput.players.GetPlayer(playerId);
         // True if any controller of the player has a map with this action.

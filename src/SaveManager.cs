@@ -220,7 +220,15 @@ public static class SaveManager
 		using (System.IO.StreamReader reader = new System.IO.StreamReader(fs))
 		{
 			var text = reader.ReadToEnd();
-			rootData = new JObject(text);
+			try
+			{
+				rootData = new JObject(text);
+			}
+			catch (JSerializerException e)
+			{
+				Debug.LogError("SaveManager::LoadSaveFile:: Error loading save file. Data was damaged.\n" + e.Message);
+				return null;
+			}
 		}
 
 		// Deserializing

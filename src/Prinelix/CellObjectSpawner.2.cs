@@ -541,7 +541,7 @@ namespace Prinelix
                     // The object subscribes before loading. If loading fails it is unsubscribed
                     // and destroyed, and is never added to the cell.
                     cellObject.Subscribe(cell);
-                    if (cellObject.Load(cellObjectData))
+                    if (cellObject.TryLoad(cellObjectData))
                     {
                         cell.Objects.Add(cellObject);
                     }

@@ -80,13 +80,13 @@ namespace Prinelix
 
             curSpeed = nrmFlySpeed;
 
-            if (_player.Input.GetButton(GameInput.Dev_SpeedUp) == true)
+            if (_player.Input.GetButton(RewiredAction.Sprint) == true)
             {
                 curSpeed = maxFlySpeed;
             }
 
             // SlowDown is checked after SpeedUp, so it wins when both are held.
-            if (_player.Input.GetButton(GameInput.Dev_SlowDown))
+            if (_player.Input.GetButton(RewiredAction.Crouch))
             {
                 curSpeed = minFlySpeed;
             }

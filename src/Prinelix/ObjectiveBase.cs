@@ -42,6 +42,15 @@ namespace Prinelix
         }
 
         /// <summary>
+        /// Ids of objectives that no tutorial completer finishes.
+        /// </summary>
+        public static class ObjectiveType
+        {
+            /// <summary>Stays in the checklist; inspector ids are positive, so none matches it.</summary>
+            public const int StickyObjective = -1;
+        }
+
+        /// <summary>
         /// Inspector highlight: an id of 0 shows red.
         /// </summary>
         private Color GetColor() { return _id == 0 ? Color.red : Color.white; }

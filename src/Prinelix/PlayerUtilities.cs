@@ -18,7 +18,7 @@ namespace Prinelix
             return player.Id;
         }
 
-        public static IPlayer GetPlayerFromId(int id)
+        public static IPlayer GetPlayerFromId(this int id)
         {
             return PlayerRegistry.AllPlayers.FirstOrDefault_NonAlloc(IdMatches, id);
         }

@@ -258,8 +258,8 @@ namespace Prinelix
         {
             _normalizedTime = _tick / GAME_DAY_DURATION;
             // _seconds first holds the total for the day, then the remainder. Tick 1230 gives
-            // 44280 s, which is 12:18:00.
-            _seconds = Mathf.RoundToInt(_normalizedTime * SECONDS_IN_ONE_DAY);
+            // 44280 s, which is 12:18:00; a tick that rounds up to a whole day reads 00:00:00.
+            _seconds = Mathf.RoundToInt(_normalizedTime * SECONDS_IN_ONE_DAY) % SECONDS_IN_ONE_DAY;
             Hours = (int)(_seconds / SECONDS_IN_ONE_HOUR);
             _minutes = (int)(_seconds % SECONDS_IN_ONE_HOUR / MINUTES_IN_ONE_HOUR);
             _seconds = (int)((_seconds % SECONDS_IN_ONE_HOUR) % MINUTES_IN_ONE_HOUR);

@@ -93,15 +93,15 @@ namespace Prinelix {
         }
 
         private void GetCurrentStateMethods() {
-            DoUpdate = GetDelegate("Update", DoNothing);
-            DoLateUpdate = GetDelegate("LateUpdate", DoNothing);
-            DoFixedUpdate = GetDelegate("FixedUpdate", DoNothing);
-            DoOnTriggerEnter = GetDelegate("OnTriggerEnter", DoNothingCollider);
-            DoOnTriggerExit = GetDelegate("OnTriggerExit", DoNothingCollider);
-            DoOnCollisionEnter = GetDelegate("OnCollisionEnter", DoNothingCollision);
-            DoOnCollisionExit = GetDelegate("OnCollisionExit", DoNothingCollision);
-            EnterState = GetDelegate("EnterState", DoNothingCoroutine);
-            ExitState = GetDelegate("ExitState", DoNothingCoroutine);
+            DoUpdate = GetDelegate<Action>("Update", DoNothing);
+            DoLateUpdate = GetDelegate<Action>("LateUpdate", DoNothing);
+            DoFixedUpdate = GetDelegate<Action>("FixedUpdate", DoNothing);
+            DoOnTriggerEnter = GetDelegate<Action<Collider>>("OnTriggerEnter", DoNothingCollider);
+            DoOnTriggerExit = GetDelegate<Action<Collider>>("OnTriggerExit", DoNothingCollider);
+            DoOnCollisionEnter = GetDelegate<Action<Collision>>("OnCollisionEnter", DoNothingCollision);
+            DoOnCollisionExit = GetDelegate<Action<Collision>>("OnCollisionExit", DoNothingCollision);
+            EnterState = GetDelegate<Func<IEnumerator>>("EnterState", DoNothingCoroutine);
+            ExitState = GetDelegate<Func<IEnumerator>>("ExitState", DoNothingCoroutine);
         }
 
         private TDelegate GetDelegate<TDelegate>(string mth, TDelegate def) where TDelegate : class {

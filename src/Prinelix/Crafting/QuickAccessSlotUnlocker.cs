@@ -40,7 +40,7 @@ namespace Prinelix.Crafting
         {
             // The event is raised before the optional combination unlock and before the object is
             // destroyed; the item exists only to perform this unlock.
-            EventManager.RaiseEvent(new Prinelix.Events.QuickAccessSlotUnlockedEvent(CreatorId, _toolbeltLevel));
+            EventManager.RaiseEvent(new QuickAccessSlotUnlockedEvent(CreatorId, _toolbeltLevel));
 
             if (!string.IsNullOrEmpty(_nextCombinationName))
             {

@@ -143,7 +143,7 @@ namespace Prinelix.Intro
 
             // Skipping only works once WakeUp has set _canSkipIntro, 4 seconds after the scene
             // starts.
-            if (_player.Input.GetButtonShortPress(RewiredConsts.Action.IntroCutscene_Skip))
+            if (_player.Input.GetButtonShortPress(RewiredAction.UI_Escape))
             {
                 if (_canSkipIntro)
                 {

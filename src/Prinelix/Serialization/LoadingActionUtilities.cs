@@ -10,7 +10,7 @@ namespace Prinelix.Serialization
         /// Runs an action with any exception logged rather than passed up, so one failing action
         /// can't stop the caller's loop; a null action is logged and skipped.
         /// </summary>
-        public static void ExecuteDeferredAction(Action action)
+        public static void ExecuteDeferredAction(this Action action)
         {
             if (action == null)
             {

@@ -66,6 +66,8 @@ namespace Prinelix.Serialization
 			var prefabToInstantiate = GetPrefab(id);
 			if (prefabToInstantiate != null)
 			{
+				// The copy carries the id it was made from, which SavePrefabToJObject requires.
+				prefabToInstantiate.PrefabId = id;
 				return UnityEngine.Object.Instantiate(prefabToInstantiate, parent);
 			}
 

@@ -337,12 +337,12 @@ namespace Prinelix.UI
             _suspended = suspend;
             // Suspending clears the HUD; resuming re-selects whatever the raycaster currently
             // hits.
-            Refresh(_suspended ? RefreshUIMode.Reset : RefreshUIMode.Refresh);
+            Refresh(_suspended ? RefreshUIMode.Clear : RefreshUIMode.Refresh);
         }
 
         public void Refresh(RefreshUIMode mode)
         {
-            if (mode == RefreshUIMode.Reset)
+            if (mode == RefreshUIMode.Clear)
             {
                 Reset();
             }

@@ -1,8 +1,8 @@
 namespace Prinelix.UI {
 
     /// <summary>
-    /// Declared in rising order, so Immediate (2) compares greater than Low (0).
+    /// Declared in rising order, so Immediate (3) compares greater than Low (1); None is no priority.
     /// </summary>
-    public enum NotificationPriority { Low, Normal, Immediate }
+    public enum NotificationPriority { None, Low, Normal, Immediate }
 
 }

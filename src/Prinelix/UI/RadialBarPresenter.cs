@@ -147,12 +147,12 @@ namespace Prinelix.UI
         {
             _suspended = suspend;
             // Resuming re-runs the enter logic on the current raycast target.
-            Refresh(_suspended ? RefreshUIMode.Reset : RefreshUIMode.Refresh);
+            Refresh(_suspended ? RefreshUIMode.Clear : RefreshUIMode.Refresh);
         }
 
         public void Refresh(RefreshUIMode mode)
         {
-            if (mode == RefreshUIMode.Reset)
+            if (mode == RefreshUIMode.Clear)
             {
                 Reset();
             }

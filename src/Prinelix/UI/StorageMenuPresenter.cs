@@ -139,7 +139,7 @@ namespace Prinelix.UI
             }
             _storage = null;
             DestinationStorage = null;
-            _player.PlayerUI.Refresh(global::RefreshUIMode.Refresh);
+            _player.PlayerUI.Refresh(RefreshUIMode.Refresh);
             _inventoryMenuPresenter.SuspendInputThisFrame();
         }
 
@@ -233,7 +233,7 @@ namespace Prinelix.UI
             // we want to lock the camera down while we are in the radial menu
             _player.PlayerCamera.MouseLook.Freeze(true);
             // hide the reg ui
-            _player.PlayerUI.Refresh(global::RefreshUIMode.Clear);
+            _player.PlayerUI.Refresh(RefreshUIMode.Clear);
             // Gathered after SlotCount-independent setup; layout still uses SlotCount, so empty
             // slots keep their positions free.
             IList<IList<InventoryData>> inventoryData = GetInventoryData();

@@ -199,5 +199,28 @@ namespace Prinelix.Utilities
 			}
 			return -1;
 		}
+
+		/// <summary> True when index is the list's last index. </summary>
+		public static bool IsLast<T>(this IList<T> list, int index)
+		{
+			return index == list.Count - 1;
+		}
+
+		public static bool DoesntContain<T>(this IList<T> list, T item)
+		{
+			return !list.Contains(item);
+		}
+
+		/// <summary> Shuffles the list in place (Fisher-Yates, with UnityEngine.Random). </summary>
+		public static void Shuffle<T>(this IList<T> list)
+		{
+			for (int i = list.Count - 1; i > 0; i--)
+			{
+				int j = UnityEngine.Random.Range(0, i + 1);
+				T item = list[i];
+				list[i] = list[j];
+				list[j] = item;
+			}
+		}
 	}
 }

@@ -6,7 +6,7 @@ namespace Prinelix.Utilities
 	public static class string_safemethods
 	{
 		/// <summary> Format a string </summary>
-		public static string Format( string str, params object[] args )
+		public static string Format( this string str, params object[] args )
 		{
 			// Only FormatException is caught; the raw pattern is logged and returned unformatted.
 			try

@@ -19,6 +19,9 @@ namespace UnityEngine.EventSystems
         /// <summary>The button that caused the event.</summary>
         public InputButton button { get; set; }
 
+        /// <summary>The pointer position, in screen pixels.</summary>
+        public Vector2 position { get; set; }
+
         /// <summary>Pointer movement since the last update, in screen pixels.</summary>
         public Vector2 delta { get; set; }
 

@@ -312,36 +312,60 @@ namespace UnityEngine
 
         private static void DestroyComponent(Component component)
         {
+            RunDestroyCallbacks(component);
+            component._isDestroyed = true;
+        }
+
+        private static void RunDestroyCallbacks(Component component)
+        {
             if (component is MonoBehaviour behaviour)
             {
                 Lifecycle.DestroyBehaviour(behaviour);
                 s_behaviours.Remove(behaviour);
                 s_invokers.Remove(behaviour);
             }
-            component._isDestroyed = true;
         }
 
+        /// <summary>
+        /// As in Unity, every script of the tree gets its callbacks while the other components are
+        /// still alive; only then is the whole tree marked destroyed.
+        /// </summary>
         private static void DestroyGameObject(GameObject go)
         {
-            foreach (Component component in go._components.ToArray())
+            var tree = new List<GameObject>();
+            CollectTree(go, tree);
+            foreach (GameObject member in tree)
             {
-                if (!(component is Transform) && !component._isDestroyed)
+                foreach (Component component in member._components.ToArray())
                 {
-                    DestroyComponent(component);
+                    if (!(component is Transform) && !component._isDestroyed)
+                    {
+                        RunDestroyCallbacks(component);
+                    }
                 }
             }
-            foreach (Transform child in go.transform._children.ToArray())
+            foreach (GameObject member in tree)
             {
-                if (!child._isDestroyed && s_destroying.Add(child.gameObject))
+                foreach (Component component in member._components)
                 {
-                    DestroyGameObject(child.gameObject);
-                    s_destroying.Remove(child.gameObject);
+                    component._isDestroyed = true;
                 }
+                member._isDestroyed = true;
+                s_gameObjects.Remove(member);
             }
             go.transform.DetachForDestroy();
-            go.transform._isDestroyed = true;
-            go._isDestroyed = true;
-            s_gameObjects.Remove(go);
+        }
+
+        private static void CollectTree(GameObject go, List<GameObject> tree)
+        {
+            tree.Add(go);
+            foreach (Transform child in go.transform._children)
+            {
+                if (!child._isDestroyed && !s_destroying.Contains(child.gameObject))
+                {
+                    CollectTree(child.gameObject, tree);
+                }
+            }
         }
 
         // ----- frame phases -----

@@ -8,7 +8,8 @@ namespace UnityEngine
 {
     /// <summary>
     /// Loads assets by path: a file under &lt;AppContext.BaseDirectory&gt;/Resources as a TextAsset; for a
-    /// component type a blank prefab (a GameObject outside the scenes) holding it; for ScriptableObject
+    /// component type a blank prefab (a GameObject outside the scenes) holding it (for an abstract
+    /// component type, the type derived from it that is named like the asset); for ScriptableObject
     /// and art types (Sprite, Texture2D, AudioClip...) a new blank instance named after the path.
     /// The same path and type return the same object until unloaded.
     /// </summary>
@@ -86,6 +87,14 @@ namespace UnityEngine
                 }
                 return null;
             }
+            if (typeof(Component).IsAssignableFrom(type) && type.IsAbstract)
+            {
+                type = FindComponentType(type, assetName);
+                if (type == null)
+                {
+                    return null;
+                }
+            }
             if (typeof(Component).IsAssignableFrom(type) && !type.IsAbstract)
             {
                 GameObject prefab = new GameObject(assetName, type == typeof(RectTransform));
@@ -109,6 +118,31 @@ namespace UnityEngine
                 Object art = (Object)Activator.CreateInstance(type, true);
                 art.name = assetName;
                 return art;
+            }
+            return null;
+        }
+
+        /// <summary>The loaded type derived from baseType whose name is the asset name, or null.</summary>
+        private static Type FindComponentType(Type baseType, string assetName)
+        {
+            foreach (Assembly assembly in AppDomain.CurrentDomain.GetAssemblies())
+            {
+                Type[] types;
+                try
+                {
+                    types = assembly.GetTypes();
+                }
+                catch (ReflectionTypeLoadException e)
+                {
+                    types = e.Types;
+                }
+                foreach (Type candidate in types)
+                {
+                    if (candidate != null && candidate.Name == assetName && !candidate.IsAbstract && baseType.IsAssignableFrom(candidate))
+                    {
+                        return candidate;
+                    }
+                }
             }
             return null;
         }
