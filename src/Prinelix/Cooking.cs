@@ -37,6 +37,11 @@ namespace Prinelix
         #endregion
 
         #region Methods
+        private void Awake()
+        {
+            _originalCookingHours = _cookingHours;
+        }
+
         /// <summary>
         /// Progress is remaining hours as a percentage of the original, e.g. 1 hour left of 4 gives
         /// 25, so the value falls as cooking proceeds.

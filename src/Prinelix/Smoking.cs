@@ -34,6 +34,11 @@ public class Smoking : MonoBehaviour {
         set { _playerChefID = value; }
     }
 
+    private void Awake() {
+
+        _originalSmokingHours = _smokingHours;
+    }
+
     public void Smoke() {
 
         SmokeManual(GameTime.DeltaTimeHour);

@@ -123,6 +123,7 @@ namespace Prinelix.Developer
 			AddCommand("devtools.log.view", string.Empty, DeveloperConsoleCommands.ViewLog, "[bool [i]stack trace[/i]]", true);
 			AddCommand("devtools.log.clear", string.Empty, DeveloperConsoleCommands.ClearLog, string.Empty, true);
 			AddCommand("devtools.time", string.Empty, DeveloperConsoleCommands.ChangeTime, "[number [i]time[/i]]", true);
+			AddCommand("devtools.save", string.Empty, DeveloperConsoleCommands.Save, string.Empty, true);
 			AddCommand("devtools.options", string.Empty, DeveloperConsoleCommands.DebugOptions, "list", false);
 			AddCommand("devtools.testing.timescale", string.Empty, DeveloperConsoleCommands.TimeScale, "[number [i]scale[/i]]", true);
 			AddCommand("devtools.testing.console", string.Empty, DeveloperConsoleCommands.TestConsole, "[bool [i]enabled[/i]]", true);

@@ -70,10 +70,8 @@ namespace Prinelix.Developer
 			{
 				_open = false;
 				_view.Hide();
-				// Hide disables Default for player 0 and enables Menu for all, not the reverse of
-				// Show, so the two are not mirror images.
-				RewiredUtilities.SetAndCacheMapsEnabled(Rewired.ReInput.players.GetPlayer(0), false, RewiredMapCategory.Default);
-				RewiredUtilities.SetAndCacheMapsEnabled(RewiredUtilities.Players, true, RewiredMapCategory.Menu);
+				RewiredUtilities.SetAndCacheMapsEnabled(Rewired.ReInput.players.GetPlayer(0), false, RewiredMapCategory.Menu);
+				RewiredUtilities.SetAndCacheMapsEnabled(RewiredUtilities.Players, true, RewiredMapCategory.Default);
 				Cursor.lockState = _cursorLockMode;
 				Cursor.visible = _cursorVisibility;
 			}

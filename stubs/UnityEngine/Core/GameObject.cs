@@ -8,6 +8,7 @@ namespace UnityEngine
     public sealed class GameObject : Object
     {
         internal readonly List<Component> _components = new List<Component>();
+        private readonly HashSet<Type> _addingComponents = new HashSet<Type>();
         private Transform _transform;
         private bool _activeSelf = true;
         private int _layer;
@@ -143,15 +144,24 @@ namespace UnityEngine
                 }
                 return _transform;
             }
-            foreach (RequireComponent require in componentType.GetCustomAttributes(typeof(RequireComponent), true))
+            // Two components that require each other: the one being added is not added again.
+            _addingComponents.Add(componentType);
+            try
             {
-                foreach (Type required in new[] { require.m_Type0, require.m_Type1, require.m_Type2 })
+                foreach (RequireComponent require in componentType.GetCustomAttributes(typeof(RequireComponent), true))
                 {
-                    if (required != null && !required.IsAbstract && GetComponent(required) == null)
+                    foreach (Type required in new[] { require.m_Type0, require.m_Type1, require.m_Type2 })
                     {
-                        AddComponent(required);
+                        if (required != null && !required.IsAbstract && GetComponent(required) == null && !_addingComponents.Contains(required))
+                        {
+                            AddComponent(required);
+                        }
                     }
                 }
+            }
+            finally
+            {
+                _addingComponents.Remove(componentType);
             }
             Component component = CreateComponent(componentType);
             Lifecycle.ComponentAdded(component);

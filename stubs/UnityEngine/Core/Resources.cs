@@ -8,8 +8,8 @@ namespace UnityEngine
 {
     /// <summary>
     /// Loads assets by path: a file under &lt;AppContext.BaseDirectory&gt;/Resources as a TextAsset; for a
-    /// component type a blank prefab (a GameObject outside the scenes) holding it (for an abstract
-    /// component type, the type derived from it that is named like the asset); for ScriptableObject
+    /// component type a blank prefab (a GameObject outside the scenes) holding it (or the type derived
+    /// from it that is named like the asset, which an abstract type requires); for ScriptableObject
     /// and art types (Sprite, Texture2D, AudioClip...) a new blank instance named after the path.
     /// The same path and type return the same object until unloaded.
     /// </summary>
@@ -87,13 +87,14 @@ namespace UnityEngine
                 }
                 return null;
             }
-            if (typeof(Component).IsAssignableFrom(type) && type.IsAbstract)
+            if (typeof(Component).IsAssignableFrom(type) && (type.IsAbstract || type.Name != assetName))
             {
-                type = FindComponentType(type, assetName);
-                if (type == null)
+                Type named = FindComponentType(type, assetName);
+                if (named == null && type.IsAbstract)
                 {
                     return null;
                 }
+                type = named ?? type;
             }
             if (typeof(Component).IsAssignableFrom(type) && !type.IsAbstract)
             {
