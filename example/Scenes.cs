@@ -58,7 +58,7 @@ namespace Prinelix.Example
 		/// The localization objects (kept across scenes), a canvas with its event system, the
 		/// dialogue box host and the fader.
 		/// </summary>
-		private static GameObject BuildCommon()
+		public static GameObject BuildCommon()
 		{
 			if (SceneLocalization.Instance == null)
 			{

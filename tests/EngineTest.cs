@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Reflection;
 using UnityEngine;
 using Xunit;
 
@@ -26,6 +27,12 @@ namespace Prinelix.Tests
 			Engine.Reset();
 			Rewired.ReInput.StandIn.Reset();
 			PlayerPrefs.DeleteAll();
+			// The game's own state lasts as long as the process; a test that quits must not leave
+			// the next one quitting.
+			typeof(Game).GetField("<IsQuitting>k__BackingField", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, false);
+			Game.PlayerCount = 1;
+			Game.State = GameState.None;
+			Game.State = GameState.None;
 		}
 
 		protected string DataPath { get { return _dataRoot; } }
