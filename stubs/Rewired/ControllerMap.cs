@@ -3,6 +3,7 @@ using System;
 using System.Collections.Generic;
 using System.Globalization;
 using System.Text;
+using System.Text.Json;
 using UnityEngine;
 
 namespace Rewired
@@ -134,36 +135,28 @@ namespace Rewired
         /// <summary>Builds a map for <paramref name="controller"/> from <see cref="ToJsonString"/> output.</summary>
         internal static ControllerMap FromJson(Player player, Controller controller, string json)
         {
-            if (!(MiniJson.Parse(json) is Dictionary<string, object> root))
+            using (JsonDocument document = JsonDocument.Parse(json))
             {
-                throw new FormatException("A controller map must be a JSON object.");
-            }
-
-            ControllerMap map = new ControllerMap(player, controller, ReadInt(root, "categoryId"), ReadInt(root, "layoutId"), ReadBool(root, "enabled"));
-            if (root.TryGetValue("actionElementMaps", out object list) && list is List<object> entries)
-            {
-                foreach (object entry in entries)
+                JsonElement root = document.RootElement;
+                ControllerMap map = new ControllerMap(player, controller, root.GetProperty("categoryId").GetInt32(), root.GetProperty("layoutId").GetInt32(), root.GetProperty("enabled").GetBoolean());
+                foreach (JsonElement fields in root.GetProperty("actionElementMaps").EnumerateArray())
                 {
-                    if (!(entry is Dictionary<string, object> fields))
-                    {
-                        continue;
-                    }
-                    int elementId = ReadInt(fields, "elementIdentifierId");
+                    int elementId = fields.GetProperty("elementIdentifierId").GetInt32();
                     KeyCode key = controller.type == ControllerType.Keyboard && elementId > 0 ? (KeyCode)elementId : KeyCode.None;
                     ElementAssignment assignment = new ElementAssignment(
                         controller.type,
-                        (ControllerElementType)ReadInt(fields, "elementType"),
+                        (ControllerElementType)fields.GetProperty("elementType").GetInt32(),
                         elementId,
-                        (AxisRange)ReadInt(fields, "axisRange"),
+                        (AxisRange)fields.GetProperty("axisRange").GetInt32(),
                         key,
                         ModifierKeyFlags.None,
-                        ReadInt(fields, "actionId"),
-                        (Pole)ReadInt(fields, "axisContribution"),
-                        ReadBool(fields, "invert"));
+                        fields.GetProperty("actionId").GetInt32(),
+                        (Pole)fields.GetProperty("axisContribution").GetInt32(),
+                        fields.GetProperty("invert").GetBoolean());
                     map.CreateElementMap(assignment);
                 }
+                return map;
             }
-            return map;
         }
 
         /// <summary>Whether frame <paramref name="frame"/> sees this map enabled.</summary>
@@ -183,40 +176,6 @@ namespace Rewired
         internal bool ContainsElementMap(ActionElementMap elementMap)
         {
             return _elementMaps.Contains(elementMap);
-        }
-
-        private static int ReadInt(Dictionary<string, object> fields, string name)
-        {
-            if (!fields.TryGetValue(name, out object value) || value == null)
-            {
-                return 0;
-            }
-            if (value is double number)
-            {
-                return (int)Math.Round(number);
-            }
-            if (value is bool flag)
-            {
-                return flag ? 1 : 0;
-            }
-            return (int)Math.Round(double.Parse(value.ToString(), NumberStyles.Float, CultureInfo.InvariantCulture));
-        }
-
-        private static bool ReadBool(Dictionary<string, object> fields, string name)
-        {
-            if (!fields.TryGetValue(name, out object value) || value == null)
-            {
-                return false;
-            }
-            if (value is bool flag)
-            {
-                return flag;
-            }
-            if (value is double number)
-            {
-                return number != 0d;
-            }
-            return string.Equals(value.ToString(), "true", StringComparison.OrdinalIgnoreCase);
         }
     }
 }

@@ -87,7 +87,7 @@ namespace Rewired
                         {
                             map = ControllerMap.FromJson(_player, controller, json);
                         }
-                        catch (FormatException e)
+                        catch (Exception e)
                         {
                             Debug.LogError("Rewired: could not read a controller map from JSON: " + e.Message);
                             continue;
