@@ -31,6 +31,7 @@ namespace Prinelix.Tests
 			// the next one quitting.
 			typeof(Game).GetField("<IsQuitting>k__BackingField", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, false);
 			Game.PlayerCount = 1;
+			PlayerRegistry.Reset();
 			Game.State = GameState.None;
 			Game.State = GameState.None;
 		}

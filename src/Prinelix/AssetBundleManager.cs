@@ -107,6 +107,14 @@ namespace Prinelix
             Debug.Log("AssetBundleManager::UnloadAllAssetBundles:: Success.");
         }
 
+        /// <summary>
+        /// Whether a load of the bundle has ended, with or without a bundle.
+        /// </summary>
+        public bool IsAssetBundleLoadDone(string assetBundleName)
+        {
+            return _loadedAssetBundles.ContainsKey(assetBundleName);
+        }
+
         public AssetBundle GetAssetBundle(string assetBundleName)
         {
             _loadedAssetBundles.TryGetValue(assetBundleName, out AssetBundle bundle);

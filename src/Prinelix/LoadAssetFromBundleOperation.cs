@@ -12,32 +12,37 @@ namespace Prinelix {
 
         private AssetBundleRequest _request;
 
+        private bool _failed;
+
         public LoadAssetFromBundleOperation(string assetName, string assetBundleName) {
             _assetName = assetName;
             _assetBundleName = assetBundleName;
         }
 
         /// <summary>
-        /// Returns true while the bundle is missing; once the asset request starts it returns
-        /// false, even before the request finishes.
+        /// Returns true while the bundle is loading; once the asset request starts, or the bundle
+        /// load has ended without a bundle, it returns false.
         /// </summary>
         public override bool DoUpdate() {
             if (_request != null) {
                 return false;
             }
 
-            var bundle = Singleton<AssetBundleManager>.Instance.GetAssetBundle(_assetBundleName);
+            var manager = Singleton<AssetBundleManager>.Instance;
+            var bundle = manager.GetAssetBundle(_assetBundleName);
             if (bundle != null) {
                 // Loaded as Object; the cast to the wanted type happens in GetAsset.
                 _request = bundle.LoadAssetAsync<Object>(_assetName);
                 return false;
             }
 
-            return true;
+            // A bundle that could not be opened is kept as null: the asset fails.
+            _failed = manager.IsAssetBundleLoadDone(_assetBundleName);
+            return !_failed;
         }
 
         public override bool IsDone() {
-            return _request != null && _request.isDone;
+            return _failed || (_request != null && _request.isDone);
         }
 
         public override TObject GetAsset<TObject>() {

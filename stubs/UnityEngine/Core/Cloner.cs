@@ -201,6 +201,11 @@ namespace UnityEngine
             {
                 return Remap(reference, map);
             }
+            if (value is Events.UnityEventBase)
+            {
+                // Runtime listeners are not serialized, so the copy starts with none of its own.
+                return Activator.CreateInstance(value.GetType());
+            }
             if (value is Array array)
             {
                 Array copy = (Array)array.Clone();
@@ -302,7 +307,10 @@ namespace UnityEngine
                 // Like Unity's serializer: a class without a parameterless constructor is made uninitialized.
                 instance = System.Runtime.CompilerServices.RuntimeHelpers.GetUninitializedObject(value.GetType());
             }
+            // Unity calls the serialization callbacks of nested [Serializable] classes too.
+            (value as ISerializationCallbackReceiver)?.OnBeforeSerialize();
             CopyFields(value, instance, value.GetType(), map, depth + 1);
+            (instance as ISerializationCallbackReceiver)?.OnAfterDeserialize();
             return instance;
         }
 
