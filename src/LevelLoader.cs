@@ -355,6 +355,10 @@ public class LevelLoader : MonoBehaviour, ILoader
 
 	private IEnumerator <float> CreateGame_Sequence()
 	{
+		// A new game brings its players; after the intro showcase they are already there.
+		if ( Prinelix.PlayerRegistry.AllPlayers.Count == 0 )
+			Prinelix.PlayerRegistry.CreatePlayers();
+
 		yield return Prinelix.Singleton <StrandedWorld>.Instance.CreateWorld_Async();
 	}
 

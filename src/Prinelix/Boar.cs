@@ -278,6 +278,14 @@ namespace Prinelix
                     CurrentState = LandAnimalState.Explore;
                     return;
                 }
+
+                // A player who closes in on the fleeing boar is charged once the bite has cooled
+                // down.
+                if (distanceToClosestPlayer < _distance_AttackChase && _lastAttackTime > _attackCooldownSeconds)
+                {
+                    CurrentState = LandAnimalState.Chase;
+                    return;
+                }
             }
 
             CheckIfStuck();
@@ -292,6 +300,7 @@ namespace Prinelix
             transform.rotation = Quaternion.LookRotation(player.transform.position - transform.position);
             
             OnAttacked();
+            _lastAttackTime = 0f;
             Animation_Attack();
             player.Statistics.ApplyStatusEffect(StatusEffect.BLEEDING);
             player.Statistics.ApplyDamage(_attackDamage, transform.position, "Boar");

@@ -1,0 +1,92 @@
+using System;
+using System.Reflection;
+using Prinelix.Crafting;
+using UnityEngine;
+using Xunit;
+
+namespace Prinelix.Tests
+{
+	public class ProjectileTests : EngineTest
+	{
+		/// <summary>
+		/// Sets a serialized field that a prefab would hold.
+		/// </summary>
+		private static void Set(object target, string name, object value)
+		{
+			for (Type type = target.GetType(); type != null; type = type.BaseType)
+			{
+				FieldInfo field = type.GetField(name, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly);
+				if (field != null)
+				{
+					field.SetValue(target, value);
+					return;
+				}
+			}
+			throw new MissingFieldException(target.GetType().Name, name);
+		}
+
+		/// <summary>
+		/// An arrow as its prefab holds it: rigidbody, collider, ray probe 0.5 ahead, 20 damage.
+		/// </summary>
+		private static Interacting_ARROW Arrow()
+		{
+			var go = new GameObject("Arrow");
+			go.SetActive(false);
+			go.transform.position = new Vector3(0f, 1f, 0f);
+			go.transform.rotation = Quaternion.LookRotation(Vector3.right);
+			var movement = go.AddComponent<ProjectileMovement>();
+			Set(movement, "_collisionDetection", go.AddComponent<RaycastProjectileCollisionDetection>());
+			Set(movement, "_collisionLayermask", (LayerMask)(-1));
+			Set(movement, "_projectileHead", 0.5f);
+			Set(movement, "_projectileDamage", 20f);
+			Set(movement, "_trailRenderer", new GameObject("Trail").AddComponent<TrailRenderer>());
+			Set(movement, "_rigidbody", go.AddComponent<Rigidbody>());
+			Set(movement, "_collider", go.AddComponent<BoxCollider>());
+			Set(movement, "_gib", new GameObject("ArrowGib"));
+			Set(go.AddComponent<Interacting_ARROW>(), "_projectileMovement", movement);
+			go.SetActive(true);
+			return go.GetComponent<Interacting_ARROW>();
+		}
+
+		/// <summary>
+		/// A shootable object (an animal, say) whose collider's physic material names its surface.
+		/// </summary>
+		private static Shootable Target(string surface, DamageUnityEvent shot)
+		{
+			var go = new GameObject("Target");
+			go.AddComponent<BaseObject>();
+			go.transform.position = new Vector3(0f, 1f, 0.6f);
+			go.AddComponent<BoxCollider>().sharedMaterial = new UnityEngine.PhysicMaterial(surface);
+			go.AddComponent<Rigidbody>();
+			var shootable = go.AddComponent<Shootable>();
+			Set(shootable, "_shot", shot);
+			return shootable;
+		}
+
+		private static void Fire(Interacting_ARROW arrow)
+		{
+			// What the bow does on release: the arrow flies forward, here along +z.
+			arrow.ProjectileMovement.enabled = true;
+			arrow.ProjectileMovement.Fire();
+			arrow.rigidbody.AddForce(Vector3.forward * 30f, ForceMode.Impulse);
+		}
+
+		[Fact]
+		public void ArrowSticksInFleshAndDamagesIt()
+		{
+			float damage = 0f;
+			var shot = new DamageUnityEvent();
+			shot.AddListener(args => damage += args.Damage);
+			Shootable target = Target("Flesh", shot);
+			Interacting_ARROW arrow = Arrow();
+			Engine.Frame();
+
+			Fire(arrow);
+			Engine.Frame();
+
+			Assert.Equal(20f, damage);
+			Assert.Same(target.transform, arrow.transform.parent);
+			Assert.Equal(Vector3.forward, arrow.transform.forward);
+		}
+	}
+}

@@ -1,0 +1,47 @@
+using Prinelix.Serialization.Json;
+using UnityEngine;
+using Xunit;
+
+namespace Prinelix.Tests
+{
+	public class VitalsTests : EngineTest
+	{
+		private static void SetDifficulty(GameDifficulty difficulty)
+		{
+			var settings = new JObject();
+			settings.AddField("Difficulty", JSerializer.Serialize(difficulty));
+			Options.CustomSettings.Load(settings);
+		}
+
+		public override void Dispose()
+		{
+			base.Dispose();
+			SetDifficulty(GameDifficulty.NORMAL);
+		}
+
+		[Fact]
+		public void HungerAndThirstDrainPerDayHardDoublesAndDehydrationKnocksOut()
+		{
+			SurvivalRig.Scene();
+			Player player = SurvivalRig.Compose();
+			Statistics statistics = player.Statistics;
+			Engine.DeltaTime = 1f;
+
+			Engine.Run(1200);
+			Assert.Equal(0.75f, statistics.CaloriesPercent, 3);
+			Assert.Equal(0.5f, statistics.FluidsPercent, 3);
+
+			SetDifficulty(GameDifficulty.HARD);
+			Engine.Run(600);
+			Assert.Equal(0.5f, statistics.CaloriesPercent, 3);
+			Assert.Equal(0f, statistics.FluidsPercent);
+			Assert.Contains(StatusEffect.DEHYDRATION, statistics.PlayerEffects);
+			Assert.False(statistics.KnockedOut);
+
+			// Dehydration on hard takes 100 health per game hour (100 s): 700 health lasts 7 hours.
+			Engine.Run(710);
+			Assert.True(statistics.KnockedOut);
+			Assert.False(player.gameObject.activeSelf);
+		}
+	}
+}
