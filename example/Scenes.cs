@@ -15,7 +15,7 @@ namespace Prinelix.Example
 	/// </summary>
 	public static class Scenes
 	{
-		public static readonly string[] BuildScenes = { "Boot", "MainMenu", "Intro", "Island" };
+		public static readonly string[] BuildScenes = { "Boot", "MainMenu", "Intro", "Island", "MapEditor" };
 
 		/// <summary>
 		/// Sets up input and the scene list and loads the boot scene; each scene is filled in as it
