@@ -266,6 +266,8 @@ namespace Prinelix
             data.AddField("Skills", skillData);
             var hotkeyData = SavingUtilities.Save(_hotkeys);
             data.AddField("Hotkeys", hotkeyData);
+            var achievementData = SavingUtilities.Save(_achievements);
+            data.AddField("Achievements", achievementData);
 
             return data;
         }
@@ -291,13 +293,16 @@ namespace Prinelix
             var holderData = data.GetField("Holder");
             _holder.Load(holderData);
             var skillData = data.GetField("Skills");
-            // Skills and Hotkeys may be absent from older data, so they are loaded only when
+            // Skills, Hotkeys and Achievements may be absent from older data, so they are loaded only when
             // present; the earlier fields are passed through even when missing.
             if (skillData != null)
                 _playerSkills.Load(skillData);
             var hotkeyData = data.GetField("Hotkeys");
             if (hotkeyData != null)
                 _hotkeys.Load(hotkeyData);
+            var achievementData = data.GetField("Achievements");
+            if (achievementData != null)
+                SavingUtilities.Load(_achievements, achievementData);
         }
 
         #endregion

@@ -40,6 +40,7 @@ namespace Prinelix.Crafting
         public override void Use()
         {
             Owner.PlayerCamera.ForceFirstPersonView();
+            Owner.Achievements.UsedCompass();
             
             base.Use();
         }
