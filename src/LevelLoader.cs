@@ -355,7 +355,7 @@ public class LevelLoader : MonoBehaviour, ILoader
 
 	private IEnumerator <float> CreateGame_Sequence()
 	{
-		// A new game brings its players; after the intro showcase they are already there.
+		// A new game brings its players, unless it already has them.
 		if ( Prinelix.PlayerRegistry.AllPlayers.Count == 0 )
 			Prinelix.PlayerRegistry.CreatePlayers();
 

@@ -27,5 +27,26 @@ namespace Prinelix.Tests
 			Object.DestroyImmediate(far.gameObject);
 			Assert.Single(PlayerRegistry.AllPlayers);
 		}
+
+		[Fact]
+		public void TwoPlayersGetTheirOwnInputViewAndInterface()
+		{
+			PlayerPrefabs.GameScene();
+			Game.State = GameState.NewGame_Create;
+			Game.PlayerCount = 2;
+			PlayerRegistry.CreatePlayers();
+			Engine.Frame();
+
+			Assert.Equal(2, PlayerRegistry.AllPlayers.Count);
+			IPlayer first = PlayerRegistry.AllPlayers[0], second = PlayerRegistry.AllPlayers[1];
+			Assert.Same(first, PlayerRegistry.LocalPlayer);
+			Assert.Equal("MainCamera", first.PlayerCamera.Camera.tag);
+			Assert.Equal(new Rect(0f, 0.5f, 1f, 0.5f), first.PlayerCamera.Camera.rect);
+			Assert.Equal(new Rect(0f, 0f, 1f, 0.5f), second.PlayerCamera.Camera.rect);
+			Assert.Same(Rewired.ReInput.players.GetPlayer(1), second.Input);
+			Assert.True(second.Input.isPlaying);
+			Assert.NotSame(first.PlayerUI.UserInterface, second.PlayerUI.UserInterface);
+			Assert.False(second.PlayerUI.Canvas.GetComponent<UnityEngine.UI.GraphicRaycaster>().enabled);
+		}
 	}
 }

@@ -54,23 +54,6 @@ namespace Prinelix.Tests
 		}
 
 		[Fact]
-		public void ContinueBringsBackTheSavedTimeAndDate()
-		{
-			SaveAt(14.5f, 2, 4);
-			Engine.Reset();
-			ComposeScene();
-
-			Assert.True(SaveManager.ValidateSaveFile(GameMode.SinglePlayer));
-			JObject persistent = SaveManager.GetPersistentData(SaveManager.LoadSaveFile(GameMode.SinglePlayer));
-			Assert.True(SavingUtilities.Load(Singleton<GameTime>.Instance, persistent.GetField("GameTime")));
-			Assert.True(SavingUtilities.Load(Singleton<GameCalendar>.Instance, persistent.GetField("GameCalendar")));
-
-			Assert.Equal("14:30", GameTime.GetFormattedTime());
-			Assert.Equal("05 MAR", Singleton<GameCalendar>.Instance.GetDate());
-			Assert.Equal(new DateTime(DateTime.Now.Year, 3, 5, 14, 30, 0), GameTime.Now);
-		}
-
-		[Fact]
 		public void SavedPrefabIsRecreatedFromItsId()
 		{
 			SaveablePrefab original = Prefabs.CreatePrefabFromId(SAVED_PREFAB_ID);

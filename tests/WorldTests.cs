@@ -49,7 +49,12 @@ namespace Prinelix.Tests
 			PlayerRegistry.Reset();
 			Game.PlayerCount = 1;
 			PlayerRegistry.Add(player.gameObject.AddComponent<ZonePlayer>());
+			return Compose();
+		}
 
+		/// <summary> The world and its zones without a player (the players come with the game). </summary>
+		public static StrandedWorld Compose()
+		{
 			var worldObject = new GameObject("World");
 			worldObject.SetActive(false);
 			var world = worldObject.AddComponent<StrandedWorld>();
