@@ -153,7 +153,7 @@ public class Constructing_TRAP_FISH : ConstructionObject
         // If we haven't trapped anything for a certain amount of time...
         float hoursSinceLastCheck = GameTime.GetHoursSince(_lastCaughtTime);
 		// A fish already in the trap blocks a new catch until it is collected, and the clock only
-		// restarts on a catch, a set or a load.
+		// restarts on a catch or a set.
 		if (hoursSinceLastCheck > CATCH_INTERVAL_HOURS && !HasTrapped)
 		{
 			Trap();
@@ -438,15 +438,6 @@ public class Constructing_TRAP_FISH : ConstructionObject
 	{
 		base.Load(data);
 
-		// Invoke values
-		JObject lastCaughtTime = data.GetField("LastCaughtTime");
-		if (lastCaughtTime)
-		{
-            System.DateTime deserialized = JSerializer.Deserialize<System.DateTime>(lastCaughtTime);
-            _lastCaughtTime = deserialized;
-		}
-
-
 		// A save without TrapSet loads as a dismantled trap.
 		JObject trapSetData = data.GetField("TrapSet");
         if (trapSetData != null)
@@ -464,6 +455,14 @@ public class Constructing_TRAP_FISH : ConstructionObject
 		else
 		{
 			DismantleTrap();
+		}
+
+		// The catch clock is restored after the trap state, because SetTrap restarts it.
+		JObject lastCaughtTime = data.GetField("LastCaughtTime");
+		if (lastCaughtTime)
+		{
+            System.DateTime deserialized = JSerializer.Deserialize<System.DateTime>(lastCaughtTime);
+            _lastCaughtTime = deserialized;
 		}
 
 		// The caught fish is restored after the trap state, because DismantleTrap would clear it.

@@ -184,8 +184,7 @@ public class PiscusManager : SaveablePrefab
             Prinelix.Serialization.Json.JObject field = data.GetField("Transform");
             JSerializer.DeserializeInto(field, transform);
             _respawningTimer = data.GetField("respawnCounter").GetValue<int>();
-            // Read as int, so a saved 150.5 would load as an integer value.
-            _spawnDistance = data.GetField("spawnDistance").GetValue<int>();
+            _spawnDistance = data.GetField("spawnDistance").GetValue<float>();
         }
         // Registers the hour tick and invoke again; Start skipped this while the level was
         // loading.

@@ -1,0 +1,126 @@
+using UnityEngine;
+using UnityEngine.Events;
+using Xunit;
+
+namespace Prinelix.Tests
+{
+	public class SeaLifeTests : EngineTest
+	{
+		/// <summary>A shark as its prefab holds it: body, animation, mouth, health and its events.</summary>
+		private static Piscus_Creature Shark(Vector3 position)
+		{
+			var root = new GameObject("Shark");
+			root.SetActive(false);
+			root.transform.position = position;
+			var shark = root.AddComponent<Piscus_Creature>();
+			var animation = root.AddComponent<Piscus_Animation>();
+			var model = new GameObject("Model");
+			model.transform.SetParent(root.transform);
+			SurvivalRig.Set(animation, "_animationModel", model.transform);
+			var mouth = new GameObject("Mouth");
+			mouth.transform.SetParent(root.transform);
+			mouth.transform.localPosition = Vector3.forward;
+			var interactive = root.AddComponent<InteractiveObject>();
+			interactive.HealthPoints = 500f;
+			SurvivalRig.Set(shark, "_interactiveObject", interactive);
+			SurvivalRig.Set(shark, "_rigidBody", root.AddComponent<Rigidbody>());
+			SurvivalRig.Set(shark, "_animation", animation);
+			SurvivalRig.Set(shark, "_mouthPosition", mouth.transform);
+			SurvivalRig.Set(shark, "_mouthPlayerPosition", mouth.transform);
+			SurvivalRig.Set(shark, "_canAttack", true);
+			SurvivalRig.Set(shark, "_aggression", 100f);
+			SurvivalRig.Set(shark, "_attackEventChance", 0f);
+			shark.EngagePlayerDistance = 25f;
+			shark.EnteredTargetProximity = new UnityEvent();
+			shark.LeftTargetProximity = new UnityEvent();
+			shark.AttackedPlayer = new UnityEvent();
+			root.SetActive(true);
+			return shark;
+		}
+
+		[Fact]
+		public void SharkCirclesASwimmerBitesAndFleesRepellent()
+		{
+			Random.InitState(3);
+			SurvivalRig.Scene();
+			Player player = SurvivalRig.Compose();
+			player.gameObject.AddComponent<CharacterController>();
+			player.Movement.inWater = true;
+			player.transform.position = new Vector3(0f, -1f, 6f);
+			Piscus_Creature shark = Shark(new Vector3(0f, -3f, 0f));
+
+			// It circles until its attack points fill, turns on the swimmer and bites.
+			Engine.Run(600);
+			Assert.Equal(700f - 100f, player.Statistics.HealthPercent * Statistics.HEALTH_POINTS_MAXIMUM, 2);
+
+			player.Statistics.ApplyStatusEffect(StatusEffect.SHARK_REPELLENT);
+			Engine.Run(120);
+			Assert.Equal(Piscus_Creature.PiscusBehaviour.Flee, shark.CurrentState);
+		}
+
+		/// <summary>The fish spawners of the player's detail spawner manager: one fish living from -10 to 0.</summary>
+		private static void FishSpawners()
+		{
+			var fish = new GameObject("Fish");
+			fish.SetActive(false);
+			var fishBase = fish.AddComponent<FishBase>();
+			var fishingData = new FishingData { FishPrefab = fish.AddComponent<Interactive_FISH>() };
+			SurvivalRig.Set(fishBase, "_fishingData", fishingData);
+			SurvivalRig.Set(fishBase, "_fishTemplate", new RenderableWithLods { Renderable = new Renderable() });
+			var settings = new CellObjectSettings<FishBase>();
+			SurvivalRig.Set(settings, "_prefab", fishBase);
+			SurvivalRig.Set(settings, "_maximumInstances", 1);
+			SurvivalRig.Set(settings, "_minimumWorldHeight", -10f);
+
+			var manager = new GameObject("PlayerDetailSpawnerManager").AddComponent<PlayerDetailSpawnerManager>();
+			manager.Fish_Spawner = fish.AddComponent<FishSpawner>();
+			SurvivalRig.Set(manager.Fish_Spawner, "_cellObjectsSettings", new System.Collections.Generic.List<CellObjectSettings<FishBase>> { settings });
+			manager.FishMid_Spawner = fish.AddComponent<FishSpawner>();
+			SurvivalRig.Set(manager.FishMid_Spawner, "_cellObjectsSettings", new System.Collections.Generic.List<CellObjectSettings<FishBase>>());
+		}
+
+		private static Constructing_TRAP_FISH Trap()
+		{
+			var root = new GameObject("Fish trap");
+			root.SetActive(false);
+			root.transform.position = new Vector3(0f, -2f, 0f);
+			root.AddComponent<Rigidbody>();
+			var trap = root.AddComponent<Constructing_TRAP_FISH>();
+			SurvivalRig.Set(trap, "_trapAssembled", new GameObject("Assembled"));
+			SurvivalRig.Set(trap, "_trapDismantled", new GameObject("Dismantled"));
+			var proxy = new GameObject("Proxy").AddComponent<Rendering.RenderableProxy>();
+			SurvivalRig.Set(proxy, "_meshFilter", proxy.gameObject.AddComponent<MeshFilter>());
+			SurvivalRig.Set(proxy, "_renderer", proxy.gameObject.AddComponent<MeshRenderer>());
+			SurvivalRig.Set(trap, "_proxy", proxy);
+			root.SetActive(true);
+			return trap;
+		}
+
+		[Fact]
+		public void SetFishTrapCatchesThreeGameHoursAfterItWasSetAcrossASave()
+		{
+			SurvivalRig.Scene();
+			Player player = SurvivalRig.Compose();
+			FishSpawners();
+			Engine.DeltaTime = 1f;
+			Constructing_TRAP_FISH trap = Trap();
+			Engine.Frame();
+			trap.Interact(player);
+
+			// Two game hours (200 s) in, it is saved and loaded into a trap placed again.
+			Engine.Run(200);
+			Assert.False(trap.HasTrapped);
+			var saved = new Serialization.Json.JObject(trap.Save().ToString());
+			Object.Destroy(trap.gameObject);
+			LevelLoader.CurrentLoader = LevelLoader.Instance;
+			LevelLoader.CurrentLoader.IsLoading = true;
+			Constructing_TRAP_FISH loaded = Trap();
+			loaded.Load(saved);
+			Engine.Frame();
+			LevelLoader.CurrentLoader.IsLoading = false;
+
+			Engine.Run(101);
+			Assert.True(loaded.HasTrapped);
+		}
+	}
+}
