@@ -23,7 +23,7 @@ namespace Prinelix
 			if (!interactiveHarvestResource.IsNullOrDestroyed())
 			{
 				// Looks up the player who last held the damaging object.
-				var player = PlayerRegistry.AllPlayers[interactiveHarvestResource.PreviousOwnerId];
+				var player = interactiveHarvestResource.PreviousOwnerId.GetPlayerFromId();
 				if (!player.IsNullOrDestroyed())
 				{
 					damage *= player.PlayerSkills.HarvestingMultiplier;
