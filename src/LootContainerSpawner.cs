@@ -208,6 +208,9 @@ public class LootContainerSpawner : SaveablePrefab {
 
             JObject containerIdsJObject = data.GetField("ContainerIDs");
             if (containerIdsJObject != null && containerIdsJObject.Children != null) {
+                // Deferred: the containers are saved after their spawner, so their ids are restored
+                // only once every object of the zone has loaded.
+                LevelLoader.CurrentLoader.DeferredLoading.Add(() => {
                 for (int i = 0; i < containerIdsJObject.Children.Count; i++) {
                     string containerId = containerIdsJObject.Children[i].GetValue<string>();
                     if (!string.IsNullOrEmpty(containerId)) {
@@ -222,6 +225,7 @@ public class LootContainerSpawner : SaveablePrefab {
                         }
                     }
                 }
+                });
             }
         }
 
