@@ -61,8 +61,6 @@ namespace Prinelix.Serialization.Json
 
 		public JObject this[int index] { get { return _children[index]; } }
 
-		public JObject this[string name] { get { return GetField(name); } }
-
 		public bool IsNull()
 		{
 			return _type == Type.NULL;
@@ -184,11 +182,6 @@ namespace Prinelix.Serialization.Json
 			}
 			int index = _keys.IndexOf(name);
 			return index < 0 ? null : _children[index];
-		}
-
-		public bool HasField(string name)
-		{
-			return GetField(name) != null;
 		}
 
 		/// <summary>
