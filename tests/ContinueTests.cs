@@ -44,7 +44,7 @@ namespace Prinelix.Tests
 			Assert.Single(PlayerRegistry.AllPlayers);
 			// Movement runs again in the frames between the end of the load and OnComplete.
 			Assert.True(Vector3.Distance(new Vector3(20f, 3f, -15f), player.transform.position) < 0.1f);
-			Assert.Equal(health, player.Statistics.HealthPercent, 3);
+			Assert.Equal(health, player.Statistics.HealthPercent, 1e-3);
 			Assert.Equal("14:30", GameTime.GetFormattedTime());
 			Assert.Equal("05 MAR", Singleton<GameCalendar>.Instance.GetDate());
 			Assert.Contains(world.Zones[12].SaveContainer.GetComponentsInChildren<SaveablePrefab>(), o => o.transform.position == new Vector3(-40f, 2f, 60f));

@@ -164,13 +164,14 @@ namespace Prinelix.Tests
 			Assert.Equal("MY ISLE", map.EditorData.Name);
 			Assert.Equal("A reef.", map.EditorData.Description);
 			Assert.Equal(1, map.EditorData.VersionNumber);
-			Assert.Equal(peak, map.HeightmapData.Cast<float>().Max(), 4);
+			// Map files keep heights as 16-bit values, so they come back to within 1/65535.
+			Assert.Equal(peak, map.HeightmapData.Cast<float>().Max(), 2e-5);
 
 			// The cartographer opens the saved map in a new editor scene.
 			Engine.Reset();
 			Compose(map);
 			Engine.Run(2);
-			Assert.Equal(peak, LE_ZoneTileGenerator.Instance.terrain.terrainData.GetHeights(0, 0, 257, 257).Cast<float>().Max(), 4);
+			Assert.Equal(peak, LE_ZoneTileGenerator.Instance.terrain.terrainData.GetHeights(0, 0, 257, 257).Cast<float>().Max(), 2e-5);
 			var restored = LE_LevelEditorMain.Instance.ObjectDumpContainer.GetComponentsInChildren<LE_Object>(true).Single();
 			Assert.Equal(ROCK_ID, restored.PrefabId);
 			Assert.Equal(new Vector3(3f, 4f, 5f), restored.transform.position);
