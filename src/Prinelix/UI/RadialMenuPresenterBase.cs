@@ -11,7 +11,7 @@ namespace Prinelix.UI
     /// <typeparam name="TModel">The data one element choice stands for.</typeparam>
     /// <typeparam name="TElement">The element component made from the view's ElementPrefab.</typeparam>
     /// <typeparam name="TView">The view adapter.</typeparam>
-    public abstract class RadialMenuPresenterBase<TModel, TElement, TView> : MonoBehaviour
+    public abstract class RadialMenuPresenterBase<TModel, TElement, TView> : ControllerBase
         where TModel : class, IRadialMenuModel
         where TElement : Component, IRadialMenuElement<TModel>
         where TView : RadialMenuViewAdapterBase<TModel, TElement>
@@ -96,6 +96,14 @@ namespace Prinelix.UI
         #endregion
 
         #region Methods
+        /// <summary>
+        /// The player UI hands over the view it made from the prefab named beside this presenter.
+        /// </summary>
+        public override void SetView(ViewAdapterBase view)
+        {
+            _view = view as TView;
+        }
+
         protected virtual void Start()
         {
             Clear();

@@ -68,9 +68,9 @@ namespace Prinelix.Serialization.Json
 			if (transform != null)
 			{
 				var data = new JObject();
-				data.AddField("position", Serialize(transform.position));
-				data.AddField("rotation", Serialize(transform.rotation));
-				data.AddField("scale", Serialize(transform.localScale));
+				data.AddField("localPosition", Serialize(transform.localPosition));
+				data.AddField("localRotation", Serialize(transform.localRotation));
+				data.AddField("localScale", Serialize(transform.localScale));
 				return data;
 			}
 
@@ -242,9 +242,9 @@ namespace Prinelix.Serialization.Json
 			var transform = instance as Transform;
 			if (transform != null)
 			{
-				transform.position = Deserialize<Vector3>(data.GetField("position"));
-				transform.rotation = Deserialize<Quaternion>(data.GetField("rotation"));
-				transform.localScale = Deserialize<Vector3>(data.GetField("scale"));
+				transform.localPosition = Deserialize<Vector3>(data.GetField("localPosition"));
+				transform.localRotation = Deserialize<Quaternion>(data.GetField("localRotation"));
+				transform.localScale = Deserialize<Vector3>(data.GetField("localScale"));
 				return;
 			}
 
