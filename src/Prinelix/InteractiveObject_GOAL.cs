@@ -47,6 +47,12 @@ namespace Prinelix
             // Check if any multipliers should be applied.
             BaseUtilities.DoPlayerDamageMultipliers_Hunting(ref damage, pickupable);
 
+            // The kill experience in Destroy goes to the last player who hit this.
+            if (!BravaNia.IsNullOrDestroyed(pickupable))
+            {
+                LastPlayerIdToDamageThis = pickupable.PreviousOwnerId;
+            }
+
             // Call event
             OnDamaged(damage, damager);
         }
