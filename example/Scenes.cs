@@ -25,13 +25,16 @@ namespace Prinelix.Example
 		{
 			SceneManager.BuildScenes = BuildScenes;
 			ConfigureInput();
-			SceneManager.sceneLoaded += (scene, mode) =>
-			{
-				Debug.Log("Host:: Scene " + scene.name + " loaded.");
-				if (scene.buildIndex == 0) BuildBoot();
-				else if (scene.buildIndex == 1) BuildMainMenu();
-			};
+			SceneManager.sceneLoaded -= SceneLoaded;
+			SceneManager.sceneLoaded += SceneLoaded;
 			SceneManager.LoadScene(0);
+		}
+
+		private static void SceneLoaded(Scene scene, LoadSceneMode mode)
+		{
+			Debug.Log("Host:: Scene " + scene.name + " loaded.");
+			if (scene.buildIndex == 0) BuildBoot();
+			else if (scene.buildIndex == 1) BuildMainMenu();
 		}
 
 		/// <summary>

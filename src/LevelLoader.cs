@@ -190,6 +190,7 @@ public class LevelLoader : MonoBehaviour, ILoader
 		// Wait for all data dependent building
 		if ( Prinelix.Game.State == Prinelix.GameState.NewGame_Showcase )
 		{
+			Prinelix.PlayerRegistry.CreatePlayers();
 			var introLoader = FindObjectOfType <PrivateJet_Assetloader>();
 
 			if ( introLoader != null )
