@@ -157,6 +157,15 @@ namespace Prinelix.Example
 			var leaderboardsView = leaderboardsObject.AddComponent<ULeaderboardsMenuViewAdapter>();
 			Set(leaderboardsView, "_panel", Child(leaderboardsObject, "Panel", false));
 			Set(leaderboardsView, "_backButton", Child<UButtonViewAdapter>(leaderboardsObject, "Back"));
+			Set(leaderboardsView, "_leaderboardButtonContainer", Child(leaderboardsObject, "Boards").transform);
+			Set(leaderboardsView, "_leaderboardEntryElementContainer", Child(leaderboardsObject, "Entries").transform);
+			Set(leaderboardsView, "_retrievingLabel", Label(leaderboardsObject, "Retrieving"));
+			Set(leaderboardsView, "_noLeaderboardEntriesLabel", Label(leaderboardsObject, "NoEntries"));
+			var userEntry = Child<ULeaderboardEntryElement>(leaderboardsObject, "UserEntry");
+			Set(userEntry, "_usernameLabel", Label(userEntry.gameObject, "Username"));
+			Set(userEntry, "_rankLabel", Label(userEntry.gameObject, "Rank"));
+			Set(userEntry, "_valueLabel", Label(userEntry.gameObject, "Value"));
+			Set(leaderboardsView, "_userLeaderboardEntryElement", userEntry);
 			var leaderboards = leaderboardsObject.AddComponent<LeaderboardsMenuPresenter>();
 			Set(leaderboards, "_view", leaderboardsView);
 
