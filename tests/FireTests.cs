@@ -3,28 +3,12 @@ using System.Reflection;
 using Prinelix.Crafting;
 using UnityEngine;
 using Xunit;
+using static Prinelix.Example.SceneBuilder;
 
 namespace Prinelix.Tests
 {
 	public class FireTests : EngineTest
 	{
-		/// <summary>
-		/// Sets a serialized field that a prefab would hold.
-		/// </summary>
-		private static void Set(object target, string name, object value)
-		{
-			for (Type type = target.GetType(); type != null; type = type.BaseType)
-			{
-				FieldInfo field = type.GetField(name, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly);
-				if (field != null)
-				{
-					field.SetValue(target, value);
-					return;
-				}
-			}
-			throw new MissingFieldException(target.GetType().Name, name);
-		}
-
 		private static Construction_CAMPFIRE Campfire()
 		{
 			var go = new GameObject("Campfire");

@@ -17,16 +17,7 @@ namespace Prinelix.Tests
 		/// <summary>Sets a serialized field the prefab or asset would hold.</summary>
 		public static void Set(object target, string field, object value)
 		{
-			for (Type type = target.GetType(); type != null; type = type.BaseType)
-			{
-				FieldInfo info = type.GetField(field, FIELDS | BindingFlags.DeclaredOnly);
-				if (info != null)
-				{
-					info.SetValue(target, value);
-					return;
-				}
-			}
-			throw new MissingFieldException(target.GetType().Name, field);
+			Prinelix.Example.SceneBuilder.Set(target, field, value);
 		}
 
 		/// <summary>

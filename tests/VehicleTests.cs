@@ -4,28 +4,12 @@ using Prinelix.Crafting;
 using Rewired;
 using UnityEngine;
 using Xunit;
+using static Prinelix.Example.SceneBuilder;
 
 namespace Prinelix.Tests
 {
 	public class VehicleTests : EngineTest
 	{
-		/// <summary>
-		/// Sets a serialized field that a prefab would hold.
-		/// </summary>
-		private static void Set(object target, string name, object value)
-		{
-			for (Type type = target.GetType(); type != null; type = type.BaseType)
-			{
-				FieldInfo field = type.GetField(name, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly);
-				if (field != null)
-				{
-					field.SetValue(target, value);
-					return;
-				}
-			}
-			throw new MissingFieldException(target.GetType().Name, name);
-		}
-
 		/// <summary>
 		/// A player with its input, character and (parked) movement, as the player prefab holds them.
 		/// </summary>

@@ -22,16 +22,7 @@ namespace Prinelix.Tests
 
 		public static void Set(object target, string field, object value)
 		{
-			for (var type = target.GetType(); type != null; type = type.BaseType)
-			{
-				var info = type.GetField(field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly);
-				if (info != null)
-				{
-					info.SetValue(target, value);
-					return;
-				}
-			}
-			throw new ArgumentException(target.GetType().Name + " has no field " + field);
+			Prinelix.Example.SceneBuilder.Set(target, field, value);
 		}
 
 		/// <summary> The world folder and maps a new game starts from (the cartographer's part). </summary>
