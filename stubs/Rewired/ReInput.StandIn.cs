@@ -133,18 +133,6 @@ namespace Rewired
                 return added;
             }
 
-            /// <summary>Disconnects a joystick: it leaves every player (with its maps) and the joystick list.</summary>
-            public static void DisconnectJoystick(Joystick joystick)
-            {
-                if (joystick == null || !_joysticks.Remove(joystick))
-                {
-                    return;
-                }
-                controllers.RemoveControllerFromAllPlayers(joystick, true);
-                joystick.isConnected = false;
-                ControllerDisconnectedEvent?.Invoke(new ControllerStatusChangedEventArgs(joystick.name, joystick.id, joystick.type));
-            }
-
             /// <summary>Sets a player's button action directly (like a device bound to it in every map).</summary>
             public static void SetButton(int playerId, int actionId, bool pressed)
             {
@@ -165,20 +153,6 @@ namespace Rewired
                 SetElement(_keyboard, (int)key, pressed ? 1f : 0f);
             }
 
-            /// <summary>Sets an element of a controller by name (buttons 0 or 1, axes -1..1).</summary>
-            public static void SetElement(Controller controller, string elementName, float value)
-            {
-                if (controller == null)
-                {
-                    throw new ArgumentNullException(nameof(controller));
-                }
-                if (!controller.TryGetElement(elementName, out ElementInfo element))
-                {
-                    throw new ArgumentException("Controller '" + controller.name + "' has no element '" + elementName + "'.", nameof(elementName));
-                }
-                SetElement(controller, element.Id, value);
-            }
-
             /// <summary>Sets an element of a controller by element identifier id (buttons 0 or 1, axes -1..1).</summary>
             public static void SetElement(Controller controller, int elementIdentifierId, float value)
             {
@@ -193,12 +167,6 @@ namespace Rewired
                 float clamped = element.Type == ControllerElementType.Button ? (value > 0f ? 1f : 0f) : Mathf.Clamp(value, -1f, 1f);
                 controller.SetElementValue(element.Id, clamped);
                 EnsureUpdater();
-            }
-
-            /// <summary>The level a joystick motor runs at now, as set by <see cref="Player.SetVibration"/>.</summary>
-            public static float GetVibration(Joystick joystick, int motorIndex)
-            {
-                return joystick == null ? 0f : joystick.GetVibration(motorIndex);
             }
 
             private static Player GetPlayerOrThrow(int playerId)

@@ -13,12 +13,6 @@ namespace Rewired
         private readonly List<int> _frames = new List<int>();
         private readonly List<float> _values = new List<float>();
 
-        /// <summary>The latest value set, whether or not a frame has seen it yet.</summary>
-        public float Latest
-        {
-            get { return _values.Count == 0 ? 0f : _values[_values.Count - 1]; }
-        }
-
         public void Set(float value)
         {
             int frame = Time.frameCount;

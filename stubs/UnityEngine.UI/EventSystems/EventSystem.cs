@@ -38,12 +38,6 @@ namespace UnityEngine.EventSystems
             get { return _selecting; }
         }
 
-        /// <summary>True while <see cref="Suspend"/> has stopped this system.</summary>
-        public bool isSuspended
-        {
-            get { return _suspended; }
-        }
-
         /// <summary>Stops (true) or resumes (false) this system's processing of input.</summary>
         public void Suspend(bool suspend)
         {

@@ -22,13 +22,6 @@ namespace UnityEngine.UI
             set { m_Content = value; }
         }
 
-        /// <summary>The rect the content is seen through; this object's rect when unset.</summary>
-        public RectTransform viewport
-        {
-            get { return m_Viewport; }
-            set { m_Viewport = value; }
-        }
-
         /// <summary>0 shows the content's left edge, 1 its right edge.</summary>
         public float horizontalNormalizedPosition
         {

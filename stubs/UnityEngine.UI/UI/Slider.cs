@@ -24,49 +24,6 @@ namespace UnityEngine.UI
         [SerializeField]
         private SliderEvent m_OnValueChanged = new SliderEvent();
 
-        public float minValue
-        {
-            get { return m_MinValue; }
-            set
-            {
-                if (m_MinValue == value)
-                {
-                    return;
-                }
-                m_MinValue = value;
-                Set(m_Value, true);
-            }
-        }
-
-        public float maxValue
-        {
-            get { return m_MaxValue; }
-            set
-            {
-                if (m_MaxValue == value)
-                {
-                    return;
-                }
-                m_MaxValue = value;
-                Set(m_Value, true);
-            }
-        }
-
-        /// <summary>When true the value is rounded to whole numbers.</summary>
-        public bool wholeNumbers
-        {
-            get { return m_WholeNumbers; }
-            set
-            {
-                if (m_WholeNumbers == value)
-                {
-                    return;
-                }
-                m_WholeNumbers = value;
-                Set(m_Value, true);
-            }
-        }
-
         /// <summary>The value, clamped to the range (and rounded for whole numbers); a change raises onValueChanged.</summary>
         public virtual float value
         {

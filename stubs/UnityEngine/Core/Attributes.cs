@@ -144,10 +144,5 @@ namespace UnityEngine.Serialization
         {
             _oldName = oldName;
         }
-
-        public string oldName
-        {
-            get { return _oldName; }
-        }
     }
 }

@@ -52,11 +52,6 @@ namespace UnityEngine
             return _gameObject.GetComponent<T>();
         }
 
-        public Component GetComponent(Type type)
-        {
-            return _gameObject.GetComponent(type);
-        }
-
         public T[] GetComponents<T>()
         {
             return _gameObject.GetComponents<T>();
@@ -86,21 +81,5 @@ namespace UnityEngine
         {
             return _gameObject.GetComponentInParent<T>();
         }
-
-        public T GetComponentInParent<T>(bool includeInactive)
-        {
-            return _gameObject.GetComponentInParent<T>(includeInactive);
-        }
-
-        public void SendMessage(string methodName, object value, SendMessageOptions options)
-        {
-            _gameObject.SendMessage(methodName, value, options);
-        }
-
-        public void SendMessage(string methodName, SendMessageOptions options)
-        {
-            _gameObject.SendMessage(methodName, options);
-        }
-
     }
 }

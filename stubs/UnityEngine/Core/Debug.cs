@@ -21,11 +21,6 @@ namespace UnityEngine
             Write(LogType.Warning, message, null);
         }
 
-        public static void LogWarning(object message, Object context)
-        {
-            Write(LogType.Warning, message, context);
-        }
-
         public static void LogError(object message)
         {
             Write(LogType.Error, message, null);
@@ -49,10 +44,6 @@ namespace UnityEngine
 
         /// <summary>A debug line in the scene view; nothing is drawn here.</summary>
         public static void DrawRay(Vector3 start, Vector3 dir, Color color)
-        {
-        }
-
-        public static void DrawRay(Vector3 start, Vector3 dir, Color color, float duration)
         {
         }
 

@@ -81,28 +81,6 @@ namespace UnityEngine
             }
         }
 
-        public void StopCoroutine(IEnumerator routine)
-        {
-            foreach (Coroutine coroutine in _coroutines.ToArray())
-            {
-                if (coroutine._root == routine)
-                {
-                    coroutine.Stop();
-                }
-            }
-        }
-
-        public void StopCoroutine(string methodName)
-        {
-            foreach (Coroutine coroutine in _coroutines.ToArray())
-            {
-                if (coroutine._methodName == methodName)
-                {
-                    coroutine.Stop();
-                }
-            }
-        }
-
         public void StopAllCoroutines()
         {
             foreach (Coroutine coroutine in _coroutines.ToArray())
@@ -137,11 +115,6 @@ namespace UnityEngine
         public void CancelInvoke(string methodName)
         {
             _invokes.RemoveAll(entry => entry.MethodName == methodName);
-        }
-
-        public static void print(object message)
-        {
-            Debug.Log(message);
         }
     }
 

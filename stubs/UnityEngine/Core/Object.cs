@@ -132,31 +132,6 @@ namespace UnityEngine
             go.transform.root.gameObject.MarkDontDestroyOnLoad();
         }
 
-        public static Object Instantiate(Object original)
-        {
-            return Cloner.Clone(original, null, false, null, null);
-        }
-
-        public static Object Instantiate(Object original, Transform parent)
-        {
-            return Cloner.Clone(original, parent, false, null, null);
-        }
-
-        public static Object Instantiate(Object original, Transform parent, bool instantiateInWorldSpace)
-        {
-            return Cloner.Clone(original, parent, instantiateInWorldSpace, null, null);
-        }
-
-        public static Object Instantiate(Object original, Vector3 position, Quaternion rotation)
-        {
-            return Cloner.Clone(original, null, true, position, rotation);
-        }
-
-        public static Object Instantiate(Object original, Vector3 position, Quaternion rotation, Transform parent)
-        {
-            return Cloner.Clone(original, parent, true, position, rotation);
-        }
-
         public static T Instantiate<T>(T original) where T : Object
         {
             return (T)Cloner.Clone(original, null, false, null, null);
@@ -203,11 +178,6 @@ namespace UnityEngine
                 result[i] = (T)found[i];
             }
             return result;
-        }
-
-        public static Object[] FindObjectsOfType(Type type)
-        {
-            return Engine.FindObjects(type, false).ToArray();
         }
     }
 }

@@ -26,25 +26,10 @@ namespace UnityEngine
             return Values().TryGetValue(key, out value) && value is int number ? number : defaultValue;
         }
 
-        public static int GetInt(string key)
-        {
-            return GetInt(key, 0);
-        }
-
-        public static void SetFloat(string key, float value)
-        {
-            Values()[key] = value;
-        }
-
         public static float GetFloat(string key, float defaultValue)
         {
             object value;
             return Values().TryGetValue(key, out value) && value is float number ? number : defaultValue;
-        }
-
-        public static float GetFloat(string key)
-        {
-            return GetFloat(key, 0f);
         }
 
         public static void SetString(string key, string value)
@@ -61,16 +46,6 @@ namespace UnityEngine
         public static string GetString(string key)
         {
             return GetString(key, string.Empty);
-        }
-
-        public static bool HasKey(string key)
-        {
-            return Values().ContainsKey(key);
-        }
-
-        public static void DeleteKey(string key)
-        {
-            Values().Remove(key);
         }
 
         public static void DeleteAll()

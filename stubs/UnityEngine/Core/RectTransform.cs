@@ -9,39 +9,6 @@ namespace UnityEngine
         private Vector2 _pivot = new Vector2(0.5f, 0.5f);
         private Vector2 _sizeDelta = new Vector2(100f, 100f);
 
-        public Vector2 anchorMin
-        {
-            get { return _anchorMin; }
-            set
-            {
-                Vector2 anchored = anchoredPosition;
-                _anchorMin = value;
-                anchoredPosition = anchored;
-            }
-        }
-
-        public Vector2 anchorMax
-        {
-            get { return _anchorMax; }
-            set
-            {
-                Vector2 anchored = anchoredPosition;
-                _anchorMax = value;
-                anchoredPosition = anchored;
-            }
-        }
-
-        public Vector2 pivot
-        {
-            get { return _pivot; }
-            set
-            {
-                Vector2 anchored = anchoredPosition;
-                _pivot = value;
-                anchoredPosition = anchored;
-            }
-        }
-
         public Vector2 sizeDelta
         {
             get { return _sizeDelta; }

@@ -41,11 +41,6 @@ namespace UnityEngine
             get { return s_unscaledDeltaTime; }
         }
 
-        public static float fixedTime
-        {
-            get { return s_fixedTime; }
-        }
-
         public static float fixedDeltaTime
         {
             get { return s_fixedDeltaTime; }

@@ -117,12 +117,6 @@ namespace UnityEngine
             }
         }
 
-        /// <summary>The number of <see cref="allCameras"/>.</summary>
-        public static int allCamerasCount
-        {
-            get { return allCameras.Length; }
-        }
-
         /// <summary>Width of the viewport in pixels.</summary>
         public int pixelWidth
         {

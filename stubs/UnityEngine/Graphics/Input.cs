@@ -84,12 +84,6 @@ namespace UnityEngine
             Set(_buttons, buttonName, held);
         }
 
-        /// <summary>Stand-in only: moves the mouse to a position in pixels.</summary>
-        public static void SetMousePosition(Vector3 position)
-        {
-            _mousePosition = position;
-        }
-
         /// <summary>Stand-in only: releases everything and puts the mouse at the origin.</summary>
         internal static void Reset()
         {

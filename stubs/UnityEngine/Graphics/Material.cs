@@ -49,23 +49,10 @@ namespace UnityEngine
             set { SetTexture(_mainTexId, value); }
         }
 
-        /// <summary>The render queue (-1 = the shader's own).</summary>
-        public int renderQueue
-        {
-            get { return _renderQueue; }
-            set { _renderQueue = value; }
-        }
-
         /// <summary>Whether a value for the property is set on this material (there are no shader sources to ask).</summary>
         public bool HasProperty(string name)
         {
             return _properties.ContainsKey(Shader.PropertyToID(name));
-        }
-
-        /// <summary>Whether a value for the property is set on this material (there are no shader sources to ask).</summary>
-        public bool HasProperty(int nameID)
-        {
-            return _properties.ContainsKey(nameID);
         }
 
         public void SetFloat(string name, float value)
@@ -73,39 +60,9 @@ namespace UnityEngine
             Put(Shader.PropertyToID(name), value);
         }
 
-        public void SetFloat(int nameID, float value)
-        {
-            Put(nameID, value);
-        }
-
-        public float GetFloat(string name)
-        {
-            return PropertyStore.GetFloat(_properties, Shader.PropertyToID(name));
-        }
-
-        public float GetFloat(int nameID)
-        {
-            return PropertyStore.GetFloat(_properties, nameID);
-        }
-
         public void SetInt(string name, int value)
         {
             Put(Shader.PropertyToID(name), (float)value);
-        }
-
-        public void SetInt(int nameID, int value)
-        {
-            Put(nameID, (float)value);
-        }
-
-        public int GetInt(string name)
-        {
-            return (int)PropertyStore.GetFloat(_properties, Shader.PropertyToID(name));
-        }
-
-        public int GetInt(int nameID)
-        {
-            return (int)PropertyStore.GetFloat(_properties, nameID);
         }
 
         public void SetColor(string name, Color value)
@@ -113,39 +70,9 @@ namespace UnityEngine
             Put(Shader.PropertyToID(name), value);
         }
 
-        public void SetColor(int nameID, Color value)
-        {
-            Put(nameID, value);
-        }
-
-        public Color GetColor(string name)
-        {
-            return PropertyStore.GetColor(_properties, Shader.PropertyToID(name));
-        }
-
-        public Color GetColor(int nameID)
-        {
-            return PropertyStore.GetColor(_properties, nameID);
-        }
-
         public void SetVector(string name, Vector4 value)
         {
             Put(Shader.PropertyToID(name), value);
-        }
-
-        public void SetVector(int nameID, Vector4 value)
-        {
-            Put(nameID, value);
-        }
-
-        public Vector4 GetVector(string name)
-        {
-            return PropertyStore.GetVector(_properties, Shader.PropertyToID(name));
-        }
-
-        public Vector4 GetVector(int nameID)
-        {
-            return PropertyStore.GetVector(_properties, nameID);
         }
 
         public void SetTexture(string name, Texture value)
@@ -169,26 +96,6 @@ namespace UnityEngine
             return texture != null ? texture : null;
         }
 
-        public void SetMatrix(string name, Matrix4x4 value)
-        {
-            Put(Shader.PropertyToID(name), value);
-        }
-
-        public void SetMatrix(int nameID, Matrix4x4 value)
-        {
-            Put(nameID, value);
-        }
-
-        public Matrix4x4 GetMatrix(string name)
-        {
-            return PropertyStore.Get(_properties, Shader.PropertyToID(name), Matrix4x4.identity);
-        }
-
-        public Matrix4x4 GetMatrix(int nameID)
-        {
-            return PropertyStore.Get(_properties, nameID, Matrix4x4.identity);
-        }
-
         /// <summary>Turns a keyword on for this material.</summary>
         public void EnableKeyword(string keyword)
         {
@@ -199,12 +106,6 @@ namespace UnityEngine
         public void DisableKeyword(string keyword)
         {
             _keywords.Remove(keyword);
-        }
-
-        /// <summary>Whether a keyword is on for this material.</summary>
-        public bool IsKeywordEnabled(string keyword)
-        {
-            return _keywords.Contains(keyword);
         }
 
         private void Put(int nameID, object value)

@@ -37,26 +37,6 @@ namespace UnityEngine
             }
         }
 
-        /// <summary>The number of vertices.</summary>
-        public int vertexCount
-        {
-            get { return _vertices.Length; }
-        }
-
-        /// <summary>The vertex normals (empty until set or recalculated).</summary>
-        public Vector3[] normals
-        {
-            get { return (Vector3[])_normals.Clone(); }
-            set { _normals = CheckLength(value); }
-        }
-
-        /// <summary>The vertex tangents, w holding the bitangent sign (empty until set or recalculated).</summary>
-        public Vector4[] tangents
-        {
-            get { return (Vector4[])_tangents.Clone(); }
-            set { _tangents = CheckLength(value); }
-        }
-
         /// <summary>The first uv channel.</summary>
         public Vector2[] uv
         {

@@ -27,12 +27,6 @@ namespace UnityEngine
             _level = Math.Max(0, Math.Min(_names.Length - 1, index));
         }
 
-        /// <summary>The selected level.</summary>
-        public static int GetQualityLevel()
-        {
-            return _level;
-        }
-
         /// <summary>Vertical syncs between frames (0 = off).</summary>
         public static int vSyncCount { get; set; } = 1;
 

@@ -39,9 +39,6 @@ namespace UnityEngine
         /// <summary>Whether mipmaps are regenerated after rendering.</summary>
         public bool autoGenerateMips { get; set; } = true;
 
-        /// <summary>MSAA samples.</summary>
-        public int antiAliasing { get; set; } = 1;
-
         /// <summary>A render target from the pool (a released one of the same description, or a new one).</summary>
         public static RenderTexture GetTemporary(int width, int height, int depthBuffer, RenderTextureFormat format)
         {
@@ -81,12 +78,6 @@ namespace UnityEngine
         {
             _created = true;
             return true;
-        }
-
-        /// <summary>Marks the target as released.</summary>
-        public void Release()
-        {
-            _created = false;
         }
 
         /// <summary>Whether <see cref="Create"/> was called since the last <see cref="Release"/>.</summary>

@@ -58,34 +58,9 @@ namespace UnityEngine
             _globals[PropertyToID(name)] = value;
         }
 
-        public static void SetGlobalFloat(int nameID, float value)
-        {
-            _globals[nameID] = value;
-        }
-
-        public static float GetGlobalFloat(string name)
-        {
-            return GetGlobal(PropertyToID(name), 0f);
-        }
-
-        public static float GetGlobalFloat(int nameID)
-        {
-            return GetGlobal(nameID, 0f);
-        }
-
         public static void SetGlobalVector(string name, Vector4 value)
         {
             _globals[PropertyToID(name)] = value;
-        }
-
-        public static void SetGlobalVector(int nameID, Vector4 value)
-        {
-            _globals[nameID] = value;
-        }
-
-        public static Vector4 GetGlobalVector(string name)
-        {
-            return GetGlobalVector(PropertyToID(name));
         }
 
         public static Vector4 GetGlobalVector(int nameID)
@@ -113,16 +88,6 @@ namespace UnityEngine
             _globals[PropertyToID(name)] = value;
         }
 
-        public static void SetGlobalColor(int nameID, Color value)
-        {
-            _globals[nameID] = value;
-        }
-
-        public static Color GetGlobalColor(string name)
-        {
-            return GetGlobalColor(PropertyToID(name));
-        }
-
         public static Color GetGlobalColor(int nameID)
         {
             object value;
@@ -148,39 +113,9 @@ namespace UnityEngine
             _globals[PropertyToID(name)] = value;
         }
 
-        public static void SetGlobalTexture(int nameID, Texture value)
-        {
-            _globals[nameID] = value;
-        }
-
-        public static Texture GetGlobalTexture(string name)
-        {
-            return GetGlobal<Texture>(PropertyToID(name), null);
-        }
-
-        public static Texture GetGlobalTexture(int nameID)
-        {
-            return GetGlobal<Texture>(nameID, null);
-        }
-
         public static void SetGlobalMatrix(string name, Matrix4x4 value)
         {
             _globals[PropertyToID(name)] = value;
-        }
-
-        public static void SetGlobalMatrix(int nameID, Matrix4x4 value)
-        {
-            _globals[nameID] = value;
-        }
-
-        public static Matrix4x4 GetGlobalMatrix(string name)
-        {
-            return GetGlobal(PropertyToID(name), Matrix4x4.identity);
-        }
-
-        public static Matrix4x4 GetGlobalMatrix(int nameID)
-        {
-            return GetGlobal(nameID, Matrix4x4.identity);
         }
 
         /// <summary>Turns a global shader keyword on.</summary>

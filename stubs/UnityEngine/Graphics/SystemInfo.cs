@@ -57,40 +57,6 @@ namespace UnityEngine
             }
         }
 
-        /// <summary>A stable id for this machine (a hash of its machine id or host name).</summary>
-        public static string deviceUniqueIdentifier
-        {
-            get
-            {
-                string source = null;
-                foreach (string path in new[] { "/etc/machine-id", "/var/lib/dbus/machine-id" })
-                {
-                    if (File.Exists(path))
-                    {
-                        source = File.ReadAllText(path).Trim();
-                        break;
-                    }
-                }
-
-                if (string.IsNullOrEmpty(source))
-                {
-                    source = Environment.MachineName;
-                }
-
-                using (SHA1 sha = SHA1.Create())
-                {
-                    byte[] hash = sha.ComputeHash(Encoding.UTF8.GetBytes(source));
-                    StringBuilder builder = new StringBuilder(hash.Length * 2);
-                    foreach (byte b in hash)
-                    {
-                        builder.Append(b.ToString("x2"));
-                    }
-
-                    return builder.ToString();
-                }
-            }
-        }
-
         /// <summary>No graphics device: "None".</summary>
         public static string graphicsDeviceName
         {

@@ -87,13 +87,6 @@ namespace UnityEngine
             }
         }
 
-        /// <summary>The world height (0..size.y) at sample (x, y).</summary>
-        public float GetHeight(int x, int y)
-        {
-            int last = heightmapResolution - 1;
-            return _heights[Math.Max(0, Math.Min(last, y)), Math.Max(0, Math.Min(last, x))] * _size.y;
-        }
-
         /// <summary>The world height at normalised coordinates, interpolated bilinearly between samples.</summary>
         public float GetInterpolatedHeight(float x, float y)
         {

@@ -98,20 +98,6 @@ namespace UnityEngine
             return _pixels[Wrap(y, height) * width + Wrap(x, width)];
         }
 
-        /// <summary>The colour at normalised coordinates, filtered bilinearly between the four nearest pixels.</summary>
-        public Color GetPixelBilinear(float u, float v)
-        {
-            float x = u * width - 0.5f;
-            float y = v * height - 0.5f;
-            int x0 = (int)Math.Floor(x);
-            int y0 = (int)Math.Floor(y);
-            float tx = x - x0;
-            float ty = y - y0;
-            Color bottom = Color.Lerp(GetPixel(x0, y0), GetPixel(x0 + 1, y0), tx);
-            Color top = Color.Lerp(GetPixel(x0, y0 + 1), GetPixel(x0 + 1, y0 + 1), tx);
-            return Color.Lerp(bottom, top, ty);
-        }
-
         /// <summary>All pixels, row by row from the bottom.</summary>
         public Color[] GetPixels()
         {
@@ -123,17 +109,6 @@ namespace UnityEngine
         {
             CheckMip(miplevel);
             return (Color[])_pixels.Clone();
-        }
-
-        /// <summary>Sets all pixels, row by row from the bottom.</summary>
-        public void SetPixels(Color[] colors)
-        {
-            if (colors == null || colors.Length != _pixels.Length)
-            {
-                throw new ArgumentException("SetPixels needs exactly width * height colours.");
-            }
-
-            Array.Copy(colors, _pixels, _pixels.Length);
         }
 
         /// <summary>Nothing to upload; kept for the caller's order of calls.</summary>

@@ -29,12 +29,6 @@ namespace UnityEngine
         /// <summary>The pixel format.</summary>
         public TextureFormat format { get; private set; }
 
-        /// <summary>All pixels, x fastest, then y, then z.</summary>
-        public Color[] GetPixels()
-        {
-            return (Color[])_pixels.Clone();
-        }
-
         /// <summary>Sets all pixels, x fastest, then y, then z.</summary>
         public void SetPixels(Color[] colors)
         {

@@ -47,8 +47,6 @@ namespace UnityEngine
             }
         }
 
-        public int length { get { return _keys.Count; } }
-
         public int AddKey(float time, float value)
         {
             return AddKey(new Keyframe(time, value));

@@ -77,19 +77,6 @@ namespace UnityEngine
             return aMin.x <= bMax.x && aMax.x >= bMin.x && aMin.y <= bMax.y && aMax.y >= bMin.y && aMin.z <= bMax.z && aMax.z >= bMin.z;
         }
 
-        public Vector3 ClosestPoint(Vector3 point)
-        {
-            Vector3 lo = min;
-            Vector3 hi = max;
-            return new Vector3(Mathf.Clamp(point.x, lo.x, hi.x), Mathf.Clamp(point.y, lo.y, hi.y), Mathf.Clamp(point.z, lo.z, hi.z));
-        }
-
-        public bool IntersectRay(Ray ray)
-        {
-            float distance;
-            return IntersectRay(ray, out distance);
-        }
-
         /// <summary>Slab test; distance is where the ray enters the box (negative if the origin is inside).</summary>
         public bool IntersectRay(Ray ray, out float distance)
         {

@@ -48,12 +48,6 @@ namespace UnityEngine
             new GradientAlphaKey(1f, 1f),
         };
 
-        public void SetKeys(GradientColorKey[] colorKeys, GradientAlphaKey[] alphaKeys)
-        {
-            _colorKeys = SortColors(colorKeys);
-            _alphaKeys = SortAlphas(alphaKeys);
-        }
-
         public Color Evaluate(float time)
         {
             Color c = EvaluateColor(time);

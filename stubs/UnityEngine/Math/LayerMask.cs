@@ -33,15 +33,6 @@ namespace UnityEngine
             return m;
         }
 
-        public static string LayerToName(int layer)
-        {
-            if (layer < 0 || layer >= LayerNames.Length)
-            {
-                return "";
-            }
-            return LayerNames[layer] ?? "";
-        }
-
         public static int NameToLayer(string layerName)
         {
             if (string.IsNullOrEmpty(layerName))
@@ -56,24 +47,6 @@ namespace UnityEngine
                 }
             }
             return -1;
-        }
-
-        public static int GetMask(params string[] layerNames)
-        {
-            if (layerNames == null)
-            {
-                throw new ArgumentNullException(nameof(layerNames));
-            }
-            int mask = 0;
-            foreach (string name in layerNames)
-            {
-                int layer = NameToLayer(name);
-                if (layer != -1)
-                {
-                    mask |= 1 << layer;
-                }
-            }
-            return mask;
         }
     }
 }

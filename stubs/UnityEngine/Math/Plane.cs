@@ -28,11 +28,6 @@ namespace UnityEngine
             set { _distance = value; }
         }
 
-        public float GetDistanceToPoint(Vector3 point)
-        {
-            return Vector3.Dot(_normal, point) + _distance;
-        }
-
         public override string ToString()
         {
             return "(normal:" + _normal.ToString() + ", distance:" + _distance.ToString("F2", System.Globalization.CultureInfo.InvariantCulture) + ")";

@@ -47,22 +47,6 @@ namespace UnityEngine
             _w = _z * 1812433253u + 1u;
         }
 
-        public static State state
-        {
-            get { return new State(_x, _y, _z, _w); }
-            set
-            {
-                _x = value.A;
-                _y = value.B;
-                _z = value.C;
-                _w = value.D;
-                if ((_x | _y | _z | _w) == 0u)
-                {
-                    _w = 1u;
-                }
-            }
-        }
-
         private static uint NextUInt()
         {
             uint t = _x ^ (_x << 11);
@@ -122,31 +106,6 @@ namespace UnityEngine
                 float angle = Range(0f, 2f * Mathf.PI);
                 float r = MathF.Sqrt(MathF.Max(0f, 1f - z * z));
                 return new Vector3(r * MathF.Cos(angle), r * MathF.Sin(angle), z);
-            }
-        }
-
-        /// <summary>Uniform point inside the unit circle.</summary>
-        public static Vector2 insideUnitCircle
-        {
-            get
-            {
-                float angle = Range(0f, 2f * Mathf.PI);
-                float r = MathF.Sqrt(value);
-                return new Vector2(r * MathF.Cos(angle), r * MathF.Sin(angle));
-            }
-        }
-
-        /// <summary>Uniformly distributed rotation (Shoemake's method).</summary>
-        public static Quaternion rotation
-        {
-            get
-            {
-                float u1 = value;
-                float u2 = value * 2f * Mathf.PI;
-                float u3 = value * 2f * Mathf.PI;
-                float a = MathF.Sqrt(1f - u1);
-                float b = MathF.Sqrt(u1);
-                return new Quaternion(a * MathF.Sin(u2), a * MathF.Cos(u2), b * MathF.Sin(u3), b * MathF.Cos(u3));
             }
         }
     }

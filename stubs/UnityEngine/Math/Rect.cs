@@ -21,18 +21,6 @@ namespace UnityEngine
             _height = height;
         }
 
-        public float x
-        {
-            get { return _xMin; }
-            set { _xMin = value; }
-        }
-
-        public float y
-        {
-            get { return _yMin; }
-            set { _yMin = value; }
-        }
-
         public float width
         {
             get { return _width; }
@@ -43,36 +31,6 @@ namespace UnityEngine
         {
             get { return _height; }
             set { _height = value; }
-        }
-
-        public Vector2 position
-        {
-            get { return new Vector2(_xMin, _yMin); }
-            set
-            {
-                _xMin = value.x;
-                _yMin = value.y;
-            }
-        }
-
-        public Vector2 size
-        {
-            get { return new Vector2(_width, _height); }
-            set
-            {
-                _width = value.x;
-                _height = value.y;
-            }
-        }
-
-        public Vector2 center
-        {
-            get { return new Vector2(_xMin + _width / 2f, _yMin + _height / 2f); }
-            set
-            {
-                _xMin = value.x - _width / 2f;
-                _yMin = value.y - _height / 2f;
-            }
         }
 
         public Vector2 min
@@ -127,11 +85,6 @@ namespace UnityEngine
         {
             get { return MathF.Max(_yMin, _yMin + _height); }
             set { _height = value - _yMin; }
-        }
-
-        public bool Contains(Vector2 point)
-        {
-            return point.x >= xMin && point.x < xMax && point.y >= yMin && point.y < yMax;
         }
 
         public static bool operator ==(Rect lhs, Rect rhs)

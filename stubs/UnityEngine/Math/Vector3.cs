@@ -110,34 +110,6 @@ namespace UnityEngine
             return current + d / dist * maxDistanceDelta;
         }
 
-        /// <summary>Critically damped spring toward target, per axis as Unity does.</summary>
-        public static Vector3 SmoothDamp(Vector3 current, Vector3 target, ref Vector3 currentVelocity, float smoothTime, float maxSpeed, float deltaTime)
-        {
-            smoothTime = MathF.Max(0.0001f, smoothTime);
-            float omega = 2f / smoothTime;
-            float x = omega * deltaTime;
-            float exp = 1f / (1f + x + 0.48f * x * x + 0.235f * x * x * x);
-            Vector3 change = current - target;
-            Vector3 originalTo = target;
-            float maxChange = maxSpeed * smoothTime;
-            float maxChangeSq = maxChange * maxChange;
-            float sqr = change.sqrMagnitude;
-            if (sqr > maxChangeSq)
-            {
-                change = change / MathF.Sqrt(sqr) * maxChange;
-            }
-            target = current - change;
-            Vector3 temp = (currentVelocity + omega * change) * deltaTime;
-            currentVelocity = (currentVelocity - omega * temp) * exp;
-            Vector3 output = target + (change + temp) * exp;
-            if (Dot(originalTo - current, output - originalTo) > 0f)
-            {
-                output = originalTo;
-                currentVelocity = deltaTime > 0f ? (output - originalTo) / deltaTime : zero;
-            }
-            return output;
-        }
-
         public static float Angle(Vector3 from, Vector3 to)
         {
             float denominator = MathF.Sqrt(from.sqrMagnitude * to.sqrMagnitude);
@@ -147,26 +119,6 @@ namespace UnityEngine
             }
             float dot = Mathf.Clamp(Dot(from, to) / denominator, -1f, 1f);
             return MathF.Acos(dot) * Mathf.Rad2Deg;
-        }
-
-        public static float SignedAngle(Vector3 from, Vector3 to, Vector3 axis)
-        {
-            float unsigned = Angle(from, to);
-            float cx = from.y * to.z - from.z * to.y;
-            float cy = from.z * to.x - from.x * to.z;
-            float cz = from.x * to.y - from.y * to.x;
-            float sign = MathF.Sign(axis.x * cx + axis.y * cy + axis.z * cz);
-            return unsigned * sign;
-        }
-
-        public static Vector3 ProjectOnPlane(Vector3 vector, Vector3 planeNormal)
-        {
-            float sqr = Dot(planeNormal, planeNormal);
-            if (sqr < Mathf.Epsilon)
-            {
-                return vector;
-            }
-            return vector - planeNormal * (Dot(vector, planeNormal) / sqr);
         }
 
         /// <summary>Normalizes normal and makes tangent normalized and orthogonal to it (Gram-Schmidt).</summary>

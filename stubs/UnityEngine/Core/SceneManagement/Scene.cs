@@ -23,25 +23,6 @@ namespace UnityEngine.SceneManagement
             get { return SceneManager.BuildIndexOf(_handle); }
         }
 
-        public bool isLoaded
-        {
-            get { return SceneManager.IsLoaded(_handle); }
-        }
-
-        /// <summary>The live root objects of this scene, in creation order.</summary>
-        public GameObject[] GetRootGameObjects()
-        {
-            List<GameObject> roots = new List<GameObject>();
-            foreach (GameObject go in Engine.LiveGameObjects())
-            {
-                if (ReferenceEquals(go.transform.parent, null) && go._sceneHandle == _handle)
-                {
-                    roots.Add(go);
-                }
-            }
-            return roots.ToArray();
-        }
-
         public override bool Equals(object other)
         {
             return other is Scene scene && scene._handle == _handle;

@@ -44,25 +44,10 @@ namespace UnityEngine.SceneManagement
 
         public static event UnityAction<Scene, Scene> activeSceneChanged;
 
-        public static int sceneCount
-        {
-            get
-            {
-                EnsureStarted();
-                return s_loaded.Count;
-            }
-        }
-
         public static Scene GetActiveScene()
         {
             EnsureStarted();
             return new Scene(s_activeHandle);
-        }
-
-        public static Scene GetSceneAt(int index)
-        {
-            EnsureStarted();
-            return new Scene(s_loaded[index]);
         }
 
         public static void LoadScene(int sceneBuildIndex)
@@ -75,11 +60,6 @@ namespace UnityEngine.SceneManagement
             Queue(sceneBuildIndex, null, mode);
         }
 
-        public static void LoadScene(string sceneName)
-        {
-            LoadScene(sceneName, LoadSceneMode.Single);
-        }
-
         public static void LoadScene(string sceneName, LoadSceneMode mode)
         {
             Queue(-1, sceneName, mode);
@@ -88,11 +68,6 @@ namespace UnityEngine.SceneManagement
         public static AsyncOperation LoadSceneAsync(int sceneBuildIndex, LoadSceneMode mode)
         {
             return Queue(sceneBuildIndex, null, mode) ? s_pending[s_pending.Count - 1].Operation : null;
-        }
-
-        public static AsyncOperation LoadSceneAsync(string sceneName, LoadSceneMode mode)
-        {
-            return Queue(-1, sceneName, mode) ? s_pending[s_pending.Count - 1].Operation : null;
         }
 
         private static bool Queue(int buildIndex, string name, LoadSceneMode mode)

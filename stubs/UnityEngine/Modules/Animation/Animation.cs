@@ -33,33 +33,6 @@ namespace UnityEngine
             }
         }
 
-        /// <summary>Whether any state is playing.</summary>
-        public bool isPlaying
-        {
-            get
-            {
-                foreach (AnimationState state in States())
-                {
-                    if (state.enabled)
-                    {
-                        return true;
-                    }
-                }
-                return false;
-            }
-        }
-
-        /// <summary>Adds a clip as a state of that name (replacing one of the same name).</summary>
-        public void AddClip(AnimationClip clip, string newName)
-        {
-            AnimationState existing = this[newName];
-            if (existing != null)
-            {
-                States().Remove(existing);
-            }
-            States().Add(new AnimationState(this, clip, newName));
-        }
-
         /// <summary>Plays the named state; false when there is none.</summary>
         public bool Play(string animation, PlayMode mode = PlayMode.StopSameLayer)
         {

@@ -43,11 +43,6 @@ namespace UnityEngine
             _floats[StringToHash(name)] = value;
         }
 
-        public void SetFloat(int id, float value)
-        {
-            _floats[id] = value;
-        }
-
         public float GetFloat(string name)
         {
             return GetFloat(StringToHash(name));
@@ -62,11 +57,6 @@ namespace UnityEngine
         public void SetBool(string name, bool value)
         {
             _bools[StringToHash(name)] = value;
-        }
-
-        public void SetBool(int id, bool value)
-        {
-            _bools[id] = value;
         }
 
         public bool GetBool(string name)
@@ -85,21 +75,10 @@ namespace UnityEngine
             _ints[StringToHash(name)] = value;
         }
 
-        public int GetInteger(string name)
-        {
-            int value;
-            return _ints.TryGetValue(StringToHash(name), out value) ? value : 0;
-        }
-
         /// <summary>Sets a trigger; with no transitions to consume it, it stays set until ResetTrigger.</summary>
         public void SetTrigger(string name)
         {
             _bools[StringToHash(name)] = true;
-        }
-
-        public void SetTrigger(int id)
-        {
-            _bools[id] = true;
         }
 
         public void ResetTrigger(string name)
@@ -107,25 +86,9 @@ namespace UnityEngine
             _bools[StringToHash(name)] = false;
         }
 
-        public void ResetTrigger(int id)
-        {
-            _bools[id] = false;
-        }
-
         public void SetLayerWeight(int layerIndex, float weight)
         {
             _layerWeights[layerIndex] = weight;
-        }
-
-        /// <summary>Layer weight as set; the base layer defaults to 1, the others to 0.</summary>
-        public float GetLayerWeight(int layerIndex)
-        {
-            float weight;
-            if (_layerWeights.TryGetValue(layerIndex, out weight))
-            {
-                return weight;
-            }
-            return layerIndex == 0 ? 1f : 0f;
         }
 
         /// <summary>Puts a layer (-1 = the base layer) into the named state.</summary>

@@ -15,28 +15,10 @@ namespace UnityEngine
             _length = length;
         }
 
-        /// <summary>Hash of the state's name.</summary>
-        public int shortNameHash
-        {
-            get { return _shortNameHash; }
-        }
-
-        /// <summary>Playback position in clip lengths.</summary>
-        public float normalizedTime
-        {
-            get { return _normalizedTime; }
-        }
-
         /// <summary>Length of the state's clip in seconds.</summary>
         public float length
         {
             get { return _length; }
-        }
-
-        /// <summary>Whether the state has this name.</summary>
-        public bool IsName(string name)
-        {
-            return Animator.StringToHash(name) == _shortNameHash;
         }
     }
 }

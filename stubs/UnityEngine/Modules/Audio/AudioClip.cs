@@ -18,16 +18,5 @@ namespace UnityEngine
         {
             get { return _frequency > 0 ? (float)_samples / _frequency : 0f; }
         }
-
-        /// <summary>Makes an empty clip of the given size, as Unity's AudioClip.Create.</summary>
-        public static AudioClip Create(string name, int lengthSamples, int channels, int frequency, bool stream)
-        {
-            AudioClip clip = new AudioClip();
-            clip.name = name;
-            clip._samples = System.Math.Max(0, lengthSamples);
-            clip._channels = System.Math.Max(1, channels);
-            clip._frequency = System.Math.Max(1, frequency);
-            return clip;
-        }
     }
 }

@@ -18,16 +18,5 @@ namespace UnityEngine.Audio
             _floats[name] = value;
             return true;
         }
-
-        /// <summary>Reads an exposed parameter; false when it was never set.</summary>
-        public bool GetFloat(string name, out float value)
-        {
-            if (name != null && _floats.TryGetValue(name, out value))
-            {
-                return true;
-            }
-            value = 0f;
-            return false;
-        }
     }
 }

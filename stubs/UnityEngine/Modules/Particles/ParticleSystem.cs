@@ -113,13 +113,6 @@ namespace UnityEngine
                 _system = system;
             }
 
-            /// <summary>Whether the system emits.</summary>
-            public bool enabled
-            {
-                get { return _system._emissionEnabled; }
-                set { _system._emissionEnabled = value; }
-            }
-
             /// <summary>Particles emitted per second.</summary>
             public MinMaxCurve rateOverTime
             {
@@ -146,20 +139,6 @@ namespace UnityEngine
             {
                 _constantMin = 0f;
                 _constantMax = constant;
-            }
-
-            /// <summary>The constant value (the same as constantMax).</summary>
-            public float constant
-            {
-                get { return _constantMax; }
-                set { _constantMax = value; }
-            }
-
-            /// <summary>Lower constant of a random-between-two-constants value.</summary>
-            public float constantMin
-            {
-                get { return _constantMin; }
-                set { _constantMin = value; }
             }
 
             /// <summary>Upper constant (the constant, in constant mode).</summary>

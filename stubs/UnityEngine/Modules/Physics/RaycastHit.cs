@@ -49,19 +49,5 @@ namespace UnityEngine
         {
             get { return _collider != null ? _collider.attachedRigidbody : null; }
         }
-
-        /// <summary>The Transform of the rigidbody hit, else of the collider.</summary>
-        public Transform transform
-        {
-            get
-            {
-                Rigidbody body = rigidbody;
-                if (body != null)
-                {
-                    return body.transform;
-                }
-                return _collider != null ? _collider.transform : null;
-            }
-        }
     }
 }
