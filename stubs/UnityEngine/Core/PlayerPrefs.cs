@@ -20,18 +20,6 @@ namespace UnityEngine
             Values()[key] = value;
         }
 
-        public static int GetInt(string key, int defaultValue)
-        {
-            object value;
-            return Values().TryGetValue(key, out value) && value is int number ? number : defaultValue;
-        }
-
-        public static float GetFloat(string key, float defaultValue)
-        {
-            object value;
-            return Values().TryGetValue(key, out value) && value is float number ? number : defaultValue;
-        }
-
         public static void SetString(string key, string value)
         {
             Values()[key] = value ?? string.Empty;

@@ -99,24 +99,6 @@ namespace UnityEngine
             }
         }
 
-        /// <summary>All enabled cameras on active objects.</summary>
-        public static Camera[] allCameras
-        {
-            get
-            {
-                List<Camera> cameras = new List<Camera>();
-                foreach (Camera camera in FindObjectsOfType<Camera>())
-                {
-                    if (camera.isActiveAndEnabled)
-                    {
-                        cameras.Add(camera);
-                    }
-                }
-
-                return cameras.ToArray();
-            }
-        }
-
         /// <summary>Width of the viewport in pixels.</summary>
         public int pixelWidth
         {

@@ -18,45 +18,6 @@ namespace UnityEngine
             }
         }
 
-        public static float GetFloat(Dictionary<int, object> values, int nameID)
-        {
-            object value;
-            if (values.TryGetValue(nameID, out value))
-            {
-                if (value is float)
-                {
-                    return (float)value;
-                }
-
-                if (value is int)
-                {
-                    return (int)value;
-                }
-            }
-
-            return 0f;
-        }
-
-        public static Vector4 GetVector(Dictionary<int, object> values, int nameID)
-        {
-            object value;
-            if (values.TryGetValue(nameID, out value))
-            {
-                if (value is Vector4)
-                {
-                    return (Vector4)value;
-                }
-
-                if (value is Color)
-                {
-                    Color color = (Color)value;
-                    return new Vector4(color.r, color.g, color.b, color.a);
-                }
-            }
-
-            return Vector4.zero;
-        }
-
         public static Color GetColor(Dictionary<int, object> values, int nameID)
         {
             object value;

@@ -63,49 +63,9 @@ namespace UnityEngine
             _globals[PropertyToID(name)] = value;
         }
 
-        public static Vector4 GetGlobalVector(int nameID)
-        {
-            object value;
-            if (_globals.TryGetValue(nameID, out value))
-            {
-                if (value is Vector4)
-                {
-                    return (Vector4)value;
-                }
-
-                if (value is Color)
-                {
-                    Color color = (Color)value;
-                    return new Vector4(color.r, color.g, color.b, color.a);
-                }
-            }
-
-            return Vector4.zero;
-        }
-
         public static void SetGlobalColor(string name, Color value)
         {
             _globals[PropertyToID(name)] = value;
-        }
-
-        public static Color GetGlobalColor(int nameID)
-        {
-            object value;
-            if (_globals.TryGetValue(nameID, out value))
-            {
-                if (value is Color)
-                {
-                    return (Color)value;
-                }
-
-                if (value is Vector4)
-                {
-                    Vector4 vector = (Vector4)value;
-                    return new Color(vector.x, vector.y, vector.z, vector.w);
-                }
-            }
-
-            return new Color(0f, 0f, 0f, 0f);
         }
 
         public static void SetGlobalTexture(string name, Texture value)

@@ -77,53 +77,6 @@ namespace UnityEngine
             return aMin.x <= bMax.x && aMax.x >= bMin.x && aMin.y <= bMax.y && aMax.y >= bMin.y && aMin.z <= bMax.z && aMax.z >= bMin.z;
         }
 
-        /// <summary>Slab test; distance is where the ray enters the box (negative if the origin is inside).</summary>
-        public bool IntersectRay(Ray ray, out float distance)
-        {
-            Vector3 lo = min;
-            Vector3 hi = max;
-            Vector3 o = ray.origin;
-            Vector3 d = ray.direction;
-            float tMin = float.NegativeInfinity;
-            float tMax = float.PositiveInfinity;
-            for (int i = 0; i < 3; i++)
-            {
-                if (MathF.Abs(d[i]) < 1e-12f)
-                {
-                    if (o[i] < lo[i] || o[i] > hi[i])
-                    {
-                        distance = 0f;
-                        return false;
-                    }
-                }
-                else
-                {
-                    float t1 = (lo[i] - o[i]) / d[i];
-                    float t2 = (hi[i] - o[i]) / d[i];
-                    if (t1 > t2)
-                    {
-                        float tmp = t1;
-                        t1 = t2;
-                        t2 = tmp;
-                    }
-                    tMin = MathF.Max(tMin, t1);
-                    tMax = MathF.Min(tMax, t2);
-                    if (tMin > tMax)
-                    {
-                        distance = 0f;
-                        return false;
-                    }
-                }
-            }
-            if (tMax < 0f)
-            {
-                distance = 0f;
-                return false;
-            }
-            distance = tMin;
-            return true;
-        }
-
         public static bool operator ==(Bounds lhs, Bounds rhs) { return lhs.center == rhs.center && lhs.extents == rhs.extents; }
         public static bool operator !=(Bounds lhs, Bounds rhs) { return !(lhs == rhs); }
 

@@ -32,21 +32,5 @@ namespace UnityEngine
             m._mask = intVal;
             return m;
         }
-
-        public static int NameToLayer(string layerName)
-        {
-            if (string.IsNullOrEmpty(layerName))
-            {
-                return -1;
-            }
-            for (int i = 0; i < LayerNames.Length; i++)
-            {
-                if (LayerNames[i] == layerName)
-                {
-                    return i;
-                }
-            }
-            return -1;
-        }
     }
 }

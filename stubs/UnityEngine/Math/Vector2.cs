@@ -45,19 +45,6 @@ namespace UnityEngine
 
         public float magnitude { get { return MathF.Sqrt(x * x + y * y); } }
 
-        public void Normalize()
-        {
-            float mag = magnitude;
-            if (mag > kEpsilon)
-            {
-                this = this / mag;
-            }
-            else
-            {
-                this = zero;
-            }
-        }
-
         public static Vector2 Scale(Vector2 a, Vector2 b) { return new Vector2(a.x * b.x, a.y * b.y); }
         public static Vector2 Min(Vector2 a, Vector2 b) { return new Vector2(MathF.Min(a.x, b.x), MathF.Min(a.y, b.y)); }
         public static Vector2 Max(Vector2 a, Vector2 b) { return new Vector2(MathF.Max(a.x, b.x), MathF.Max(a.y, b.y)); }

@@ -60,11 +60,6 @@ namespace UnityEngine.SceneManagement
             Queue(sceneBuildIndex, null, mode);
         }
 
-        public static void LoadScene(string sceneName, LoadSceneMode mode)
-        {
-            Queue(-1, sceneName, mode);
-        }
-
         public static AsyncOperation LoadSceneAsync(int sceneBuildIndex, LoadSceneMode mode)
         {
             return Queue(sceneBuildIndex, null, mode) ? s_pending[s_pending.Count - 1].Operation : null;
