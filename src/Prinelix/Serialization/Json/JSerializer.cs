@@ -78,6 +78,8 @@ namespace Prinelix.Serialization.Json
 			if (rigidbody != null)
 			{
 				var data = new JObject();
+				data.AddField("position", Serialize(rigidbody.position));
+				data.AddField("rotation", Serialize(rigidbody.rotation));
 				data.AddField("velocity", Serialize(rigidbody.velocity));
 				data.AddField("angularVelocity", Serialize(rigidbody.angularVelocity));
 				data.AddField("isKinematic", Serialize(rigidbody.isKinematic));
@@ -251,6 +253,8 @@ namespace Prinelix.Serialization.Json
 			var rigidbody = instance as Rigidbody;
 			if (rigidbody != null)
 			{
+				rigidbody.position = Deserialize<Vector3>(data.GetField("position"));
+				rigidbody.rotation = Deserialize<Quaternion>(data.GetField("rotation"));
 				rigidbody.velocity = Deserialize<Vector3>(data.GetField("velocity"));
 				rigidbody.angularVelocity = Deserialize<Vector3>(data.GetField("angularVelocity"));
 				rigidbody.isKinematic = Deserialize<bool>(data.GetField("isKinematic"));
