@@ -14,8 +14,19 @@ namespace Prinelix.Tests
 		{
 			var go = new GameObject("Foundation");
 			go.SetActive(false);
-			go.layer = Layers.CONSTRUCTIONS;
 			var piece = go.AddComponent<Construction_FOUNDATION>();
+			ComposeFoundation(piece, structurePrefab);
+			go.SetActive(true);
+			return piece;
+		}
+
+		/// <summary>
+		/// Fills in a foundation piece as its prefab holds it.
+		/// </summary>
+		internal static void ComposeFoundation(Construction_FOUNDATION piece, GameObject structurePrefab)
+		{
+			var go = piece.gameObject;
+			go.layer = Layers.CONSTRUCTIONS;
 			piece.CraftingType.InteractiveType = InteractiveType.BUILDING_FOUNDATION;
 			var box = go.AddComponent<BoxCollider>();
 			box.size = new Vector3(2f, 0.2f, 2f);
@@ -39,8 +50,6 @@ namespace Prinelix.Tests
 			HandsRig.Set(piece, "_placementModifiers", new Prinelix.Crafting.PlacementModifier[0]);
 			HandsRig.Set(piece, "_connectorLayerMask", (LayerMask)(1 << Layers.CONNECTOR_FOUNDATION));
 			HandsRig.Set(piece, "_colliders", new Collider[] { box });
-			go.SetActive(true);
-			return piece;
 		}
 
 		[Fact]

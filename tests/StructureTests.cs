@@ -29,30 +29,7 @@ namespace Prinelix.Tests
 			structure.PrefabId = STRUCTURE_ID;
 			var piece = (Construction_FOUNDATION)Prefabs.GetPrefab(FOUNDATION_ID);
 			piece.PrefabId = FOUNDATION_ID;
-			piece.gameObject.layer = Layers.CONSTRUCTIONS;
-			piece.CraftingType.InteractiveType = InteractiveType.BUILDING_FOUNDATION;
-			var box = piece.gameObject.AddComponent<BoxCollider>();
-			box.size = new Vector3(2f, 0.2f, 2f);
-			var own = piece.gameObject.AddComponent<Connector>();
-			HandsRig.Set(own, "_constructing", piece);
-			HandsRig.Set(own, "_type", ConnectorType.FOUNDATION);
-
-			var east = new GameObject("East");
-			east.layer = Layers.CONNECTOR_FOUNDATION;
-			east.transform.SetParent(piece.transform);
-			east.transform.localPosition = new Vector3(2f, 0f, 0f);
-			east.AddComponent<SphereCollider>().radius = 0.3f;
-			var eastConnector = east.AddComponent<Connector>();
-			HandsRig.Set(eastConnector, "_constructing", piece);
-			HandsRig.Set(eastConnector, "_type", ConnectorType.FOUNDATION);
-			HandsRig.Set(eastConnector, "_isValid", true);
-
-			HandsRig.Set(piece, "_myConnector", own);
-			HandsRig.Set(piece, "_myConnectors", new[] { eastConnector });
-			HandsRig.Set(piece, "_structurePrefab", structure.gameObject);
-			HandsRig.Set(piece, "_placementModifiers", new Prinelix.Crafting.PlacementModifier[0]);
-			HandsRig.Set(piece, "_connectorLayerMask", (LayerMask)(1 << Layers.CONNECTOR_FOUNDATION));
-			HandsRig.Set(piece, "_colliders", new Collider[] { box });
+			BuildingTests.ComposeFoundation(piece, structure.gameObject);
 		}
 
 		[Fact]
