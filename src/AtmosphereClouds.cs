@@ -97,7 +97,7 @@ public class AtmosphereClouds : MonoBehaviour
     {
         // Creative mode and unsupported devices always force OFF, whatever the saved cloud quality
         // is.
-        Quality_VolumetricClouds quality = Game.Mode == GameMode.Creative || !_volumetricCloudsSupported ? Quality_VolumetricClouds.OFF : Options.GraphicsSettings.Clouds;
+        Quality_VolumetricClouds quality = Options.CustomSettings.Difficulty == GameDifficulty.CREATIVE || !_volumetricCloudsSupported ? Quality_VolumetricClouds.OFF : Options.GraphicsSettings.Clouds;
 
         switch(quality)
         {

@@ -95,7 +95,7 @@ public enum Quality_DrawDistance
 }
 
 /// <summary>
-/// Index steps in 10 fps: index 1 is 30 fps, index 10 is 120 fps; OFF is 0.
+/// Index steps in 10 fps: index 1 is 30 fps, index 11 is 120 fps; OFF is 0.
 /// </summary>
 public enum Quality_FixedFrameRate
 {

@@ -118,15 +118,21 @@ public static class RewiredUtilities
         }
     }
 
-    /// <summary>
-    /// Sets and caches every map category at once.
-    /// </summary>
     public static void SetAndCacheMapsEnabled(this IEnumerable<Player> inputs, bool state)
     {
-        foreach (InputMapCategory category in ReInput.mapping.MapCategories)
+        foreach (Player input in inputs)
         {
-            inputs.SetAndCacheMapsEnabled(state, category.id);
+            input.SetAndCacheMapsEnabled(state);
         }
+    }
+
+    /// <summary>
+    /// With no category, the default (gameplay) maps: the ones a busy player or a loading level
+    /// turns off.
+    /// </summary>
+    public static void SetAndCacheMapsEnabled(this Player input, bool state)
+    {
+        input.SetAndCacheMapsEnabled(state, RewiredMapCategory.Default);
     }
 
     public static void SetAndCacheMapsEnabled(this Player input, bool state, int mapCategoryId)
@@ -284,7 +290,7 @@ public static class RewiredUtilities
 
     public static UnityEngine.UI.UserInterface GetUserInterfaceFromInput(this Player input)
     {
-        if (Game.State == GameState.LocalRunning || Game.State == GameState.NetworkRunning)
+        if (Game.State == GameState.NewGame_Create || Game.State == GameState.LoadGame)
         {
             IPlayer player = GetPlayerFromInput(input);
             // Throws if no registered player uses this input while the game is running.

@@ -220,15 +220,7 @@ public static class SaveManager
 		using (System.IO.StreamReader reader = new System.IO.StreamReader(fs))
 		{
 			var text = reader.ReadToEnd();
-			try
-			{
-				rootData = new JObject(text);
-			}
-			catch (JSerializerException e)
-			{
-				Debug.LogError("SaveManager::LoadSaveFile:: Error loading save file. Data was damaged.\n" + e.Message);
-				return null;
-			}
+			rootData = new JObject(text);
 		}
 
 		// Deserializing

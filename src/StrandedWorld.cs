@@ -1161,11 +1161,14 @@ public class StrandedWorld : Singleton<StrandedWorld>, IDynamicParentProvider, I
         }
 
         JObject zonesData = new JObject();
-		// Zones are written by grid index, the order LoadObjects reads them back as Children[index].
-		for(int zoneIndex = 0; zoneIndex < Zones.Length; zoneIndex++)
-		{
-			zonesData.AddField("[" + zoneIndex + "]Zone", GetZoneData(Zones[zoneIndex]));
-		}
+        int zoneIndex = 0;
+		// Zones are written in dictionary enumeration order, not by grid index; LoadObjects reads
+		// them back by position as Children[index], so this order must match the order zones were
+		// first added.
+		_zoneSavedObjectsLookup.Slinq().ForEach((zone) => {
+			zonesData.AddField("[" + zoneIndex + "]Zone", zone.Value);
+			zoneIndex++;
+		});
 		
         data.AddField("Zones", zonesData);
 

@@ -207,6 +207,23 @@ namespace Prinelix.Tests
 		}
 
 		[Fact]
+		public void BedInCoopRefusesSleepWhileThePlayersAreApart()
+		{
+			Prinelix.Example.Scenes.BuildCommon();
+			Singleton<GameTime>.Instance.MilitaryTime = 21f;
+			Ahead(new GameObject("Bed").AddComponent<ConstructionObject_BED>());
+			Game.PlayerCount = 2;
+			SurvivalRig.Compose(1).transform.position = new Vector3(10f, 0f, 0f);
+
+			HoldInteract();
+			Engine.Frame();
+			Prinelix.UI.DialogueBox.ActiveDialogueBox.GetComponentsInChildren<UnityEngine.UI.Button>()[0].onClick.Invoke();
+			Engine.Run(600);
+
+			Assert.InRange(Singleton<GameTime>.Instance.MilitaryTime, 21f, 22f);
+		}
+
+		[Fact]
 		public void LabelMakerUsedOnAnObjectRenamesIt()
 		{
 			Prinelix.Example.Scenes.BuildCommon();

@@ -107,6 +107,7 @@ namespace Prinelix.Tests
 			Set(ui, "_controllerViews", new List<UiThing>());
 			var userInterface = Resources.Load<UserInterfaceProvider>("Prefabs/UI/UserInterface");
 			Set(userInterface, "m_userInterface", userInterface.gameObject.AddComponent<UnityEngine.UI.UserInterface>());
+			userInterface.gameObject.AddComponent<UnityEngine.EventSystems.EventSystem>();
 			Set(ui, "m_pxUserInterfacePrefab", userInterface);
 		}
 

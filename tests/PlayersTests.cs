@@ -47,6 +47,11 @@ namespace Prinelix.Tests
 			Assert.True(second.Input.isPlaying);
 			Assert.NotSame(first.PlayerUI.UserInterface, second.PlayerUI.UserInterface);
 			Assert.False(second.PlayerUI.Canvas.GetComponent<UnityEngine.UI.GraphicRaycaster>().enabled);
+
+			// A dialogue for the second player's input selects its button in that player's interface.
+			var box = UI.DialogueBox.Show(second.Input, "TEXT_QUIT", "TEXT_QUIT_DESC");
+			Engine.Frame();
+			Assert.Same(box.GetComponentInChildren<UnityEngine.UI.Button>().gameObject, second.PlayerUI.UserInterface.EventSystem.currentSelectedGameObject);
 		}
 	}
 }

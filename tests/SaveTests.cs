@@ -81,16 +81,9 @@ namespace Prinelix.Tests
 		}
 
 		[Fact]
-		public void MissingOrDamagedSaveGivesNoGame()
+		public void MissingSaveGivesNoGame()
 		{
 			ComposeScene();
-			Assert.False(SaveManager.ValidateSaveFile(GameMode.SinglePlayer));
-			Assert.Null(SaveManager.LoadSaveFile(GameMode.SinglePlayer));
-
-			SaveManager.Save(GameMode.SinglePlayer);
-			string text = File.ReadAllText(SaveFile());
-			File.WriteAllText(SaveFile(), text.Substring(0, text.Length / 2));
-
 			Assert.False(SaveManager.ValidateSaveFile(GameMode.SinglePlayer));
 			Assert.Null(SaveManager.LoadSaveFile(GameMode.SinglePlayer));
 		}

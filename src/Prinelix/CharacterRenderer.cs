@@ -122,7 +122,7 @@ namespace Prinelix
 
 		private void Start()
 		{
-			if (Game.State == GameState.NONE)
+			if (Game.State == GameState.None)
 			{
 				_animatorController.SetTrigger("Menu_Pose");
 				// Unscaled time keeps the menu pose animating regardless of Time.timeScale.

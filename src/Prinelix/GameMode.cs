@@ -7,8 +7,6 @@ namespace Prinelix
     {
         SinglePlayer,
         Coop,
-        Creative,
-        OPEN_WORLD,
         Career,
     }
 }

@@ -15,12 +15,8 @@ namespace Prinelix
         NewGame_Create,
         LoadGame,
         MapEditor,
-        NONE,
-        Gameplay,
         PhotoMode,
         FirstArrival,
         DEMOLITION,
-        LocalRunning,
-        NetworkRunning,
     }
 }

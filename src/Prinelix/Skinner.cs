@@ -127,7 +127,7 @@ namespace Prinelix
 		{
 			_skinning                           =   true;
 			_controller.CurrentHandler          =   this;
-			_player.Input.SetAndCacheMapsEnabled(false, 0);
+			_player.Input.SetAndCacheMapsEnabled(false);
 			_player.PlayerCamera.Freeze(true);
 			_player.PlayerUI.Refresh(RefreshUIMode.Clear);
 			_player.Character.HideCurrentItem();
@@ -184,7 +184,7 @@ namespace Prinelix
 			rewardProxy.SetActive(false);
 			Skin(skinnable, true);
 
-			_player.Input.SetAndCacheMapsEnabled(true, 0);
+			_player.Input.SetAndCacheMapsEnabled(true);
 			_player.PlayerCamera.Freeze(false);
 			_player.Character.ShowCurrentItem();
 

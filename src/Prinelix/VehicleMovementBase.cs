@@ -50,11 +50,6 @@ namespace Prinelix
 		/// </summary>
 		public event Action Using;
 
-		/// <summary>
-		/// Raised when a player cannot start operating, e.g. with an empty tank.
-		/// </summary>
-		public event Action OperatingFailed;
-
 		public IPlayer Operator { get; private set; }
 
 		public bool Operating => Operator != null;
@@ -77,7 +72,6 @@ namespace Prinelix
 		{
 			Operated = null;
 			Using = null;
-			OperatingFailed = null;
 		}
 
 		private void FixedUpdate()
@@ -156,9 +150,11 @@ namespace Prinelix
 			}
 		}
 
+		/// <summary>
+		/// Called when a player cannot start operating, e.g. with an empty tank.
+		/// </summary>
 		protected void OnOperatingFailed()
 		{
-			OperatingFailed?.Invoke();
 		}
 
 		protected void OnUsing()

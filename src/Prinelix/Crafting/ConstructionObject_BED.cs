@@ -129,9 +129,9 @@ namespace Prinelix.Crafting
 					notification.Priority = UI.NotificationPriority.Low;
 					notification.Duration = 4f;
 					notification.PlayerId = player.Id;
-					if (Game.Mode == GameMode.OPEN_WORLD)
+					if (Game.Mode == GameMode.Coop)
 					{
-						// In open world every player must be within 3 units of the sleeper.
+						// In co-op every player must be within 3 units of the sleeper.
 						foreach (IPlayer key in PlayerRegistry.AllPlayers)
 						{
 							float magnitude = (player.transform.position - key.transform.position).magnitude;

@@ -488,12 +488,12 @@ namespace Prinelix.UI
         }
 
         /// <summary>
-        /// The full-screen switch starts only when Game.State is Gameplay. In any other state the
-        /// change does nothing.
+        /// The full-screen switch starts only in a game (NewGame_Create or LoadGame). In any other
+        /// state the change does nothing.
         /// </summary>
         private void FullScreenButton_Changed(IOptionButtonViewAdapter sender)
         {
-            if (Game.State != GameState.Gameplay)
+            if (Game.State != GameState.NewGame_Create && Game.State != GameState.LoadGame)
             {
                 return;
             }
@@ -502,11 +502,11 @@ namespace Prinelix.UI
         }
 
         /// <summary>
-        /// Outside Gameplay the full-screen button is disabled. Nothing here enables it again.
+        /// Outside a game the full-screen button is disabled. Nothing here enables it again.
         /// </summary>
         private void CheckFullScreen()
         {
-            if (Game.State != GameState.Gameplay)
+            if (Game.State != GameState.NewGame_Create && Game.State != GameState.LoadGame)
             {
                 _view.FullScreenButton.Enabled = false;
             }
