@@ -55,10 +55,17 @@ namespace Prinelix.Tests
 		}
 
 		[Fact]
-		public void FleeingBoarChargesAPlayerWhoClosesInAndBitesOnce()
+		public void FleeingBoarChargesAPlayerWhoClosesInAndBitesOnceButNeverOnPassiveWildlife()
 		{
 			SurvivalRig.Scene();
 			Player player = SurvivalRig.Compose();
+			Options.CustomSettings.Wildlife = GameWildlife.PASSIVE;
+			Boar passive = Animal<Boar, InteractiveObject_BOAR>(new Vector3(0f, 0f, 2f), -Vector3.forward, "_boar", "_ragdoll");
+			Options.CustomSettings.Wildlife = GameWildlife.NORMAL;
+			Engine.Run(360);
+			Assert.Equal(1f, player.Statistics.HealthPercent);
+			Object.Destroy(passive.gameObject);
+
 			Boar boar = Animal<Boar, InteractiveObject_BOAR>(new Vector3(0f, 0f, 2f), -Vector3.forward, "_boar", "_ragdoll");
 			Engine.Run(60);
 			Assert.Equal(LandAnimalState.Flee, boar.CurrentState);

@@ -19,6 +19,7 @@ namespace Prinelix
         [SerializeField]
         private float _hardAttackDamage = 90f;
         private float _attackCooldownSeconds = 5f;
+        private bool _canAttack = true;
 
         private const float _distance_Attack = 2.5f;
         private const float _distance_AvoidPlayer = 12f;
@@ -50,6 +51,11 @@ namespace Prinelix
             if (Options.CustomSettings.Difficulty == GameDifficulty.HARD)
             {
                 _attackDamage = _hardAttackDamage;
+            }
+
+            if (Options.CustomSettings.Wildlife == GameWildlife.PASSIVE)
+            {
+                _canAttack = false;
             }
         }
 
@@ -280,8 +286,8 @@ namespace Prinelix
                 }
 
                 // A player who closes in on the fleeing boar is charged once the bite has cooled
-                // down.
-                if (distanceToClosestPlayer < _distance_AttackChase && _lastAttackTime > _attackCooldownSeconds)
+                // down, unless wildlife is passive.
+                if (_canAttack && distanceToClosestPlayer < _distance_AttackChase && _lastAttackTime > _attackCooldownSeconds)
                 {
                     CurrentState = LandAnimalState.Chase;
                     return;

@@ -105,6 +105,12 @@ namespace UnityEngine
                     DestroyNow(go);
                 }
             }
+            // A destroy callback can make an object (a lazy singleton's getter); it goes too.
+            if (s_gameObjects.Count > 0)
+            {
+                Reset();
+                return;
+            }
             foreach (ScriptableObject scriptable in s_scriptableObjects.ToArray())
             {
                 DestroyNow(scriptable);
