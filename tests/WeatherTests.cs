@@ -7,7 +7,7 @@ namespace Prinelix.Tests
 	public class WeatherTests : EngineTest
 	{
 		[Fact]
-		public void TheDailyRollBringsAStormThatBuildsHoldsAndDissipates()
+		public void TheDailyRollBringsAStormThatBuildsHoldsDissipatesAndResumesPartWayAfterASkip()
 		{
 			Random.InitState(11);
 			SurvivalRig.Scene();
@@ -50,6 +50,12 @@ namespace Prinelix.Tests
 			Assert.Equal(1, stopped);
 			Assert.Null(atmosphereStorm.CurrentWeatherEvent);
 			Assert.False(rain.activeSelf);
+
+			// A skip into the middle of the next day's storm resumes it part-way, past build-up.
+			Engine.Run(410);
+			Singleton<GameTime>.Instance.MilitaryTime = storm.StartTime + 1.5f;
+			Engine.Frame();
+			Assert.Equal(1f, storm.NormalizedFadeValue);
 		}
 	}
 }

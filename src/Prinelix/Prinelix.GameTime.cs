@@ -133,11 +133,11 @@ namespace Prinelix
             {
                 var oldValue = _normalizedTime * 24.0f;
                 var difference = value;
+                _tick = value / 24f * GAME_DAY_DURATION;
+                UpdateProperties();
                 // Only forward changes count, so going from 22 to 2 reports 0. DayTick and
                 // NewDayTick are not raised.
                 OnHourChanged(Mathf.Clamp(difference - oldValue, 0f, 24f));
-                _tick = value / 24f * GAME_DAY_DURATION;
-                UpdateProperties();
             }
         }
 
