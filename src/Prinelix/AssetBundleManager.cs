@@ -49,9 +49,9 @@ namespace Prinelix
         {
             if (operation is LoadAssetBundleOperation loadAssetBundleOperation)
             {
-                // Dictionary.Add throws on a duplicate key, so LoadAssetBundle must never queue a
-                // bundle that is already loaded or loading.
-                _loadedAssetBundles.Add(loadAssetBundleOperation.AssetBundleName, loadAssetBundleOperation.AssetBundle);
+                // A failed bundle is stored as null and loaded again on request, so the indexer
+                // replaces its entry.
+                _loadedAssetBundles[loadAssetBundleOperation.AssetBundleName] = loadAssetBundleOperation.AssetBundle;
             }
         }
 
