@@ -67,7 +67,8 @@ namespace Prinelix.Tests
 			player.transform.position = new Vector3(0f, -1f, 6f);
 			Engine.Run(600);
 			Assert.True(awakened);
-			Assert.Equal(700f - 100f, player.Statistics.HealthPercent * Statistics.HEALTH_POINTS_MAXIMUM, 2);
+			// A healthy player regenerates a little since the bite.
+			Assert.InRange(player.Statistics.HealthPercent * Statistics.HEALTH_POINTS_MAXIMUM, 700f - 100f, 701f - 100f);
 
 			var goal = shark.GetComponent<InteractiveObject_GOAL>();
 			bool destroyed = false;

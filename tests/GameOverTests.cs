@@ -56,6 +56,7 @@ namespace Prinelix.Tests
 			Engine.Frame();
 			AccountUsers.Get().GetUserStats().SessionStats.DaysSurvived = 3;
 
+			first.Statistics.ApplyStatusEffect(StatusEffect.BLEEDING);
 			first.Statistics.ApplyDamage(700f);
 			Engine.DeltaTime = 0.1f;
 			Engine.Run(100);
@@ -65,7 +66,7 @@ namespace Prinelix.Tests
 			Engine.Run(100);
 
 			Assert.True(view.Visible);
-			Assert.Equal("You died from Malnutrition, Malnutrition.", view.CauseOfDeathLabel.Text);
+			Assert.Equal("You died from Bleeding.", view.CauseOfDeathLabel.Text);
 			Assert.Equal("You survived 3 days.", view.DaysSurvivedLabel.Text);
 		}
 	}

@@ -54,10 +54,9 @@ namespace Prinelix.Tests
 			Engine.Run(60);
 			Assert.True(player.Movement.sprinting);
 			Assert.Equal(5.5f, player.transform.position.z - z, 1);
-			// A new player has no nutrients yet, so stamina drains at half of 5 a second: out of
-			// breath after 40 s, then back to walking speed.
-			Assert.Equal(0.975f, stamina, 2);
-			Engine.Run(39 * 60 + 10);
+			// Stamina drains 5 a second: out of breath after 20 s, then back to walking speed.
+			Assert.Equal(0.95f, stamina, 2);
+			Engine.Run(19 * 60 + 10);
 			Assert.True(player.Statistics.OutOfBreath);
 			Assert.False(player.Movement.sprinting);
 			z = player.transform.position.z;

@@ -51,7 +51,8 @@ namespace Prinelix.Tests
 
 			// It circles until its attack points fill, turns on the swimmer and bites.
 			Engine.Run(600);
-			Assert.Equal(700f - 100f, player.Statistics.HealthPercent * Statistics.HEALTH_POINTS_MAXIMUM, 2);
+			// A healthy player regenerates a little since the bite.
+			Assert.InRange(player.Statistics.HealthPercent * Statistics.HEALTH_POINTS_MAXIMUM, 700f - 100f, 701f - 100f);
 
 			player.Statistics.ApplyStatusEffect(StatusEffect.SHARK_REPELLENT);
 			Engine.Run(120);

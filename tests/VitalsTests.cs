@@ -30,6 +30,8 @@ namespace Prinelix.Tests
 			Engine.Run(1200);
 			Assert.Equal(0.75f, statistics.CaloriesPercent, 3);
 			Assert.Equal(0.5f, statistics.FluidsPercent, 3);
+			// A new player starts with full nutrients.
+			Assert.DoesNotContain(StatusEffect.MALNUTRITION, statistics.PlayerEffects);
 
 			SetDifficulty(GameDifficulty.HARD);
 			Engine.Run(600);

@@ -42,7 +42,8 @@ namespace Prinelix.Tests
 			// Within reach, it bites once its 1.5 s cooldown is over.
 			hog.transform.position = new Vector3(0f, 0f, 2f);
 			Engine.Run(120);
-			Assert.Equal(700f - 75f, player.Statistics.HealthPercent * Statistics.HEALTH_POINTS_MAXIMUM, 2);
+			// A healthy player regenerates a little since the bite.
+			Assert.InRange(player.Statistics.HealthPercent * Statistics.HEALTH_POINTS_MAXIMUM, 700f - 75f, 701f - 75f);
 
 			var spear = new GameObject("Spear").AddComponent<InteractiveObject>();
 			spear.SetOwner(player);

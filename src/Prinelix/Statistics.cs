@@ -56,9 +56,9 @@ namespace Prinelix
         private float _sleep = SLEEP_POINTS_MAXIMUM;
 
         #region for medical system
-        private float _fibres;
-        private float _fats;
-        private float _proteins;
+        private float _fibres = NUTRIENT_POINTS_MAXIMUM;
+        private float _fats = NUTRIENT_POINTS_MAXIMUM;
+        private float _proteins = NUTRIENT_POINTS_MAXIMUM;
         #endregion
 
         private float _stamina = 100f;
