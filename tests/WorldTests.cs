@@ -28,8 +28,6 @@ namespace Prinelix.Tests
 		/// <summary> The world folder and maps a new game starts from (the cartographer's part). </summary>
 		public static void CreateWorldFiles(string seed)
 		{
-			// The game ships its default (mission) maps folder beside the program.
-			Directory.CreateDirectory(FilePath.DEFAULT_MAPS_FOLDER);
 			StrandedWorld.SetWorldSeed(seed);
 			World.CreateWorld();
 			Assert.True(World.SaveWorld().Succeeded);
