@@ -32,6 +32,8 @@ namespace Prinelix.Tests
 			SaveablePrefab placed = Prefabs.CreatePrefabFromId(WorldScene.OBJECT_PREFAB_ID, world.SaveDynamicContainer);
 			placed.transform.position = new Vector3(-40f, 2f, 60f);
 			SaveManager.Save(GameMode.SinglePlayer);
+			// The save's screenshot is a PNG of the screen's size.
+			Assert.Equal(Screen.width, BigGustave.Png.Open(System.IO.Path.Combine(FilePath.SCREENSHOTS_FOLDER, "dynamic.bytes")).Width);
 
 			// The game is left and started again: a fresh main menu, then Continue.
 			Engine.Reset();

@@ -157,6 +157,12 @@ namespace Prinelix.Tests
 			float peak = LE_ZoneTileGenerator.Instance.terrain.terrainData.GetHeights(0, 0, 257, 257).Cast<float>().Max();
 
 			_menu.SaveButton_Click(null);
+			var preview = new Texture2D(2, 3);
+			for (int i = 0; i < 6; i++)
+			{
+				preview.SetPixel(i % 2, i / 2, new Color32((byte)(40 * i), 7, (byte)(255 - i), (byte)(100 + i)));
+			}
+			_saveView.GetComponent<MapEditorSaveMenuPresenter>().CurrentMap.EditorData.LargePreviewImageBytes = preview.EncodeToPNG();
 			Save("my isle", "A reef.");
 
 			var map = Maps.LoadLocalMaps(out LoadingResult result).Single();
@@ -164,6 +170,7 @@ namespace Prinelix.Tests
 			Assert.Equal("MY ISLE", map.EditorData.Name);
 			Assert.Equal("A reef.", map.EditorData.Description);
 			Assert.Equal(1, map.EditorData.VersionNumber);
+			Assert.Equal(preview.GetPixels(), map.EditorData.LargePreviewImage.GetPixels());
 			// Map files keep heights as 16-bit values, so they come back to within 1/65535.
 			Assert.Equal(peak, map.HeightmapData.Cast<float>().Max(), 2e-5);
 

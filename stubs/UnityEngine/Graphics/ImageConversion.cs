@@ -1,4 +1,7 @@
-// Stand-in for UnityEngine.ImageConversion (Unity engine): PNG encoding and decoding of Texture2D pixels, done for real.
+// Stand-in for UnityEngine.ImageConversion (Unity engine): PNG encoding and decoding of Texture2D pixels, done by the BigGustave package.
+using System;
+using BigGustave;
+
 namespace UnityEngine
 {
     /// <summary>Encodes textures to PNG and decodes PNG data into textures.</summary>
@@ -7,7 +10,16 @@ namespace UnityEngine
         /// <summary>The texture's pixels as a PNG file (8-bit RGBA).</summary>
         public static byte[] EncodeToPNG(this Texture2D tex)
         {
-            return PngCodec.Encode(tex.width, tex.height, tex.GetPixels());
+            PngBuilder builder = PngBuilder.Create(tex.width, tex.height, true);
+            Color[] pixels = tex.GetPixels();
+            for (int i = 0; i < pixels.Length; i++)
+            {
+                // Rows are stored top-down in PNG; Unity's pixel rows go bottom-up.
+                Color32 c = pixels[i];
+                builder.SetPixel(new Pixel(c.r, c.g, c.b, c.a, false), i % tex.width, tex.height - 1 - i / tex.width);
+            }
+
+            return builder.Save();
         }
 
         /// <summary>
@@ -22,15 +34,24 @@ namespace UnityEngine
         /// <summary>As <see cref="LoadImage(Texture2D, byte[])"/>; nothing is uploaded, so the flag has no effect.</summary>
         public static bool LoadImage(this Texture2D tex, byte[] data, bool markNonReadable)
         {
-            int width;
-            int height;
-            Color[] pixels;
-            if (!PngCodec.TryDecode(data, out width, out height, out pixels))
+            Png png;
+            try
+            {
+                png = Png.Open(data);
+            }
+            catch (Exception)
             {
                 return false;
             }
 
-            tex.Replace(width, height, pixels);
+            Color[] pixels = new Color[png.Width * png.Height];
+            for (int i = 0; i < pixels.Length; i++)
+            {
+                Pixel p = png.GetPixel(i % png.Width, png.Height - 1 - i / png.Width);
+                pixels[i] = new Color32(p.R, p.G, p.B, p.A);
+            }
+
+            tex.Replace(png.Width, png.Height, pixels);
             return true;
         }
     }
