@@ -13,6 +13,18 @@ namespace Rewired
     /// </summary>
     public sealed partial class Player
     {
+        /// <summary>An action value above this counts as a pressed button (Rewired's button dead zone).</summary>
+        private const float ButtonDeadZone = 0.5f;
+
+        /// <summary>Seconds a button must be held before <see cref="GetButtonShortPress"/> is true.</summary>
+        private const float ButtonShortPressTime = 0.25f;
+
+        /// <summary>Seconds a button must be held before its first ButtonRepeating event.</summary>
+        private const float ButtonRepeatDelay = 1f;
+
+        /// <summary>ButtonRepeating events per second after the first one.</summary>
+        private const float ButtonRepeatRate = 30f;
+
         private readonly Dictionary<int, ValueHistory> _setValues = new Dictionary<int, ValueHistory>();
         private readonly List<InputEventRegistration> _inputEventDelegates = new List<InputEventRegistration>();
         private readonly Dictionary<int, PressTracker> _pressTrackers = new Dictionary<int, PressTracker>();
@@ -56,7 +68,7 @@ namespace Rewired
 
         /// <summary>
         /// True while the button is held, once it has been held for
-        /// <see cref="ReInput.StandIn.ButtonShortPressTime"/> seconds (unscaled time).
+        /// <see cref="ButtonShortPressTime"/> seconds (unscaled time).
         /// </summary>
         public bool GetButtonShortPress(int actionId)
         {
@@ -64,7 +76,7 @@ namespace Rewired
             ReInput.EnsureUpdater();
             return IsPressed(actionId, Time.frameCount)
                 && tracker.Pressed
-                && Time.unscaledTime - tracker.PressTime >= ReInput.StandIn.ButtonShortPressTime;
+                && Time.unscaledTime - tracker.PressTime >= ButtonShortPressTime;
         }
 
         public float GetAxis(int actionId)
@@ -170,19 +182,19 @@ namespace Rewired
 
         internal bool IsPressed(int actionId, int frame)
         {
-            return GetValueAt(actionId, frame) > ReInput.StandIn.ButtonDeadZone;
+            return GetValueAt(actionId, frame) > ButtonDeadZone;
         }
 
         internal bool IsNegativePressed(int actionId, int frame)
         {
-            return GetValueAt(actionId, frame) < -ReInput.StandIn.ButtonDeadZone;
+            return GetValueAt(actionId, frame) < -ButtonDeadZone;
         }
 
         /// <summary>Per-frame work: press times and input event delegates.</summary>
         internal void Tick(int frame)
         {
             float now = Time.unscaledTime;
-            float repeatInterval = ReInput.StandIn.ButtonRepeatRate > 0f ? 1f / ReInput.StandIn.ButtonRepeatRate : float.PositiveInfinity;
+            float repeatInterval = 1f / ButtonRepeatRate;
             foreach (KeyValuePair<int, PressTracker> pair in _pressTrackers)
             {
                 PressTracker tracker = pair.Value;
@@ -190,7 +202,7 @@ namespace Rewired
                 if (pressed && !tracker.Pressed)
                 {
                     tracker.PressTime = now;
-                    tracker.NextRepeatTime = now + ReInput.StandIn.ButtonRepeatDelay;
+                    tracker.NextRepeatTime = now + ButtonRepeatDelay;
                 }
                 tracker.Pressed = pressed;
                 tracker.RepeatedThisFrame = false;

@@ -14,18 +14,6 @@ namespace Rewired
         /// </summary>
         public static class StandIn
         {
-            /// <summary>An action value above this counts as a pressed button (Rewired's button dead zone).</summary>
-            public static float ButtonDeadZone { get; set; } = 0.5f;
-
-            /// <summary>Seconds a button must be held before <see cref="Player.GetButtonShortPress"/> is true.</summary>
-            public static float ButtonShortPressTime { get; set; } = 0.25f;
-
-            /// <summary>Seconds a button must be held before its first ButtonRepeating event.</summary>
-            public static float ButtonRepeatDelay { get; set; } = 1f;
-
-            /// <summary>ButtonRepeating events per second after the first one.</summary>
-            public static float ButtonRepeatRate { get; set; } = 30f;
-
             /// <summary>Forgets the whole configuration, the players, the joysticks and the input mapper.</summary>
             public static void Reset()
             {
@@ -50,10 +38,6 @@ namespace Rewired
                 ControllerConnectedEvent = null;
                 ControllerDisconnectedEvent = null;
                 InputMapper.ResetDefault();
-                ButtonDeadZone = 0.5f;
-                ButtonShortPressTime = 0.25f;
-                ButtonRepeatDelay = 1f;
-                ButtonRepeatRate = 30f;
             }
 
             public static InputCategory AddActionCategory(int id, string name, bool userAssignable = true)
@@ -150,22 +134,7 @@ namespace Rewired
             /// <summary>Presses or releases a key of the keyboard.</summary>
             public static void SetKey(KeyCode key, bool pressed)
             {
-                SetElement(_keyboard, (int)key, pressed ? 1f : 0f);
-            }
-
-            /// <summary>Sets an element of a controller by element identifier id (buttons 0 or 1, axes -1..1).</summary>
-            public static void SetElement(Controller controller, int elementIdentifierId, float value)
-            {
-                if (controller == null)
-                {
-                    throw new ArgumentNullException(nameof(controller));
-                }
-                if (!controller.TryGetElement(elementIdentifierId, out ElementInfo element))
-                {
-                    throw new ArgumentException("Controller '" + controller.name + "' has no element " + elementIdentifierId + ".", nameof(elementIdentifierId));
-                }
-                float clamped = element.Type == ControllerElementType.Button ? (value > 0f ? 1f : 0f) : Mathf.Clamp(value, -1f, 1f);
-                controller.SetElementValue(element.Id, clamped);
+                _keyboard.SetElementValue((int)key, pressed ? 1f : 0f);
                 EnsureUpdater();
             }
 

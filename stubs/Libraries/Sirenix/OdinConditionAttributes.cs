@@ -7,18 +7,12 @@ namespace Sirenix.OdinInspector
     [AttributeUsage(AttributeTargets.All, AllowMultiple = true, Inherited = true)]
     public class ShowIfAttribute : Attribute
     {
-        public string MemberName;
-        public object Value;
-
         public ShowIfAttribute(string memberName)
         {
-            MemberName = memberName;
         }
 
         public ShowIfAttribute(string memberName, object optionalValue)
         {
-            MemberName = memberName;
-            Value = optionalValue;
         }
     }
 
@@ -26,11 +20,8 @@ namespace Sirenix.OdinInspector
     [AttributeUsage(AttributeTargets.All, AllowMultiple = true, Inherited = true)]
     public class HideIfAttribute : Attribute
     {
-        public string MemberName;
-
         public HideIfAttribute(string memberName)
         {
-            MemberName = memberName;
         }
     }
 }

@@ -11,11 +11,8 @@ namespace Sirenix.OdinInspector
     /// <summary>Draws the member with another label.</summary>
     public class LabelTextAttribute : Attribute
     {
-        public string Text;
-
         public LabelTextAttribute(string text)
         {
-            Text = text;
         }
     }
 
@@ -37,22 +34,16 @@ namespace Sirenix.OdinInspector
     /// <summary>Sets where the member is drawn among the others.</summary>
     public class PropertyOrderAttribute : Attribute
     {
-        public float Order;
-
         public PropertyOrderAttribute(float order)
         {
-            Order = order;
         }
     }
 
     /// <summary>Tints the member with the colour that the named member gives.</summary>
     public class GUIColorAttribute : Attribute
     {
-        public string GetColor;
-
         public GUIColorAttribute(string getColor)
         {
-            GetColor = getColor;
         }
     }
 
@@ -66,13 +57,8 @@ namespace Sirenix.OdinInspector
     [AttributeUsage(AttributeTargets.All, AllowMultiple = true, Inherited = true)]
     public class InfoBoxAttribute : Attribute
     {
-        public string Message;
-        public InfoMessageType InfoMessageType;
-
         public InfoBoxAttribute(string message, InfoMessageType infoMessageType)
         {
-            Message = message;
-            InfoMessageType = infoMessageType;
         }
     }
 
@@ -84,11 +70,8 @@ namespace Sirenix.OdinInspector
     /// <summary>Keeps the value at or above a minimum in the inspector.</summary>
     public class MinValueAttribute : Attribute
     {
-        public double MinValue;
-
         public MinValueAttribute(double minValue)
         {
-            MinValue = minValue;
         }
     }
 
@@ -96,11 +79,8 @@ namespace Sirenix.OdinInspector
     [AttributeUsage(AttributeTargets.All, AllowMultiple = true, Inherited = true)]
     public class OnValueChangedAttribute : Attribute
     {
-        public string MethodName;
-
         public OnValueChangedAttribute(string methodName)
         {
-            MethodName = methodName;
         }
     }
 

@@ -58,11 +58,6 @@ namespace UnityEngine
                     kind = "int";
                     text = number.ToString(CultureInfo.InvariantCulture);
                 }
-                else if (pair.Value is float real)
-                {
-                    kind = "float";
-                    text = real.ToString("R", CultureInfo.InvariantCulture);
-                }
                 else
                 {
                     kind = "string";
@@ -105,9 +100,6 @@ namespace UnityEngine
                     {
                         case "int":
                             s_values[key] = int.Parse(text, CultureInfo.InvariantCulture);
-                            break;
-                        case "float":
-                            s_values[key] = float.Parse(text, CultureInfo.InvariantCulture);
                             break;
                         default:
                             s_values[key] = text;

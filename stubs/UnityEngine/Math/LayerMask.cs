@@ -1,4 +1,4 @@
-// Stand-in for UnityEngine.LayerMask (Unity engine): 32-bit layer mask and the project's layer-name table.
+// Stand-in for UnityEngine.LayerMask (Unity engine): 32-bit layer mask.
 using System;
 
 namespace UnityEngine
@@ -7,15 +7,6 @@ namespace UnityEngine
     [Serializable]
     public struct LayerMask
     {
-        /// <summary>Layer names by index (32 slots); starts with Unity's built-in layers; the owner may fill the rest.</summary>
-        public static readonly string[] LayerNames = new string[32]
-        {
-            "Default", "TransparentFX", "Ignore Raycast", "", "Water", "UI", "", "",
-            "", "", "", "", "", "", "", "",
-            "", "", "", "", "", "", "", "",
-            "", "", "", "", "", "", "", "",
-        };
-
         private int _mask;
 
         public int value

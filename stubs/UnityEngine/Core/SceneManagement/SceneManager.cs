@@ -1,5 +1,4 @@
 // Stand-in for UnityEngine.SceneManagement.SceneManager (Unity engine): scene loads done by the loop at the next frame.
-using System;
 using System.Collections.Generic;
 using UnityEngine.Events;
 
@@ -42,8 +41,6 @@ namespace UnityEngine.SceneManagement
 
         public static event UnityAction<Scene> sceneUnloaded;
 
-        public static event UnityAction<Scene, Scene> activeSceneChanged;
-
         public static Scene GetActiveScene()
         {
             EnsureStarted();
@@ -57,36 +54,19 @@ namespace UnityEngine.SceneManagement
 
         public static void LoadScene(int sceneBuildIndex, LoadSceneMode mode)
         {
-            Queue(sceneBuildIndex, null, mode);
+            Queue(sceneBuildIndex, mode);
         }
 
         public static AsyncOperation LoadSceneAsync(int sceneBuildIndex, LoadSceneMode mode)
         {
-            return Queue(sceneBuildIndex, null, mode) ? s_pending[s_pending.Count - 1].Operation : null;
+            return Queue(sceneBuildIndex, mode) ? s_pending[s_pending.Count - 1].Operation : null;
         }
 
-        private static bool Queue(int buildIndex, string name, LoadSceneMode mode)
+        private static bool Queue(int buildIndex, LoadSceneMode mode)
         {
             EnsureStarted();
             string[] build = BuildScenes ?? new string[0];
-            if (name != null)
-            {
-                buildIndex = -1;
-                for (int i = 0; i < build.Length; i++)
-                {
-                    if (build[i] == name || build[i].EndsWith("/" + name, StringComparison.Ordinal) || build[i] == name + ".unity")
-                    {
-                        buildIndex = i;
-                        break;
-                    }
-                }
-                if (buildIndex < 0 && build.Length > 0)
-                {
-                    Debug.LogError("Scene '" + name + "' couldn't be loaded because it has not been added to the build settings.");
-                    return false;
-                }
-            }
-            else if (build.Length > 0 && (buildIndex < 0 || buildIndex >= build.Length))
+            if (build.Length > 0 && (buildIndex < 0 || buildIndex >= build.Length))
             {
                 Debug.LogError("Scene with build index: " + buildIndex + " couldn't be loaded because it has not been added to the build settings.");
                 return false;
@@ -99,7 +79,7 @@ namespace UnityEngine.SceneManagement
             s_pending.Add(new PendingLoad
             {
                 BuildIndex = buildIndex,
-                Name = name ?? (buildIndex >= 0 && buildIndex < build.Length ? build[buildIndex] : string.Empty),
+                Name = buildIndex < build.Length ? build[buildIndex] : string.Empty,
                 Mode = mode,
                 Operation = new AsyncOperation(),
             });
@@ -140,10 +120,8 @@ namespace UnityEngine.SceneManagement
             int newHandle = AddScene(load.BuildIndex, load.Name);
             if (load.Mode == LoadSceneMode.Single)
             {
-                Scene previous = new Scene(s_activeHandle);
                 s_activeHandle = newHandle;
                 Time.MarkLevelLoaded();
-                activeSceneChanged?.Invoke(previous, new Scene(newHandle));
             }
             sceneLoaded?.Invoke(new Scene(newHandle), load.Mode);
             load.Operation.Complete();

@@ -1,22 +1,18 @@
 // Stand-in for UnityEngine.AudioClip (Unity engine): sample data description; no sound is decoded or played.
 namespace UnityEngine
 {
-    /// <summary>An audio clip: its length comes from its sample count and frequency.</summary>
+    /// <summary>An audio clip; it holds no samples, so its length is 0.</summary>
     public class AudioClip : Object
     {
-        private int _samples;
-        private int _channels = 1;
-        private int _frequency = 44100;
-
         /// <summary>A clip with no samples (what a placeholder asset holds).</summary>
         public AudioClip()
         {
         }
 
-        /// <summary>Length in seconds: samples / frequency.</summary>
+        /// <summary>Length in seconds: 0, with no samples.</summary>
         public float length
         {
-            get { return _frequency > 0 ? (float)_samples / _frequency : 0f; }
+            get { return 0f; }
         }
     }
 }

@@ -1,13 +1,9 @@
-// Stand-in for UnityEngine.Audio.AudioMixer (Unity engine): exposed parameter values kept and returned.
-using System.Collections.Generic;
-
+// Stand-in for UnityEngine.Audio.AudioMixer (Unity engine): exposed parameters that are set; nothing is mixed.
 namespace UnityEngine.Audio
 {
-    /// <summary>An audio mixer; SetFloat keeps the value, GetFloat returns it.</summary>
+    /// <summary>An audio mixer; SetFloat takes a named parameter (nothing is mixed, so the value is not kept).</summary>
     public class AudioMixer : Object
     {
-        private readonly Dictionary<string, float> _floats = new Dictionary<string, float>();
-
         /// <summary>Sets an exposed parameter.</summary>
         public bool SetFloat(string name, float value)
         {
@@ -15,7 +11,6 @@ namespace UnityEngine.Audio
             {
                 return false;
             }
-            _floats[name] = value;
             return true;
         }
     }
