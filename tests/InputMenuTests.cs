@@ -23,29 +23,36 @@ namespace Prinelix.Tests
 
 		public InputMenuTests()
 		{
+			_menu = Compose(out _view);
+		}
+
+		/// <summary>Composes the options menu and gives its presenter and view.</summary>
+		internal static OptionsMenuPresenter Compose(out UOptionsMenuViewAdapter optionsView)
+		{
 			InputRig.Configure(1);
 			Scenes.BuildCommon();
 			new GameObject("RewiredOptions").AddComponent<RewiredOptions>();
 
 			var root = new GameObject("OptionsMenu");
 			root.SetActive(false);
-			_menu = root.AddComponent<OptionsMenuPresenter>();
+			var menu = root.AddComponent<OptionsMenuPresenter>();
 			foreach (Type panel in new[] { typeof(GeneralMenuPresenter), typeof(GraphicsMenuPresenter), typeof(AudioMenuPresenter), typeof(InputMenuPresenter), typeof(AboutMenuPresenter) })
 			{
 				Component presenter = root.AddComponent(panel);
 				if (panel != typeof(AboutMenuPresenter))
-					SceneBuilder.Set(presenter, "_optionsMenuPresenter", _menu);
+					SceneBuilder.Set(presenter, "_optionsMenuPresenter", menu);
 				else
 					SceneBuilder.Set(presenter, "_view", Part(typeof(UAboutView), root, "AboutView", 0));
 				Fill(presenter, root, 0);
-				SceneBuilder.Set(_menu, "_" + char.ToLower(panel.Name[0]) + panel.Name.Substring(1), presenter);
+				SceneBuilder.Set(menu, "_" + char.ToLower(panel.Name[0]) + panel.Name.Substring(1), presenter);
 			}
 			foreach (Type view in new[] { typeof(UGeneralMenuViewAdapter), typeof(UGraphicsMenuViewAdapter), typeof(UAudioMenuViewAdapter), typeof(UInputMenuViewAdapter) })
 				Fill(Part(view, root, view.Name, 0), root, 0);
-			_view = (UOptionsMenuViewAdapter)Part(typeof(UOptionsMenuViewAdapter), root, "OptionsView", 0);
-			Fill(_view, root, 0);
+			optionsView = (UOptionsMenuViewAdapter)Part(typeof(UOptionsMenuViewAdapter), root, "OptionsView", 0);
+			Fill(optionsView, root, 0);
 			root.SetActive(true);
 			Engine.Frame();
+			return menu;
 		}
 
 		/// <summary>A child object holding the component, its serialized parts filled in.</summary>

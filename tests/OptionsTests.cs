@@ -1,6 +1,8 @@
 using System.IO;
-using Prinelix.Events;
+using System.Linq;
 using Prinelix.Serialization.Json;
+using Prinelix.UI;
+using Rewired;
 using UnityEngine;
 using Xunit;
 
@@ -11,28 +13,34 @@ namespace Prinelix.Tests
 		[Fact]
 		public void ChangedOptionsAreSavedLoadedAndApplied()
 		{
-			var cameras = new GameObject("Cameras").AddComponent<Cameras>();
-			Engine.Frame();
+			Options.GraphicsSettings.FieldOfView = 0f;
+			Options.InputSettings.MouseSensitivity = 0f;
+			new GameObject("Cameras").AddComponent<Cameras>();
+			var look = new GameObject("CameraRig").AddComponent<MouseLook>();
+			var menu = InputMenuTests.Compose(out UOptionsMenuViewAdapter view);
+			menu.Show(ReInput.players.GetPlayer(0));
 
-			Options.GraphicsSettings.FieldOfView = 0.4f;
-			Options.GraphicsSettings.FixedFrameRate = Quality_FixedFrameRate.THIRTY;
-			Options.AudioSettings.MasterVolume = 0.25f;
-			Options.Save();
-			Assert.Equal("0.90.00", new JObject(File.ReadAllText(FilePath.OPTIONS_FILE)).GetField("Version").GetValue<string>());
-
-			Options.GraphicsSettings = GraphicsPreset.LOW;
-			Options.AudioSettings.MasterVolume = 1f;
-			Options.Load();
-
-			Assert.Equal(0.4f, Options.GraphicsSettings.FieldOfView);
-			Assert.Equal(0.25f, Options.AudioSettings.MasterVolume);
-
-			// The options menu raises this once its changes are saved.
-			EventManager.RaiseEvent(new OptionsAppliedEvent());
+			// The user changes the field of view and the frame rate, then presses Apply.
+			view.GraphicsButton.PerformClick();
+			var graphics = Object.FindObjectOfType<UGraphicsMenuViewAdapter>();
+			graphics.FieldOfViewSlider.Value = 0.4f;
+			graphics.FixedFrameRateButton.SelectedIndex = (int)Quality_FixedFrameRate.THIRTY;
+			view.ApplyButton.PerformClick();
 			Assert.Equal(66f, Cameras.DefaultFOV, 3);
-
-			GraphicsUtilities.SetFixedFrameRate(Options.GraphicsSettings.FixedFrameRate);
 			Assert.Equal(30, Application.targetFrameRate);
+
+			// Then the mouse sensitivity.
+			view.InputButton.PerformClick();
+			Object.FindObjectsOfType<TMPOptionSliderViewAdapter>().Single(s => s.Text == "OPTIONS_INPUT_MENU_BUTTON_SENSITIVITY").Value = 1f;
+			view.ApplyButton.PerformClick();
+			Assert.Equal(6f, HandsRig.Get<float>(look, "_sensitivityX"));
+
+			Assert.Equal("0.90.00", new JObject(File.ReadAllText(FilePath.OPTIONS_FILE)).GetField("Version").GetValue<string>());
+			Options.GraphicsSettings = GraphicsPreset.LOW;
+			Options.InputSettings.MouseSensitivity = 0f;
+			Options.Load();
+			Assert.Equal(0.4f, Options.GraphicsSettings.FieldOfView);
+			Assert.Equal(1f, Options.InputSettings.MouseSensitivity);
 		}
 
 		[Fact]

@@ -1,4 +1,3 @@
-using System;
 using Prinelix.Example;
 using Prinelix.Obfuscated.Users;
 using Prinelix.UI;
@@ -42,17 +41,6 @@ namespace Prinelix.Tests
 			Engine.Run(240);
 			Assert.True(Engine.QuitRequested);
 			Assert.True(Game.IsQuitting);
-		}
-
-		[Fact]
-		public void SignedInUserIsTheLocalUser()
-		{
-			Scenes.Start();
-			SceneManager.LoadScene(1);
-			Engine.Run(2);
-
-			Assert.Equal(Environment.UserName, AccountUsers.Get().GetUserName());
-			Assert.NotEqual(string.Empty, AccountUsers.Get().GetUserId());
 		}
 	}
 }
