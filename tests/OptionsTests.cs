@@ -10,6 +10,13 @@ namespace Prinelix.Tests
 {
 	public class OptionsTests : EngineTest
 	{
+		public override void Dispose()
+		{
+			// The options last as long as the process: the next test looks around at the default sensitivity.
+			Options.InputSettings = new InputSettings();
+			base.Dispose();
+		}
+
 		[Fact]
 		public void ChangedOptionsAreSavedLoadedAndApplied()
 		{
