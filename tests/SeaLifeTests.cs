@@ -59,8 +59,11 @@ namespace Prinelix.Tests
 			Assert.Equal(Piscus_Creature.PiscusBehaviour.Flee, shark.CurrentState);
 		}
 
-		/// <summary>The fish spawners of the player's detail spawner manager: one fish living from -10 to 0.</summary>
-		private static void FishSpawners()
+		/// <summary>
+		/// The player's detail spawner manager and its spawners, each filling its cells from a pool:
+		/// the fish spawner places one fish (living from -10 to 0) in every cell, the others nothing.
+		/// </summary>
+		internal static PlayerDetailSpawnerManager FishSpawners()
 		{
 			var fish = new GameObject("Fish");
 			fish.SetActive(false);
@@ -68,16 +71,41 @@ namespace Prinelix.Tests
 			var fishingData = new FishingData { FishPrefab = fish.AddComponent<Interactive_FISH>() };
 			SurvivalRig.Set(fishBase, "_fishingData", fishingData);
 			SurvivalRig.Set(fishBase, "_fishTemplate", new RenderableWithLods { Renderable = new Renderable() });
+			SurvivalRig.Set(fishBase, "_proxy", Proxy(fish));
 			var settings = new CellObjectSettings<FishBase>();
 			SurvivalRig.Set(settings, "_prefab", fishBase);
 			SurvivalRig.Set(settings, "_maximumInstances", 1);
+			SurvivalRig.Set(settings, "_rarity", 100f);
 			SurvivalRig.Set(settings, "_minimumWorldHeight", -10f);
 
 			var manager = new GameObject("PlayerDetailSpawnerManager").AddComponent<PlayerDetailSpawnerManager>();
-			manager.Fish_Spawner = fish.AddComponent<FishSpawner>();
-			SurvivalRig.Set(manager.Fish_Spawner, "_cellObjectsSettings", new System.Collections.Generic.List<CellObjectSettings<FishBase>> { settings });
-			manager.FishMid_Spawner = fish.AddComponent<FishSpawner>();
-			SurvivalRig.Set(manager.FishMid_Spawner, "_cellObjectsSettings", new System.Collections.Generic.List<CellObjectSettings<FishBase>>());
+			manager.Detail_Spawner = Spawner(1);
+			manager.Fish_Spawner = Spawner(2, settings);
+			manager.FishMid_Spawner = Spawner(3);
+			return manager;
+		}
+
+		/// <summary>Spawners of one type keep apart by their hash offsets.</summary>
+		private static FishSpawner Spawner(int hashOffset, params CellObjectSettings<FishBase>[] settings)
+		{
+			var spawner = new GameObject("FishSpawner").AddComponent<FishSpawner>();
+			SurvivalRig.Set(spawner, "_hashOffset", hashOffset);
+			var pool = new CellObjectPool<FishBase>();
+			SurvivalRig.Set(pool, "_pooledContainer", spawner.transform);
+			SurvivalRig.Set(spawner, "_cellObjectCreator", pool);
+			SurvivalRig.Set(spawner, "_cellObjectDestroyer", pool);
+			SurvivalRig.Set(spawner, "_cellObjectsSettings", new System.Collections.Generic.List<CellObjectSettings<FishBase>>(settings));
+			return spawner;
+		}
+
+		/// <summary>The proxy that draws a fish (caught or swimming) beside its owner.</summary>
+		private static Rendering.RenderableProxy Proxy(GameObject owner)
+		{
+			var proxy = new GameObject("Proxy").AddComponent<Rendering.RenderableProxy>();
+			proxy.transform.SetParent(owner.transform);
+			SurvivalRig.Set(proxy, "_meshFilter", proxy.gameObject.AddComponent<MeshFilter>());
+			SurvivalRig.Set(proxy, "_renderer", proxy.gameObject.AddComponent<MeshRenderer>());
+			return proxy;
 		}
 
 		private static Constructing_TRAP_FISH Trap()
@@ -89,10 +117,7 @@ namespace Prinelix.Tests
 			var trap = root.AddComponent<Constructing_TRAP_FISH>();
 			SurvivalRig.Set(trap, "_trapAssembled", new GameObject("Assembled"));
 			SurvivalRig.Set(trap, "_trapDismantled", new GameObject("Dismantled"));
-			var proxy = new GameObject("Proxy").AddComponent<Rendering.RenderableProxy>();
-			SurvivalRig.Set(proxy, "_meshFilter", proxy.gameObject.AddComponent<MeshFilter>());
-			SurvivalRig.Set(proxy, "_renderer", proxy.gameObject.AddComponent<MeshRenderer>());
-			SurvivalRig.Set(trap, "_proxy", proxy);
+			SurvivalRig.Set(trap, "_proxy", Proxy(root));
 			root.SetActive(true);
 			return trap;
 		}

@@ -20,12 +20,13 @@ namespace Prinelix.Tests
 			base.Dispose();
 		}
 
-		/// <summary> A world of seed 4242 whose shelters are the loot spawner below. </summary>
+		/// <summary> A world of seed 4242 whose shelters are the loot spawner below, with the detail spawner manager. </summary>
 		private static StrandedWorld World(Transform player, LootContainerSpawner shelterPrefab)
 		{
 			Game.State = GameState.NewGame_Create;
 			WorldScene.CreateWorldFiles("4242");
 			var world = WorldScene.Compose(player);
+			SeaLifeTests.FishSpawners();
 			foreach (var entry in world.ProceduralObjectsManager.SheltersGeneration.Objects)
 			{
 				WorldScene.Set(entry, "_obj", shelterPrefab);
@@ -104,6 +105,17 @@ namespace Prinelix.Tests
 				crate.GetSlotStorage().Open();
 			}
 			Assert.Equal(1, scavenged);
+		}
+
+		[Fact]
+		public void DetailSpawnersFillTheCellsAroundThePlayerOnceTheWorldIsMade()
+		{
+			World(new GameObject("Player").transform, LootSpawnerPrefab());
+
+			// Each spawner is copied for the player; the fish spawner's copy puts a fish in each of its nine cells.
+			var manager = Object.FindObjectOfType<PlayerDetailSpawnerManager>();
+			Assert.Equal(3, manager.GetComponentsInChildren<FishSpawner>().Length);
+			Assert.Equal(9, manager.GetComponentsInChildren<FishBase>(true).Length);
 		}
 	}
 }
