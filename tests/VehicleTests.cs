@@ -50,6 +50,29 @@ namespace Prinelix.Tests
 		}
 
 		[Fact]
+		public void PaddleStrokeTurnsTheRaftAtItsTurnRateWhateverItWeighs()
+		{
+			Prinelix.Player player = Player();
+			var go = new GameObject("Sail");
+			go.SetActive(false);
+			var rigidbody = go.AddComponent<Rigidbody>();
+			rigidbody.mass = 200f;
+			go.AddComponent<BoxCollider>().size = new Vector3(3f, 0.6f, 3f);
+			var movement = go.AddComponent<PaddleVehicleMovement>();
+			var sail = go.AddComponent<Constructing_SAIL>();
+			Set(sail, "_vehicleMovement", movement);
+			go.SetActive(true);
+			movement.Rigidbody = rigidbody;
+
+			Assert.True(sail.Interact(player));
+			ReInput.StandIn.SetAxis(0, RewiredAction.Move_Horizontal, 1f);
+			Engine.Run(2);
+
+			// One stroke adds its turn rate of 0.3 rad/s (a velocity change).
+			Assert.Equal(0.3f, rigidbody.angularVelocity.y, 3);
+		}
+
+		[Fact]
 		public void RunningMotorBurnsFuelPerGameHourAndStopsWhenEmpty()
 		{
 			new GameObject("Time").AddComponent<GameTime>();

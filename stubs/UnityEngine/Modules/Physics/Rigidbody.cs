@@ -101,7 +101,10 @@ namespace UnityEngine
             AddForce(transform.TransformDirection(force), mode);
         }
 
-        /// <summary>Adds a world-space torque; the inertia is that of a solid box the size of the body's colliders.</summary>
+        /// <summary>
+        /// Adds a world-space torque. Force and Impulse are divided by the inertia, that of a solid box
+        /// the size of the body's colliders; Acceleration and VelocityChange ignore it, as AddForce's do the mass.
+        /// </summary>
         public void AddTorque(Vector3 torque, ForceMode mode = ForceMode.Force)
         {
             if (isKinematic)
@@ -109,7 +112,7 @@ namespace UnityEngine
                 return;
             }
             Vector3 local = Quaternion.Inverse(transform.rotation) * torque;
-            Vector3 inertia = InertiaTensor();
+            Vector3 inertia = mode == ForceMode.Acceleration || mode == ForceMode.VelocityChange ? Vector3.one : InertiaTensor();
             Vector3 perInertia = new Vector3(local.x / inertia.x, local.y / inertia.y, local.z / inertia.z);
             Vector3 change = transform.rotation * VelocityChange(perInertia, mode, 1f);
             angularVelocity = FreezeAngular(angularVelocity + change);
