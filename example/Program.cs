@@ -67,7 +67,7 @@ namespace Prinelix.Example
 					var dialogue = selected.GetComponentInParent<DialogueBoxViewAdapter>();
 					if (dialogue != null)
 					{
-						Debug.Log("Host:: Dialogue \"" + dialogue.Title.Text + "\": " + dialogue.Message.Text);
+						Debug.Log("Host:: Dialogue \"" + dialogue.Title.GetComponent<TMPro.TMP_Text>().text + "\": " + dialogue.Message.GetComponent<TMPro.TMP_Text>().text);
 					}
 					Debug.Log("Host:: Confirm clicks \"" + selected.GetComponentInChildren<TMPro.TMP_Text>()?.text + "\".");
 					button.onClick.Invoke();

@@ -32,7 +32,7 @@ namespace Prinelix.Tests
 			Assert.False(AccountUsers.Get().Drm.Authenticate());
 			var dialogue = UnityEngine.Object.FindObjectOfType<DialogueBoxViewAdapter>();
 			Assert.NotNull(dialogue);
-			Assert.StartsWith("The game could not be authenticated with Steam", dialogue.Message.Text);
+			Assert.StartsWith("The game could not be authenticated with Steam", dialogue.Message.GetComponent<TMPro.TMP_Text>().text);
 
 			Program.Submit();
 			Engine.Run(60);

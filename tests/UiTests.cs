@@ -34,7 +34,7 @@ namespace Prinelix.Tests
 			bool accepted = false;
 			ok.Accept += () => accepted = true;
 			Engine.Frame();
-			Assert.Equal("Are you sure you want to quit?", ok.Message.Text);
+			Assert.Equal("Are you sure you want to quit?", ok.Message.GetComponent<TMPro.TMP_Text>().text);
 			Buttons(ok)[0].onClick.Invoke();
 			Engine.Frame();
 			Assert.True(accepted);
@@ -90,6 +90,21 @@ namespace Prinelix.Tests
 				new ElementAssignment(ControllerType.Keyboard, ControllerElementType.Button, -1, AxisRange.Full, KeyCode.E, ModifierKeyFlags.None, RewiredAction.UI_Confirm, Pole.Positive, false));
 			var text = PlatformLocalization.GetHandler().SubstituteControllerGlyphs("Press [PLATFORM] to go on", 0, RewiredAction.UI_Confirm);
 			Assert.Equal("Press <b>E</b> to go on", text);
+
+			// A label whose text is set at run time follows the controller: a pad assigned to
+			// player 0 turns its glyph into the pad's button.
+			var hint = SceneBuilder.Child(Scenes.BuildCommon(), "Hint", false);
+			var label = SceneBuilder.Label(hint, "Label");
+			SceneBuilder.Set(label.GetComponent<Localizer>(), "_rewiredAction", RewiredAction.UI_Confirm);
+			hint.SetActive(true);
+			label.Text = "Press [PLATFORM] to go on";
+			ReInput.StandIn.AddDefaultMap(0, ControllerType.Joystick, RewiredMapCategory.Menu, 0, true,
+				new ElementAssignment(ControllerType.Joystick, ControllerElementType.Button, 0, AxisRange.Full, KeyCode.None, ModifierKeyFlags.None, RewiredAction.UI_Confirm, Pole.Positive, false));
+			var guid = System.Guid.NewGuid();
+			Options.InputSettings.ControllerAssignments[guid.ToString()] = new ControllerAssignment { ControllerName = "Pad", ControllerGuid = guid.ToString() };
+			Assert.NotNull(ControllerFocus.Instance);
+			ReInput.StandIn.ConnectJoystick("Pad", guid, new string[0], new[] { "A" });
+			Assert.Equal("Press <b>A</b> to go on", label.GetComponent<TMPro.TMP_Text>().text);
 		}
 	}
 }
