@@ -92,7 +92,7 @@ namespace Prinelix.Tests
 			Assert.Equal("Press <b>E</b> to go on", text);
 
 			// A label whose text is set at run time follows the controller: a pad assigned to
-			// player 0 turns its glyph into the pad's button.
+			// player 0 (as the input menu's Apply stores it) turns its glyph into the pad's button.
 			var hint = SceneBuilder.Child(Scenes.BuildCommon(), "Hint", false);
 			var label = SceneBuilder.Label(hint, "Label");
 			SceneBuilder.Set(label.GetComponent<Localizer>(), "_rewiredAction", RewiredAction.UI_Confirm);
@@ -101,9 +101,10 @@ namespace Prinelix.Tests
 			ReInput.StandIn.AddDefaultMap(0, ControllerType.Joystick, RewiredMapCategory.Menu, 0, true,
 				new ElementAssignment(ControllerType.Joystick, ControllerElementType.Button, 0, AxisRange.Full, KeyCode.None, ModifierKeyFlags.None, RewiredAction.UI_Confirm, Pole.Positive, false));
 			var guid = System.Guid.NewGuid();
-			Options.InputSettings.ControllerAssignments[guid.ToString()] = new ControllerAssignment { ControllerName = "Pad", ControllerGuid = guid.ToString() };
 			Assert.NotNull(ControllerFocus.Instance);
 			ReInput.StandIn.ConnectJoystick("Pad", guid, new string[0], new[] { "A" });
+			Options.InputSettings.ControllerAssignments[guid.ToString()] = new ControllerAssignment { ControllerName = "Pad", ControllerGuid = guid.ToString() };
+			Options.Save();
 			Assert.Equal("Press <b>A</b> to go on", label.GetComponent<TMPro.TMP_Text>().text);
 		}
 	}
