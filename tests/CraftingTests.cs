@@ -95,7 +95,6 @@ namespace Prinelix.Tests
 		{
 			Prinelix.Example.Scenes.BuildCommon();
 			HandsRig rig = HandsRig.Create();
-			HandsRig.Set(rig.Player.PlayerCamera, "_camera", rig.Player.PlayerCamera.gameObject.AddComponent<Camera>());
 			var view = ComposeMenu(rig);
 			Engine.Frame();
 			rig.Storage.Push(HandsRig.Item<InteractiveObject>(InteractiveType.CRAFTING_STICK));

@@ -102,6 +102,7 @@ namespace Prinelix.Tests
 			var cameraRig = new GameObject("CameraRig");
 			cameraRig.SetActive(false);
 			var camera = cameraRig.AddComponent<PlayerCamera>();
+			Set(camera, "_camera", cameraRig.AddComponent<Camera>());
 			Set(camera, "_cameraMovement", cameraRig.AddComponent<CameraMovement>());
 			Set(camera, "_mouseLook", cameraRig.AddComponent<MouseLook>());
 			var ui = new GameObject("PlayerUI");

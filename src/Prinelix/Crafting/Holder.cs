@@ -10,7 +10,10 @@ namespace Prinelix.Crafting
 	/// <summary>
 	/// The item in the player's hand. Items are picked up into the inventory storage; the one
 	/// selected there is taken out of it and held, and goes back into it when another is selected.
-	/// The held item is therefore never in the storage at the same time.
+	/// The held item is therefore never in the storage at the same time. While the storage is open
+	/// (the backpack menu), a selected item stays in its slot, where the menu can still drop it; the
+	/// last one selected is taken in hand when the storage closes. The holder's own selections are
+	/// taken at once.
 	/// </summary>
 	public class Holder : MonoBehaviour, IHolder, IGameActionProvider, IHotkeySource, INeedPlayerComponent, ISaveable
 	{
@@ -21,6 +24,7 @@ namespace Prinelix.Crafting
 		private SlotStorage				_storage;
 		private IPickupable				_currentObject;
 		private bool					_hidden;
+		private Action					_selectionOnClose;
 		private List<IGameAction>		_gameActions	=	new List<IGameAction>();
 		private GameAction				_pickupAction	=	new GameAction();
 		private GameAction				_useAction		=	new GameAction();
@@ -54,6 +58,7 @@ namespace Prinelix.Crafting
 			_player		=	player;
 			_storage	=	(SlotStorage)_player.Inventory.GetSlotStorage();
 			_storage.SelectionChanged	+=	Storage_SelectionChanged;
+			_storage.Closed				+=	TakeSelection;
 			// A short press of the interaction button on an object that offers no held
 			// interaction picks it up.
 			_player.GameInput.Interacter.InteractingFellThrough	+=	Interacter_InteractingFellThrough;
@@ -68,7 +73,10 @@ namespace Prinelix.Crafting
 		private void OnDestroy()
 		{
 			if (_storage != null)
+			{
 				_storage.SelectionChanged	-=	Storage_SelectionChanged;
+				_storage.Closed				-=	TakeSelection;
+			}
 			if (_player != null && _player.GameInput != null && _player.GameInput.Interacter != null)
 				_player.GameInput.Interacter.InteractingFellThrough	-=	Interacter_InteractingFellThrough;
 			PickedUp	=	null;
@@ -118,6 +126,7 @@ namespace Prinelix.Crafting
 				return false;
 
 			_storage.Select(pickupable);
+			TakeSelection();
 			return pickupable == _currentObject;
 		}
 
@@ -151,6 +160,7 @@ namespace Prinelix.Crafting
 			{
 				TakeCurrent();
 				_storage.PopNext(pickupable);
+				TakeSelection();
 			}
 			else if (_storage.Has(pickupable))
 			{
@@ -216,7 +226,15 @@ namespace Prinelix.Crafting
 
 		private void Storage_SelectionChanged(IPickupable pickupable)
 		{
-			if (pickupable == _currentObject)
+			_selectionOnClose	=	() => TakeInHand(pickupable);
+			if (!_storage.IsOpened)
+				TakeSelection();
+		}
+
+		private void TakeInHand(IPickupable pickupable)
+		{
+			// A selected item dropped from the open storage is gone from it by now.
+			if (pickupable == _currentObject || pickupable != null && !_storage.Has(pickupable))
 				return;
 
 			IPickupable previous	=	TakeCurrent();
@@ -232,6 +250,13 @@ namespace Prinelix.Crafting
 				_storage.Pop(pickupable);
 				Hold(pickupable);
 			}
+		}
+
+		private void TakeSelection()
+		{
+			Action selection	=	_selectionOnClose;
+			_selectionOnClose	=	null;
+			selection?.Invoke();
 		}
 
 		private void Interacter_InteractingFellThrough()

@@ -359,6 +359,7 @@ namespace Prinelix.UI
             {
                 Storage.Select(pickupable);
                 // Without a container, clicking equips the item and closes the menu.
+                Storage.Close();
                 Hide();
             }
         }
