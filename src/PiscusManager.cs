@@ -45,7 +45,7 @@ public class PiscusManager : SaveablePrefab
     {
         // Pinned just below the water surface at y = -1 before anything else runs.
         transform.position = new Vector3(transform.position.x, -1f, transform.position.z);
-        if (LevelLoader.IsLoading())
+        if (LevelLoader.IsLoading(gameObject))
         {
             return;
         }

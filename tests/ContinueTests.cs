@@ -8,7 +8,7 @@ namespace Prinelix.Tests
 	public class ContinueTests : EngineTest
 	{
 		/// <summary>Loads the game scene as the main menu does, up to the loader's OnComplete.</summary>
-		private static void LoadLevel(GameState state)
+		internal static void LoadLevel(GameState state)
 		{
 			bool loaded = false;
 			Game.State = state;

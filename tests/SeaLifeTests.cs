@@ -7,10 +7,11 @@ namespace Prinelix.Tests
 	public class SeaLifeTests : EngineTest
 	{
 		/// <summary>A shark as its prefab holds it: body, animation, mouth, health and its events.</summary>
-		private static Piscus_Creature Shark(Vector3 position)
+		private static Piscus_Creature Shark(Vector3 position, Transform parent = null)
 		{
 			var root = new GameObject("Shark");
 			root.SetActive(false);
+			root.transform.SetParent(parent);
 			root.transform.position = position;
 			var shark = root.AddComponent<Piscus_Creature>();
 			var animation = root.AddComponent<Piscus_Animation>();
@@ -120,6 +121,50 @@ namespace Prinelix.Tests
 			SurvivalRig.Set(trap, "_proxy", Proxy(root));
 			root.SetActive(true);
 			return trap;
+		}
+
+		/// <summary>
+		/// The game scene's sea life: the follower keeping spawn cells around the players, each
+		/// rolled a shark's manager, and the object the creatures are kept under.
+		/// </summary>
+		private static void SeaLife()
+		{
+			new GameObject("PiscusInspectionManager").AddComponent<PiscusInspectionManager>();
+			var prefabs = new GameObject("Prefabs");
+			prefabs.SetActive(false);
+			var manager = new GameObject("SharkManager").AddComponent<PiscusManager>();
+			manager.transform.SetParent(prefabs.transform);
+			SurvivalRig.Set(manager, "_piscusCreature", Shark(Vector3.zero, prefabs.transform).gameObject);
+			var follower = new GameObject("PiscusFollower").AddComponent<PiscusFollower>();
+			follower.Creatures = new[] { new PiscusFollower.CreatureToSpawn { CreatureObj = manager.gameObject, Rarity = 1f } };
+		}
+
+		private static int Spawned()
+		{
+			return Singleton<PiscusInspectionManager>.Instance.GetComponentsInChildren<Piscus_Creature>(true).Length;
+		}
+
+		[Fact]
+		public void ManagersAroundThePlayerSpawnAfterContinueAsInANewGame()
+		{
+			WorldScene.CreateWorldFiles("4242");
+			SeaLife();
+			PlayerPrefabs.GameScene();
+			ContinueTests.LoadLevel(GameState.NewGame_Create);
+			Engine.Run(200);
+			int managers = Object.FindObjectsOfType<PiscusManager>().Length;
+			Assert.Equal(managers, Spawned());
+			SaveManager.Save(GameMode.SinglePlayer);
+
+			Engine.Reset();
+			Rewired.ReInput.StandIn.Reset();
+			PlayerRegistry.Reset();
+			SeaLife();
+			PlayerPrefabs.GameScene();
+			ContinueTests.LoadLevel(GameState.LoadGame);
+			Engine.Run(200);
+			Assert.Equal(managers, Object.FindObjectsOfType<PiscusManager>().Length);
+			Assert.Equal(managers, Spawned());
 		}
 
 		[Fact]
