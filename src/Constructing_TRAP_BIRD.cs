@@ -180,7 +180,7 @@ public class Constructing_TRAP_BIRD : Constructing, IInteractable
 			notification.Priority = NotificationPriority.Low;
 			notification.Duration = 4f;
 			notification.PlayerId = player.Id;
-			notification.MessageText.SetTerm("CONSTRUCTING_NTF_CANT_DESTROY_WITH_ATTACHED_DESC");
+			notification.MessageText.SetTerm("TRAP_BIRD_NTF_CAUGHT_BIRD_DESC");
 			notification.MessageText.SetArgs(flock.DisplayName);
 			notification.Raise();
 			

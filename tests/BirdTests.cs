@@ -1,5 +1,7 @@
 using System.Collections.Generic;
+using Prinelix.Events;
 using Prinelix.Serialization.Json;
+using Prinelix.UI;
 using UnityEngine;
 using Xunit;
 
@@ -111,8 +113,14 @@ namespace Prinelix.Tests
 			Engine.Run(300);
 			Assert.True(proxy.activeSelf);
 
+			LocalizedNotification shown = null;
+			EventManager.EventDelegate<NewNotificationEvent<LocalizedNotification>> listener = e => shown = e.Notification;
+			EventManager.AddListener(listener);
 			Assert.True(trap.Interact(rig.Player));
+			EventManager.RemoveListener(listener);
 			Assert.False(rig.Storage.Get<Interactive_BIRD>().IsAlive);
+			Assert.Equal("TRAP_BIRD_NTF_CAUGHT_BIRD_DESC", shown.MessageText.Term);
+			Assert.Equal(new[] { rig.Storage.Get<Interactive_BIRD>().DisplayName }, shown.MessageText.Args);
 			Assert.False(proxy.activeSelf);
 			Assert.True(spot.Occupied);
 		}
