@@ -12,14 +12,9 @@ namespace Prinelix.Tests
 {
 	public class CraftingTests : EngineTest
 	{
-		private static T Part<T>(GameObject parent, string name) where T : Component
-		{
-			return Child(parent, name).AddComponent<T>();
-		}
-
 		private static UScrollviewViewAdapter Scrollview(GameObject parent, string name)
 		{
-			var scrollview = Part<ScrollRect>(parent, name);
+			var scrollview = Child<ScrollRect>(parent, name);
 			return scrollview.gameObject.AddComponent<UScrollviewViewAdapter>();
 		}
 
@@ -37,7 +32,7 @@ namespace Prinelix.Tests
 			var radialView = quick.AddComponent<UQuickCrafterRadialMenuViewAdapter>();
 			Set(radialView, "_titleLabel", Label(quick, "Title"));
 			Set(radialView, "_descriptionLabel", Label(quick, "Description"));
-			Set(radialView, "_detailsCanvasGroup", Part<UCanvasGroupViewAdapter>(quick, "Details"));
+			Set(radialView, "_detailsCanvasGroup", Child<UCanvasGroupViewAdapter>(quick, "Details"));
 			var radial = quick.AddComponent<QuickCrafterRadialMenuPresenter>();
 			Set(radial, "_view", radialView);
 			Set(quick.AddComponent<QuickCrafterMenuPresenter>(), "_radialPresenter", radial);
@@ -46,7 +41,7 @@ namespace Prinelix.Tests
 			var view = menu.AddComponent<TMPCrafterMenuViewAdapter>();
 			Set(view, "_crafterPanel", Child(menu, "Panel", false));
 			foreach (string group in new[] { "_canvasGroup", "_categoryCanvasGroup", "_combinationsCanvasGroup" })
-				Set(view, group, Part<UCanvasGroupViewAdapter>(menu, group));
+				Set(view, group, Child<UCanvasGroupViewAdapter>(menu, group));
 			Set(view, "_scrollview", Scrollview(menu, "Combinations"));
 			Set(view, "_subcategoriesScrollview", Scrollview(menu, "Subcategories"));
 			Set(view, "_categoryLabel", Label(menu, "Category"));
@@ -55,23 +50,23 @@ namespace Prinelix.Tests
 			Set(view, "_nextCategoryButton", Button(menu, "Next"));
 			Set(view, "_previousCategoryButton", Button(menu, "Previous"));
 			var prefabs = Child(menu, "Prefabs", false);
-			var subcategory = Part<TMPCraftingSubcategoryButtonViewAdapter>(prefabs, "SubcategoryButton");
-			subcategory.Image = Part<UImageViewAdapter>(subcategory.gameObject, "Image");
+			var subcategory = Child<TMPCraftingSubcategoryButtonViewAdapter>(prefabs, "SubcategoryButton");
+			subcategory.Image = Child<UImageViewAdapter>(subcategory.gameObject, "Image");
 			Set(view, "_subcategoryButtonPrefab", subcategory);
 			Set(view, "_subcategoriesContainer", Child(menu, "SubcategoryButtons").transform);
 
-			var material = Part<UCombinationMaterialViewAdapter>(prefabs, "Material");
+			var material = Child<UCombinationMaterialViewAdapter>(prefabs, "Material");
 			Set(material, "_quantityLabel", Label(material.gameObject, "Quantity"));
-			Set(material, "_icon", Part<UImageViewAdapter>(material.gameObject, "Icon"));
-			Set(material, "_selectable", Part<Selectable>(material.gameObject, "Selectable").gameObject.AddComponent<USelectableViewAdapter>());
+			Set(material, "_icon", Child<UImageViewAdapter>(material.gameObject, "Icon"));
+			Set(material, "_selectable", Child<Selectable>(material.gameObject, "Selectable").gameObject.AddComponent<USelectableViewAdapter>());
 			Set(material.gameObject.AddComponent<CombinationMaterialPresenter>(), "_view", material);
-			var combination = Part<UCombinationButtonViewAdapter>(prefabs, "CombinationButton");
+			var combination = Child<UCombinationButtonViewAdapter>(prefabs, "CombinationButton");
 			var parts = combination.gameObject;
 			Set(combination, "_nameLabel", Label(parts, "Name"));
-			Set(combination, "_icon", Part<UImageViewAdapter>(parts, "Icon"));
-			Set(combination, "_lockedIcon", Part<UImageViewAdapter>(parts, "Locked"));
+			Set(combination, "_icon", Child<UImageViewAdapter>(parts, "Icon"));
+			Set(combination, "_lockedIcon", Child<UImageViewAdapter>(parts, "Locked"));
 			Set(combination, "_canvasGroup", parts.AddComponent<UCanvasGroupViewAdapter>());
-			Set(combination, "_button", Part<UButtonViewAdapter>(parts, "Button"));
+			Set(combination, "_button", Child<UButtonViewAdapter>(parts, "Button"));
 			Set(combination, "_materialPrefab", material.GetComponent<CombinationMaterialPresenter>());
 			Set(combination, "_materialsContainer", Child(parts, "Materials"));
 			Set(combination, "_craftsmanshipLevelGroup", Child(parts, "Level"));
@@ -83,7 +78,7 @@ namespace Prinelix.Tests
 			var presenter = menu.AddComponent<CrafterMenuPresenter>();
 			Set(presenter, "_view", view);
 			Set(presenter, "_quickCrafter", quick.GetComponent<QuickCrafterMenuPresenter>());
-			Set(presenter, "_tooltipPresenter", Part<CraftingMaterialTooltipPresenter>(menu, "Tooltip"));
+			Set(presenter, "_tooltipPresenter", Child<CraftingMaterialTooltipPresenter>(menu, "Tooltip"));
 			foreach (var component in canvas.GetComponentsInChildren<MonoBehaviour>(true))
 				(component as INeedPlayerComponent)?.SetPlayer(rig.Player);
 			canvas.SetActive(true);
@@ -93,7 +88,7 @@ namespace Prinelix.Tests
 		[Fact]
 		public void RecipeListedByTheTappedMenuIsCraftedIntoTheHand()
 		{
-			Prinelix.Example.Scenes.BuildCommon();
+			Example.Scenes.BuildCommon();
 			HandsRig rig = HandsRig.Create();
 			var view = ComposeMenu(rig);
 			Engine.Frame();
