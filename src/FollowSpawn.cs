@@ -301,7 +301,7 @@ public class FollowSpawn : CellObjectSpawner, IHashCollection
 	}
 
 	/// <summary>
-	/// Destroys pooled objects within radius of position, checking the cells' direct children.
+	/// Destroys pooled objects within radius of position, checking each cell's spawned objects.
 	/// </summary>
 	public void ClearPatch(Vector3 position, float radius)
 	{
@@ -313,8 +313,9 @@ public class FollowSpawn : CellObjectSpawner, IHashCollection
 			for (int j = 0; j < length2; j++)
 			{
 				SpawnGrid spawnGrid = spawnGrids[i, j];
-				foreach (Transform item in spawnGrid.Transform)
+				for (int k = spawnGrid.Objects.childCount - 1; k >= 0; k--)
 				{
+					Transform item = spawnGrid.Objects.GetChild(k);
 					if (Vector3.Distance(item.position, position) <= radius)
 					{
 						ObjectPoolManager.DestroyPooled(item.gameObject);
