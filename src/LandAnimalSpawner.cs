@@ -48,8 +48,9 @@ public class LandAnimalSpawner : SaveablePrefab
     {
         if (GameTime.Instance != null)
         {
-            // Initialize can run more than once (Start, custom map, deferred load), and each call
-            // adds this handler again, so the tick may fire it more than once per hour.
+            // Initialize can run more than once (Start, custom map, deferred load), so the handler
+            // is removed first and stays attached only once.
+            GameTime.Instance.HourTick -= GameTime_HourTick;
             GameTime.Instance.HourTick += GameTime_HourTick;
         }
 
@@ -216,13 +217,14 @@ public class LandAnimalSpawner : SaveablePrefab
                         if(!creature.IsNullOrDestroyed())
                         {
                             _activeCreature = creature;
-                            Initialize();
                         }
                     }
+
+                    Initialize();
                 });
 
-                // Skips the direct Initialize below; if the saved creature is not found,
-                // Initialize is never called and no hourly respawn runs.
+                // Skips the direct Initialize below; the deferred action calls Initialize
+                // whether or not the saved creature is found.
                 return;
             }
 
