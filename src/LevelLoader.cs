@@ -206,8 +206,16 @@ public class LevelLoader : MonoBehaviour, ILoader
 		}
 		else if ( Prinelix.Game.State == Prinelix.GameState.None )
 		{
-			// State None returns here with sound on, skipping cleanup, list clearing and the fade
-			// below.
+			// State None restores the loader state, cameras and input, then returns with
+			// sound on, skipping cleanup, list clearing and the fade below.
+			CurrentLoader.IsLoading = false;
+			CurrentLoader = null;
+			_isLoadingScene = false;
+
+			foreach ( var camera in Prinelix.Cameras.AllCameras )
+				camera.gameObject.SetActive( true );
+
+			RewiredUtilities.SetAndCacheMapsEnabled( RewiredUtilities.Players, true ); // Reenable the input disabled above
 			AudioListener.volume = 1;
 			yield break;
 		}
