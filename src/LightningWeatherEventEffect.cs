@@ -69,9 +69,11 @@ public class LightningWeatherEventEffect : Prinelix.WeatherEventEffectBase {
 
 	public override void Cease () {
 		base.Cease();
-		// Killing the coroutine skips its cleanup, so _isDone is reset here to let a later event
-		// start flashing again.
+		// Killing the coroutine skips its cleanup, so the light and shader value are cleared and
+		// _isDone is reset here to let a later event start flashing again.
 		Timing.KillCoroutines(_lightningSequence);
+		Shader.SetGlobalFloat("_SheetLightning", 0f);
+		_light.enabled = false;
 		_isDone = true;
 	}
 
