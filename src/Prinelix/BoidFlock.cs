@@ -108,13 +108,13 @@ namespace Prinelix
 
             _tempCellBoids.Clear();
 
-            // The bounds are half-open, so 2 * index columns and 2 * index rows are scanned, from
-            // cell - index up to cell + index - 1, skipping any outside the grid.
-            for (int x = _cellX - index; x < _cellX + index; x++)
+            // The bounds are inclusive, so 2 * index + 1 columns and 2 * index + 1 rows are scanned,
+            // from cell - index up to cell + index, skipping any outside the grid.
+            for (int x = _cellX - index; x <= _cellX + index; x++)
             {
                 if (x < 0 || x >= _cellCount) continue;
 
-                for (int y = _cellY - index; y < _cellY + index; y++)
+                for (int y = _cellY - index; y <= _cellY + index; y++)
                 {
                     if (y < 0 || y >= _cellCount) continue;
 
