@@ -103,7 +103,24 @@ public class FollowSpawn : CellObjectSpawner, IHashCollection
 				}
 			}
 		}
-		if (spawnGrid != _spawnGrids[1, 1])
+		// When the follower left every cell, the whole grid is emptied and moved onto it.
+		if (spawnGrid == null)
+		{
+			for (int k = 0; k < 3; k++)
+			{
+				for (int l = 0; l < 3; l++)
+				{
+					for (int m = _spawnGrids[k, l].Objects.childCount; m > 0; m--)
+					{
+						ObjectPoolManager.DestroyPooled(_spawnGrids[k, l].Objects.GetChild(0).gameObject);
+					}
+					_spawnGrids[k, l].CanGenerate = true;
+				}
+			}
+			_spawnGrids[1, 1].Transform.position = new Vector3(Mathf.Round(Following.position.x / 16f) * 16f, 0f, Mathf.Round(Following.position.z / 16f) * 16f);
+			UpdateGridPositions();
+		}
+		else if (spawnGrid != _spawnGrids[1, 1])
 		{
 			SpawnGrid[,] shifted = new SpawnGrid[3, 3];
 			for (int k = 0; k < 3; k++)

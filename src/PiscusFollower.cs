@@ -177,10 +177,26 @@ public class PiscusFollower : Singleton<PiscusFollower>, IPersistentSaveable
                 }
             }
 
-            // Also true when the player is outside every cell (currentGrid stays null only if
-            // [1,1] is not null), then a zero shift simply rebuilds the same layout.
             if (currentGrid == group.SpawnGrids[1, 1])
             {
+                continue;
+            }
+
+            // When the player left every cell, the group's cells are emptied and moved onto the
+            // player.
+            if (currentGrid == null)
+            {
+                foreach (PiscusFollower.SpawnGrid grid in group.SpawnGrids)
+                {
+                    if (grid.piscusManager)
+                    {
+                        Destroy(grid.piscusManager.gameObject);
+                    }
+                    grid.CanGenerate = true;
+                    grid.Generated = false;
+                }
+                group.SpawnGrids[1, 1].Grid.position = new Vector3(playerPos.x, transform.position.y, playerPos.z);
+                UpdateGridPositions();
                 continue;
             }
 

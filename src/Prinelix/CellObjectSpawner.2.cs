@@ -144,13 +144,13 @@ namespace Prinelix
                 {
                     Cell<TCellObject> cell = _cells[cx * CELLS + cz];
 
-                    // The bounds are exclusive, so a follower exactly on a cell edge matches no
-                    // cell and center stays null.
-                    if (followPosition.x > cell.Position.x - HalfCellWidth)
+                    // The lower bounds are inclusive, so a follower exactly on a cell edge still
+                    // matches a cell.
+                    if (followPosition.x >= cell.Position.x - HalfCellWidth)
                     {
                         if (followPosition.x < cell.Position.x + HalfCellWidth)
                         {
-                            if (followPosition.z > cell.Position.z - HalfCellWidth)
+                            if (followPosition.z >= cell.Position.z - HalfCellWidth)
                             {
                                 if (followPosition.z < cell.Position.z + HalfCellWidth)
                                 {
@@ -168,6 +168,21 @@ namespace Prinelix
             }
 
             const int CENTER_CELL = CELLS * CELLS / 2;
+
+            //If the follower left the grid entirely, move the grid onto it and rebuild every cell
+            if (center == null)
+            {
+                Cell<TCellObject> middle = _cells[CENTER_CELL];
+                float shiftX = Mathf.Round((followPosition.x - middle.Position.x) / _cellWidth) * _cellWidth;
+                float shiftZ = Mathf.Round((followPosition.z - middle.Position.z) / _cellWidth) * _cellWidth;
+                for (int i = 0; i < _cells.Length; i++)
+                {
+                    _cells[i].Generated = false;
+                    _cells[i].Loaded = false;
+                }
+                middle.Position = new Vector3(middle.Position.x + shiftX, 0, middle.Position.z + shiftZ);
+                center = middle;
+            }
 
             //If the center cell was not the center of our cell grid, then build the new grid
             if (center != _cells[CENTER_CELL])
@@ -398,9 +413,10 @@ namespace Prinelix
                     }
 
                     float positiveOrNegative = (_random.NextDouble() > 0.5f) ? -1 : 1;
+                    float positiveOrNegativeZ = (_random.NextDouble() > 0.5f) ? -1 : 1;
                     Vector3 spawnPosition = Vector3.zero;
                     spawnPosition.x = (float)_random.NextDouble() * positiveOrNegative * settings.XPositionJitter;
-                    spawnPosition.z = (float)_random.NextDouble() * positiveOrNegative * settings.ZPositionJitter;
+                    spawnPosition.z = (float)_random.NextDouble() * positiveOrNegativeZ * settings.ZPositionJitter;
 
                     // Offsets beyond half a cell are clamped onto the circle of that radius around
                     // the cell centre.
@@ -488,9 +504,8 @@ namespace Prinelix
                     if (validPlacement)
                     {
                         _placements.Add(placement);
-                        // This break leaves the row after its first valid point, so each row holds
-                        // at most one object.
-                        break;
+                        // Each valid point is kept and the row goes on to its next point.
+                        continue;
                     }
                 }
 
