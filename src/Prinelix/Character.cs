@@ -428,8 +428,8 @@ namespace Prinelix
 			// s.
 			float animationLength = clip.length / Mathf.Abs ( animationSpeed );
 
-			// Despite the name, delay works as a fraction of the length here, but as seconds in
-			// the wait below.
+			// Despite the name, delay works as a fraction of the length here, and the wait below
+			// uses the resulting seconds.
 			float useDelay = animationLength * delay;
 			float leftOver = animationLength - useDelay;
 			_playingAnimation = true;
@@ -454,7 +454,7 @@ namespace Prinelix
 				CrossFade ( typeName, 0.33f, 5, animationVal );
 			}
 
-			yield return new WaitForSeconds ( delay );
+			yield return new WaitForSeconds ( useDelay );
 			Callback?.Invoke ();
 
 			if ( leftOver > 0 )
