@@ -272,7 +272,7 @@ namespace Prinelix
 
 			data.AddField("Mash", this._mash);
 			// The fire is saved only as a reference; the link is rebuilt after loading.
-			data.AddField("Fire", _fire.ReferenceId);
+			data.AddField("Fire", this._fire != null ? this._fire.ReferenceId : String.Empty);
 
 			JObject collectorData = SavingUtilities.Save(_collector);
 			if (collectorData != null)

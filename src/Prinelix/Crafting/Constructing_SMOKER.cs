@@ -314,7 +314,7 @@ namespace Prinelix.Crafting
 			data.AddField("AttachingPositions", attachingPositionsData);
 
 			// Assumes the fire was set; saving before Place or a successful load would throw.
-			data.AddField("Fire", _fire.ReferenceId);
+			data.AddField("Fire", _fire != null ? _fire.ReferenceId : string.Empty);
 
 			return data;
 		}

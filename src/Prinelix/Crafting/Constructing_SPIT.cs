@@ -278,7 +278,7 @@ namespace Prinelix.Crafting
 			JObject data = base.Save();
 
 			// Assumes _fire is set, as in the smoker.
-			data.AddField("Fire", _fire.ReferenceId);
+			data.AddField("Fire", _fire != null ? _fire.ReferenceId : string.Empty);
 
 			if (Food != null)
 			{
