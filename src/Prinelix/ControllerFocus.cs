@@ -74,7 +74,8 @@ namespace Prinelix
             ReInput.ControllerConnectedEvent -= Rewired_OnControllerConnected;
             ReInput.ControllerDisconnectedEvent -= Rewired_OnControllerDisconnected;
 
-            _Instance = null;
+            if (_Instance == this)
+                _Instance = null;
         }
         #endregion
 
