@@ -83,6 +83,7 @@ namespace Prinelix.Crafting
             }
 
             IsAttached = false;
+            EnablePhysics();
             OnDetached(this);
         }
 

@@ -105,6 +105,7 @@ namespace Prinelix.Crafting
 			if (IsAttached)
 			{
 				IsAttached = false;
+				EnablePhysics();
 				OnDetached(this);
 			}
 		}

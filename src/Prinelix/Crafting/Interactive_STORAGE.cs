@@ -149,6 +149,7 @@ namespace Prinelix.Crafting
               if (_isAttached)
               {
                    _isAttached = false;
+                   EnablePhysics();
                    // OnDetached clears the event after invoking it, so each subscription fires at
                    // most once.
                    OnDetached(this);
