@@ -218,6 +218,7 @@ namespace Prinelix.Crafting
 				Food = null;
 
 				CanInteract = true;
+				OnDetached();
 			}
 		}
 

@@ -413,6 +413,7 @@ namespace Prinelix.Crafting
                 _attachmentModel.SetActive(false);
                 Food.Detached -= Food_Detached;
                 Food = null;
+                OnDetached();
             }
         }
 
