@@ -176,6 +176,13 @@ namespace Prinelix.Crafting
                 // Clamping keeps water within 0 to _maxWater, even after a long absence.
                 _water = Mathf.Clamp(_water, 0, _maxWater);
 
+                // The crop dies once its water runs out.
+                if (_water == 0)
+                {
+                    KillCrop();
+                    return;
+                }
+
                 //Figure out how many partial hours are left of this cycle
                 float totalDays = elapsed / DEPLETE_INTERVAL_HOURS;
                 float hoursDecimalLeft = totalDays - Mathf.FloorToInt(totalDays);
