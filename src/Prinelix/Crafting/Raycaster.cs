@@ -101,7 +101,7 @@ namespace Prinelix.Crafting
 				IBase hitIntrObj	=   hitInfo.collider.GetInterface<IBase>();
 				IBase hitRigidObj	=   hitIntrObj;
 				// The rigidbody's object is used when the collider has none or asks for it. If
-				// neither the rigidbody nor a ragdoll child gives one, nothing is selected.
+				// none of the collider, the rigidbody or a ragdoll child gives one, nothing is selected.
 				if (hitRigidObj.IsNullOrDestroyed() ||
 					hitRigidObj.RaycastMode == RaycastMode.Rigidbody)
 				{
@@ -118,9 +118,9 @@ namespace Prinelix.Crafting
 								hitRigidObj         =	ragChild.InteractiveObject;
 							}
 						}
-						// When both the collider and its rigidbody resolve to objects, the
-						// collider's own object is preferred.
-						if (hitRigidObj.IsValid() && hitIntrObj.IsValid())
+						// When the rigidbody resolves to no object, the collider's own object
+						// is kept.
+						if (!hitRigidObj.IsValid() && hitIntrObj.IsValid())
 							hitRigidObj = hitIntrObj;
 					}
 				}
