@@ -127,7 +127,7 @@ namespace Prinelix
 			// A failing engine still counts as running so that it keeps reporting while
 			// _engineValue winds down to zero.
 			if (this._engineFailure)
-				return true;
+				return this._engineValue > 0;
 
 			return this._engineValue > 0;
 		}
