@@ -68,13 +68,14 @@ namespace Prinelix
         #endregion
 
         /// <summary>
-        /// Sets the death clip to play once; it is played at start.
+        /// Sets the death clip to play once; it is played at start only if the crab is already dead.
         /// </summary>
         protected override void Start()
         {
             Animation anim = _crab.anim;
             anim["Death"].wrapMode = WrapMode.Once;
-            anim.Play("Death");
+            if(!_isAlive)
+                anim.Play("Death");
             
             base.Start();
         }
