@@ -154,12 +154,14 @@ if (result.rigidbody != null) {
                                     var forcePosition = (Vector3.up + axis).normalized;
 
                                     float distance = axis.magnitude;
+                                    float explosionRadius = splittingAxis.magnitude * _splittingDistance + _explosionRadius;
 
-                                    // Only pieces within the explosion radius are pushed, and
-                                    // force falls off linearly to zero at its edge.
-                                    if (distance < _explosionRadius) {
+                                    // Only pieces within the explosion radius, which reaches past the
+                                    // ring the pieces sit on, are pushed, and force falls off linearly
+                                    // to zero at its edge.
+                                    if (distance < explosionRadius) {
 
-                                        result.rigidbody.AddForce(forcePosition * impulse * (1f - (distance / _explosionRadius)), ForceMode.Impulse);
+                                        result.rigidbody.AddForce(forcePosition * impulse * (1f - (distance / explosionRadius)), ForceMode.Impulse);
                                     }
                                 } else {
 
