@@ -619,7 +619,7 @@ namespace Prinelix
                     // otherwise
                     else
                     {
-                        weightLeft = 1;
+                        weightLeft = -1;
                         weightRight = 0;
                     }
 
