@@ -88,12 +88,10 @@ namespace Prinelix
                 satSizeListC[0] = Vector3.Dot(oobbSizeRightNegForward, axes[i]);
                 satSizeListC[1] = Vector3.Dot(oobbSizeRightNegForwardNeg, axes[i]);
 
-                // Separated on this axis only when the centre distance beats every paired corner
-                // projection sum.
-                if (Mathf.Abs(cda) > Mathf.Abs(satSizeList[0]) + Mathf.Abs(satSizeListA[0]) &&
-                    Mathf.Abs(cda) > Mathf.Abs(satSizeList[1]) + Mathf.Abs(satSizeListA[1]) &&
-                    Mathf.Abs(cda) > Mathf.Abs(satSizeListB[0]) + Mathf.Abs(satSizeListC[0]) &&
-                    Mathf.Abs(cda) > Mathf.Abs(satSizeListB[1]) + Mathf.Abs(satSizeListC[1]))
+                // Separated on this axis only when the centre distance beats the sum of the widest
+                // corner projection of each box.
+                if (Mathf.Abs(cda) > Mathf.Max(Mathf.Abs(satSizeList[0]), Mathf.Abs(satSizeList[1]), Mathf.Abs(satSizeListB[0]), Mathf.Abs(satSizeListB[1])) +
+                    Mathf.Max(Mathf.Abs(satSizeListA[0]), Mathf.Abs(satSizeListA[1]), Mathf.Abs(satSizeListC[0]), Mathf.Abs(satSizeListC[1])))
                     return false;
             }
 
