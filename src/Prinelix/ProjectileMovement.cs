@@ -242,9 +242,11 @@ namespace Prinelix
                 // Broken is raised before destruction so listeners can still read this projectile.
                 Broken?.Invoke(this, eventDataValue);
                 
-                // Unlike the damaging branch, this one does not check _gib for null before
-                // instantiating.
-                Instantiate(_gib, transform.position, transform.rotation);
+                // Like the damaging branch, a gib is only spawned when one is assigned.
+                if (_gib != null)
+                {
+                    Instantiate(_gib, transform.position, transform.rotation);
+                }
                 gameObject.Destroy();
             }
             else if (penetration == PhysicMaterialPenetration.BREAK_DAMAGE)
@@ -252,11 +254,10 @@ namespace Prinelix
                 Broken?.Invoke(this, eventDataValue);
                 
                 Vector3 momentum = Rigidbody.mass * Rigidbody.velocity;
-                // This branch assumes the hit has a rigidbody; a hit on a static collider reaches
-                // AddForce on null.
-                rigidbody.AddForce(momentum, ForceMode.Impulse);
+                // A hit on a static collider has no rigidbody, so no impulse or damage is applied.
+                rigidbody?.AddForce(momentum, ForceMode.Impulse);
 
-                Shootable shootable = rigidbody.GetComponent<Shootable>();
+                Shootable shootable = rigidbody?.GetComponent<Shootable>();
                 if (shootable)
                 {
                     shootable.Shot?.Invoke(new DamageUnityEventArgs(_projectileDamage, _projectile as IBase));
