@@ -245,14 +245,16 @@ namespace Prinelix.Rendering
 		}
 		private void AdjustTextureSize(int size)
 		{
-			if (_imposterTexture != null && _imposterTexture.size == size)
+			if (!IsTextureInvalid() && _imposterTexture.size == size)
 			{
 				return;
 			}
 			if (_imposterTexture != null)
 			{
-				// The old texture goes back to the manager before a new one is requested.
-				LodImposterManager.Instance.ReleaseRenderTexture(_imposterTexture);
+				// The old texture goes back to the manager before a new one is requested; one that
+				// was lost is dropped, so the pool never hands it out again.
+				if (!IsTextureInvalid())
+					LodImposterManager.Instance.ReleaseRenderTexture(_imposterTexture);
 				_imposterTexture = null;
 			}
 			_imposterTexture = LodImposterManager.Instance.GetRenderTexture(this, size);
