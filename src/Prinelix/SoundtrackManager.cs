@@ -238,10 +238,11 @@ namespace Prinelix
         {
             if (_currentTrackType != trackType) return;
 
-            // Both fades that change volume are stopped first so the fade-out is not undone by a
+            // All fades that change volume are stopped first so the fade-out is not undone by a
             // fade-in still running.
             Timing.KillCoroutines(_fadeOutCoroutine);
             Timing.KillCoroutines(_transitionCoroutine);
+            Timing.KillCoroutines(_startCoroutine);
 
             _fadeOutCoroutine = Timing.RunCoroutine(FadeOutTrack_Sequence());
         }
@@ -261,6 +262,8 @@ namespace Prinelix
                 return;
 
             Timing.KillCoroutines(_startCoroutine);
+            Timing.KillCoroutines(_transitionCoroutine);
+            Timing.KillCoroutines(_fadeOutCoroutine);
             _startCoroutine = Timing.RunCoroutine(StartTrack_Sequence(track, fadeInRate));
         }
 
@@ -301,9 +304,10 @@ namespace Prinelix
 
             if (track == null) return;
 
-            // Only the running transition is restarted; a fade-in started by StartTrack keeps
-            // running and both fades can move the volume in the same frames.
+            // The running transition is restarted and a fade-in started by StartTrack is stopped,
+            // so only one fade moves the volume.
             Timing.KillCoroutines(_transitionCoroutine);
+            Timing.KillCoroutines(_startCoroutine);
             _transitionCoroutine = Timing.RunCoroutine(TransitionTrack_Sequence(track));
         }
 
