@@ -115,13 +115,13 @@ namespace Prinelix {
                 var mInfo = GetType().GetMethod(_currentState + "_" + mth,
                     BindingFlags.Public | BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.FlattenHierarchy);
                 if (mInfo != null) {
-                    // Lets an enter/exit handler return void; the wrapper yields null and
-                    // StartCoroutine gets no routine.
+                    // Lets an enter/exit handler return void; the wrapper runs it and
+                    // hands StartCoroutine an empty routine.
                     if (typeof(TDelegate) == typeof(Func<IEnumerator>) && mInfo.ReturnType != typeof(IEnumerator)) {
                         var voidAct = Delegate.CreateDelegate(typeof(Action), this, mInfo) as Action;
                         Func<IEnumerator> voidToIEnumeratorConverter = () => {
                             voidAct();
-                            return null;
+                            return DoNothingCoroutine();
                         };
                         method = voidToIEnumeratorConverter;
                     }
