@@ -884,8 +884,8 @@ namespace Prinelix
 
         private void Reset_Vitals()
         {
-            // Negative effects are removed directly, so no PlayerEffectRemoved events fire for
-            // them.
+            // Negative effects are removed one by one, so a PlayerEffectRemoved event fires for
+            // each of them.
             RemoveNegativeStatusEffects();
 
             // Sleep, health, calories and fluids are raised to at least 100 (one bar); higher
@@ -999,7 +999,8 @@ namespace Prinelix
 
         private void RemoveNegativeStatusEffects()
         {
-            _playerEffects.RemoveWhere( effect => !effect.PositiveEffect );
+            foreach (var effect in _playerEffects.Where(effect => !effect.PositiveEffect).ToList())
+                RemoveStatusEffect(effect);
         }
 
         public IList<string> GetStatusEffects()
@@ -1101,14 +1102,17 @@ namespace Prinelix
                 {
                     for (int i = 0; i < effectListData.Children.Count; i++ )
                     {
-                        // Loaded effects go through ApplyStatusEffect, so they get a new start
-                        // time, raise applied events and speech, and are skipped when invincible.
+                        // No start time is saved, so a loaded effect starts now; it is added
+                        // directly and raises only the applied event, without stats or speech.
                         var effect = new PlayerEffect();
                         var effectData = effectListData.Children[i];
 
                         if (effect.Load(effectData))
                         {
-                            if (!ApplyStatusEffect(effect))
+                            effect.StartedTime = GameTime.Now;
+                            if (_playerEffects.Add(effect))
+                                OnPlayerEffectApplied(effect);
+                            else
                                 Debug.Log("Statistics::Load:: Effect already added.", this);
                         }
                         else
