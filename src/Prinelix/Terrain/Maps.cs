@@ -318,7 +318,7 @@ namespace Prinelix.Terrain
 
             var loadResult = LoadMaps(directories, out result);
 
-            if (result.Succeeded)
+            if (result.Succeeded || loadResult.Count > 0)
             {
                 if (loadResult.Count > 0)
                 {
@@ -344,7 +344,7 @@ namespace Prinelix.Terrain
 
             var loadResult = LoadMaps(directories, out result);
 
-            if (result.Succeeded)
+            if (result.Succeeded || loadResult.Count > 0)
             {
                 if (loadResult.Count > 0)
                 {
@@ -359,7 +359,7 @@ namespace Prinelix.Terrain
         {
             var loadResult = LoadMaps(paths, out result);
 
-            if (result.Succeeded)
+            if (result.Succeeded || loadResult.Count > 0)
             {
                 if(loadResult.Count > 0)
                 {
