@@ -315,7 +315,7 @@ public class Zone : MonoBehaviour
                 position = parentLocalPosition + parentLocalRotation * localPosition;
                 rotation = parentLocalRotation * localRotation;
                 
-                scale = new Vector3(parentLocalScale.x / localScale.x, parentLocalScale.y / localScale.y, parentLocalScale.z / localScale.z);
+                scale = new Vector3(parentLocalScale.x * localScale.x, parentLocalScale.y * localScale.y, parentLocalScale.z * localScale.z);
               }
 
               // Saved positions are relative to the zone, so the cached zone origin is added here.
