@@ -67,7 +67,7 @@ namespace Prinelix
             // added is harmless.
             EventManager.RemoveListener<TutorialObjectiveCompletedEvent>(EventManager_TutorialObjectiveCompletedEvent);
 
-            Instance = null;
+            if (Instance == this) Instance = null;
         }
 
         private void LoadOptions()
