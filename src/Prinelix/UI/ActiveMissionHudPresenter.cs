@@ -60,6 +60,8 @@ namespace Prinelix.UI
         /// </summary>
         void OnDestroy()
         {
+            Timing.KillCoroutines(_indicatorSequence);
+            if (_missionDetailsProvider != null) _missionDetailsProvider.MissionGoal.UpdateCompletion -= MissionGoal_UpdatedCompletion;
             var missionEventRelay = MissionEventBroadcasterRelay.GetMissionEventListener();
             missionEventRelay.MissionStarted.RemoveListener(MissionListener_MissionStarted);
             missionEventRelay.MissionEnded.RemoveListener(MissionListener_MissionEnded);
