@@ -84,8 +84,9 @@ namespace Prinelix.UI
 
 			var aciveState = Animator.StringToHash("Close");
 			_animator.Play(aciveState);
+			_animator.Update(0f);
 
-			// Reads the state length right after Play, assuming the Close state is already
+			// Reads the state length after a zero-time update has made the Close state
 			// current. Abs guards against a negative length.
 			var time = Mathf.Abs(_animator.GetCurrentAnimatorStateInfo(0).length);
 			yield return Timing.WaitForSeconds(time);

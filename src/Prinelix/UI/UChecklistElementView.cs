@@ -46,6 +46,7 @@ namespace Prinelix.UI
 
 			var activeState = Animator.StringToHash("Check");
 			_checkBoxAnimator.Play(activeState);
+			_checkBoxAnimator.Update(0f);
 
 			// Abs guards against a negative state length from a reversed speed.
 			var time = Mathf.Abs(_checkBoxAnimator.GetCurrentAnimatorStateInfo(0).length);
