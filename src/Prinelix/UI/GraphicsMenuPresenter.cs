@@ -115,8 +115,10 @@ namespace Prinelix.UI
             //Water Quality Controls
             WireWidgetEvents(_view.WaterQualityButton);
             WireWidgetEvents(_view.CausticsButton);
+            WireWidgetEvents(_view.WaterReflectionsButton);
 
             _view.WaterQualityButton.SelectionChanged += OptionButton_Changed;
+            _view.WaterReflectionsButton.SelectionChanged += OptionButton_Changed;
             _view.CausticsButton.SelectionChanged += OptionButton_Changed;
 
             //Post Effects Controls
@@ -181,8 +183,10 @@ namespace Prinelix.UI
             //Water Quality Controls
             UnwireWidgetEvents(_view.WaterQualityButton);
             UnwireWidgetEvents(_view.CausticsButton);
+            UnwireWidgetEvents(_view.WaterReflectionsButton);
 
             _view.WaterQualityButton.SelectionChanged -= OptionButton_Changed;
+            _view.WaterReflectionsButton.SelectionChanged -= OptionButton_Changed;
             _view.CausticsButton.SelectionChanged -= OptionButton_Changed;
 
             //Post Effects Controls
