@@ -110,7 +110,9 @@ namespace Prinelix.UI
             _gameActionProviders.Add(_interacter);
             // The storage menu may be absent; a null entry here would fail when Select asks it for
             // actions.
-            _gameActionProviders.Add(_player.PlayerUI.Canvas.GetComponentInChildren<StorageMenuPresenter>());
+            var storageMenu = _player.PlayerUI.Canvas.GetComponentInChildren<StorageMenuPresenter>();
+            if (storageMenu != null)
+                _gameActionProviders.Add(storageMenu);
         }
 
         /// <summary>
