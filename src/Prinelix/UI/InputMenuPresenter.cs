@@ -645,6 +645,7 @@ namespace Prinelix.UI
                 ClearMatchingElementMapsFromControllers(mapToClear);
 
                 // Implement the change
+                _dirtyMappings = true;
                 _optionsMenuPresenter.SetDirtySettings();
             }
         }
