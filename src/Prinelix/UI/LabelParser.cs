@@ -115,6 +115,7 @@ namespace Prinelix.UI
 			for (int i = startIndex; i < chars.Length && chars[i] != 0; i++)
 			{
 				char c = chars[i];
+				ResizeCharBuffer(tagCharCount, ref this._tagChars);
 
 				if (c == '>')
 				{
@@ -263,7 +264,7 @@ namespace Prinelix.UI
 		{
 			int totalLength = text.Length;
 
-			ResizeCharBuffer(startIndex + totalLength, ref buffer);
+			ResizeCharBuffer(_newCharCount + totalLength, ref buffer);
 
 			int textIndex = 0;
 			for (int i = startIndex; i < startIndex + totalLength; i++)
