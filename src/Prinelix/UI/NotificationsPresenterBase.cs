@@ -182,6 +182,7 @@ namespace Prinelix.UI
 				if (_currentNotification.Disposed)
 				{
 					yield return 0;
+					continue;
 				}
 				
 				_notificationPresenter.Initialize(_currentNotification);
