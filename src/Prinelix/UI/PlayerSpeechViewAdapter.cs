@@ -18,6 +18,8 @@ namespace Prinelix.UI
         [SerializeField]
         public TMPLabelViewAdapter _subtitlesLabel;
 
+        bool _hiding;
+
         public override ICanvasGroupViewAdapter CanvasGroup
         {
             get
@@ -37,8 +39,13 @@ namespace Prinelix.UI
         public override void Show()
         {
             // Ignored while already visible, so a repeat call does not restart the fade.
-            if (!_canvasGroup.gameObject.activeSelf)
+            if (!_canvasGroup.gameObject.activeSelf || _hiding)
             {
+                if (_hiding)
+                {
+                    LeanTween.cancel(gameObject);
+                    _hiding = false;
+                }
                 _canvasGroup.gameObject.SetActive(true);
                 LeanTween.value(gameObject, Fade, 0f, 1f, 0.15f);
                 base.Show();
@@ -51,12 +58,14 @@ namespace Prinelix.UI
             {
                 // The group is deactivated only after the 0.15 s fade ends. Base Hide waits until
                 // then.
+                _hiding = true;
                 LeanTween.value(gameObject, Fade, 1f, 0f, 0.15f).setOnComplete(FadedOut);
             }
         }
 
         void FadedOut()
         {
+            _hiding = false;
             _canvasGroup.gameObject.SetActive(false);
             base.Hide();
         }
