@@ -236,8 +236,12 @@ namespace Prinelix.UI
 
         private void OnApplicationFocus(bool hasFocus)
         {
-            // Also runs when focus returns; Hide does nothing if already closed.
-            this.Hide();
+            // Also runs when focus returns, with the menu already closed.
+            if (_open)
+            {
+                this.Hide();
+                _player.PlayerUI.Refresh(RefreshUIMode.Refresh);
+            }
         }
 
         /// <summary>

@@ -183,7 +183,11 @@ namespace Prinelix.UI
         /// </summary>
         private void OnApplicationFocus(bool hasFocus)
         {
-            Hide();
+            if (_open)
+            {
+                Hide();
+                _player.PlayerUI.Refresh(RefreshUIMode.Refresh);
+            }
         }
 
         /// <summary>
