@@ -28,7 +28,9 @@ namespace Prinelix.Utilities
 					// overlap are kept. An input collider inside the layer mask matches itself.
 					if( collider.bounds.Intersects( otherColliders[x].bounds ) )
 					{
-						results.Add( otherColliders[x].GetComponent<T>() );
+						T component = otherColliders[x].GetComponent<T>();
+						if( component != null )
+							results.Add( component );
 					}
 				}
 			}
