@@ -115,10 +115,10 @@ namespace Prinelix
             }
             for (int i = 0; i < _audio.Length; i++)
             {
-                var v = normalizedFade * _audio[i].OriginalVolume;
-                // The fade is scaled by the original volume before easing, so a source with volume
-                // 0.5 at full fade gets the eased value of 0.5, not 0.5 times the eased fade.
-                _audio[i].AudioSource.volume = Easing.EaseIn(v, EasingType.Cubic);
+                var v = Easing.EaseIn(normalizedFade, EasingType.Cubic);
+                // The fade is eased before scaling by the original volume, so a source with volume
+                // 0.5 at full fade gets 0.5, not the eased value of 0.5.
+                _audio[i].AudioSource.volume = v * _audio[i].OriginalVolume;
             }
         }
 
