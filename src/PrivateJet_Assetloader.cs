@@ -15,6 +15,7 @@ public class PrivateJet_Assetloader : MonoBehaviour
 
     GameObject _introAssets;
     CoroutineHandle _loadSequence;
+    bool _loaded;
 
     private string BUNDLE_NAME = "scenes/introscene.unity3d";
 
@@ -29,10 +30,17 @@ public class PrivateJet_Assetloader : MonoBehaviour
 
     IEnumerator<float> Load_Sequence()
     {
-        // Steps the Unity-style enumerator by hand, one step per MEC frame.
+        // Steps the Unity-style enumerator by hand, one step per MEC frame. That only starts the
+        // load, so the wait goes on until a callback reports that it has ended.
+        _loaded = false;
         var e = Load_UnityCoroutine();
         
         while (e.MoveNext())
+        {
+            yield return 0f;
+        }
+
+        while (!_loaded)
         {
             yield return 0f;
         }
@@ -49,6 +57,8 @@ public class PrivateJet_Assetloader : MonoBehaviour
 
     void CreateObjects(GameObject prefab)
     {
+        _loaded = true;
+
         // A null prefab leaves the props inactive.
         if (prefab == null)
         {
@@ -63,6 +73,7 @@ public class PrivateJet_Assetloader : MonoBehaviour
 
     void LoadingFailed()
     {
+        _loaded = true;
         Debug.LogError("WatchLoader::LoadingFailed:: Failed to load intro assets! Unloading and destroying any loaded assets.");
         UnloadAndDestroyAssets();
     }
