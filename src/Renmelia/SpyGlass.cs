@@ -42,11 +42,11 @@ namespace Renmelia
 		/// FOV, not the angle itself.
 		/// </summary>
 		private float FULL_ZOOM_FOV {get{
-			return Mathf.Atan (Mathf.Tan (Cameras.DefaultFOV * Mathf.Deg2Rad) / MAX_ZOOM_LEVEL) * Mathf.Rad2Deg;
+			return 2f * Mathf.Atan (Mathf.Tan (Cameras.DefaultFOV * 0.5f * Mathf.Deg2Rad) / MAX_ZOOM_LEVEL) * Mathf.Rad2Deg;
 		}}
 		
 		private float X2_ZOOM_FOV {get{
-			return Mathf.Atan (Mathf.Tan (Cameras.DefaultFOV * Mathf.Deg2Rad) / X2_ZOOM_LEVEL) * Mathf.Rad2Deg;
+			return 2f * Mathf.Atan (Mathf.Tan (Cameras.DefaultFOV * 0.5f * Mathf.Deg2Rad) / X2_ZOOM_LEVEL) * Mathf.Rad2Deg;
 		}}
 
 		public float ZoomLevel {get{return _currentZoomLevel;}}
