@@ -312,9 +312,7 @@ public static class SaveManager
 
 			var file = GetUserFilePath(mode);
 
-			// Writing
-			using (System.IO.FileStream fs = new System.IO.FileStream(file, System.IO.FileMode.Create, System.IO.FileAccess.Write, System.IO.FileShare.ReadWrite))
-			using (System.IO.StreamWriter writer = new System.IO.StreamWriter(fs))
+			// Building
 			{
 				var root = new JObject();
 
@@ -358,7 +356,14 @@ public static class SaveManager
 					Debug.Log("SaveManager::Save:: Errors were thrown in BeforeWrite event.\n\n" + e);
                 }
 
-				writer.Write(root.ToString());
+				var text = root.ToString();
+
+				// Writing
+				using (System.IO.FileStream fs = new System.IO.FileStream(file, System.IO.FileMode.Create, System.IO.FileAccess.Write, System.IO.FileShare.ReadWrite))
+				using (System.IO.StreamWriter writer = new System.IO.StreamWriter(fs))
+				{
+					writer.Write(text);
+				}
 			}
     	}
     	catch (Exception ex)
