@@ -151,8 +151,13 @@ public class StrandedWorld : Singleton<StrandedWorld>, IDynamicParentProvider, I
 	
 	public bool InBounds(Vector3 worldPosition)
 	{
-		// GetZone may return null when the position is outside every zone, which would throw here.
-		Vector3 position = GetZone(worldPosition).WorldPosition;
+		// GetZone may return null when the position is outside every zone.
+		Zone zone = GetZone(worldPosition);
+		if(zone == null)
+		{
+			return false;
+		}
+		Vector3 position = zone.WorldPosition;
 		position.y = 0f;
 		_tileBounds.center = position;
 		return _tileBounds.Contains(worldPosition);
@@ -1144,7 +1149,9 @@ public class StrandedWorld : Singleton<StrandedWorld>, IDynamicParentProvider, I
             IPlayer player = PlayerRegistry.AllPlayers[i];
             JObject playerInfoData = new JObject();
             playerInfoData.AddField("Position", player.transform.position.Serialize());
-            playerInfoData.AddField("ZoneId", GetZone(player.transform.position).Id.Serialize());
+            Zone playerZone = GetZone(player.transform.position);
+            if(playerZone != null)
+                playerInfoData.AddField("ZoneId", playerZone.Id.Serialize());
             playersData.AddField(string.Format("[{0}]Player", i), playerInfoData);
         }
         data.AddField("PlayersData", playersData);
