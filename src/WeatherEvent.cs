@@ -173,6 +173,12 @@ public class WeatherEvent : MonoBehaviour {
 	private bool _isActive;
 	private bool _hasStarted;
 	private void OnDestroy () {
+		Timing.KillCoroutines(_startSequence);
+		Timing.KillCoroutines(_stopSequence);
+		if (_hasStarted) {
+			CeaseSpecular();
+			CeaseEffects();
+		}
 		Started = null;
 		Stopped = null;
 	}
