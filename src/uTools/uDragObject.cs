@@ -40,9 +40,9 @@ namespace uTools
 		{
 			var form = cacheTarget.localPosition;
 			var to = cacheTarget.localPosition + new Vector3(eventData.delta.x, eventData.delta.y, 0f);
-			// Tweens this GameObject over 0.02 s, moving it by the pointer delta from the target's
+			// Tweens the target's GameObject over 0.02 s, moving it by the pointer delta from the target's
 			// local position.
-			uTweenPosition.Begin(gameObject, form, to, 0.02f, 0f);
+			uTweenPosition.Begin(cacheTarget.gameObject, form, to, 0.02f, 0f);
 		}
 	}
 }
