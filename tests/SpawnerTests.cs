@@ -117,5 +117,31 @@ namespace Prinelix.Tests
 			Assert.Equal(3, manager.GetComponentsInChildren<FishSpawner>().Length);
 			Assert.Equal(9, manager.GetComponentsInChildren<FishBase>(true).Length);
 		}
+
+		[Fact]
+		public void EvenSpawnerFillsEachCellWithAFullGridAndFollowsAPlayerWhoJumpsAway()
+		{
+			var player = new GameObject("Player").transform;
+			Game.State = GameState.NewGame_Create;
+			WorldScene.CreateWorldFiles("4242");
+			var world = WorldScene.Compose(player);
+			// The fish spawner places sixteen fish evenly instead of one at random.
+			var manager = SeaLifeTests.FishSpawners();
+			var fish = ((FishSpawner)manager.Fish_Spawner).CellObjectsSettings[0];
+			WorldScene.Set(fish, "_distributionType", DistributionType.Even);
+			WorldScene.Set(fish, "_maximumInstances", 16);
+			bool generated = false;
+			world.WorldGenerated += () => generated = true;
+			world.CreateWorld();
+			WorldScene.RunUntil(() => generated);
+
+			// Sixteen evenly placed fish make a 4 by 4 grid in each of the nine cells.
+			Assert.Equal(9 * 16, manager.GetComponentsInChildren<FishBase>(true).Length);
+
+			// A player who jumps past every cell gets the grid rebuilt around them at the next check.
+			player.position = new Vector3(500f, 0f, 500f);
+			Engine.Run(120);
+			Assert.Equal(9 * 16, manager.GetComponentsInChildren<FishBase>(true).Count(f => Vector3.Distance(f.transform.position, player.position) < 45f));
+		}
 	}
 }
