@@ -93,5 +93,29 @@ namespace Prinelix.Tests
 			Engine.Run(240);
 			Assert.Single(UnityEngine.Object.FindObjectsOfType<InteractiveObject_FOOD>(), food => food != fruitPrefab && food != fruit);
 		}
+
+		[Fact]
+		public void CropLeftTwoDaysOnOneWaterIsLoadedDead()
+		{
+			ComposeScene();
+			// The scene's particles, for the fruit that spoils with its plant.
+			new GameObject("ParticleManager").AddComponent<ParticleManager>().PARTICLE_FOOD_SPOIL = new GameObject("FoodSpoil");
+			Plot plot = Plot();
+			Engine.Frame();
+			Assert.True(plot.Plant(Seed()));
+			var saved = plot.GetComponent<Farming_PLOT>().Save();
+			UnityEngine.Object.Destroy(plot.gameObject);
+
+			// More than a day passes while the plot is unloaded, with water for one.
+			Engine.DeltaTime = GameTime.OneGameHour;
+			Engine.Run(60);
+			LevelLoader.CurrentLoader = LevelLoader.Instance;
+			Plot loaded = Plot();
+			loaded.GetComponent<Farming_PLOT>().Load(saved);
+			Engine.Frame();
+
+			Assert.False(loaded.Growing);
+			Assert.True(loaded.GetComponentInChildren<Plant>().transform.Find("Dead").gameObject.activeSelf);
+		}
 	}
 }
