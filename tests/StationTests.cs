@@ -1,5 +1,7 @@
 using System.Collections.Generic;
 using Prinelix.Crafting;
+using Prinelix.Serialization;
+using Prinelix.Serialization.Json;
 using UnityEngine;
 using Xunit;
 
@@ -151,6 +153,45 @@ namespace Prinelix.Tests
 
 			Assert.Equal(5f, collector.Fuel);
 			Assert.Equal(0f, ((IHaveAttribute)boiler).GetValue());
+		}
+
+		[Fact]
+		public void FuelStillLoadedWithoutItsFireIsStillSaved()
+		{
+			System.Action<Constructing_FUEL_STILL_BOILER> prefab = b =>
+			{
+				var collector = new GameObject("Collector").AddComponent<Constructing_FUEL_STILL_COLLECTOR>();
+				collector.Damaged = new DamageUnityEvent();
+				collector.transform.SetParent(b.transform);
+				HandsRig.Set(b, "_collector", collector);
+				b.StartedBoiling = new UnityEngine.Events.UnityEvent();
+				b.StoppedBoiling = new UnityEngine.Events.UnityEvent();
+				b.Boiled = new FloatUnityEvent();
+				b.Refilled = new UnityEngine.Events.UnityEvent();
+			};
+			JObject saved = SavingUtilities.Save(Placed(prefab));
+			Construction_STRUCTURE structure = _fire.Structure;
+			// The campfire it stood on is gone by the time the still is loaded again.
+			Object.Destroy(_fire.gameObject);
+			Engine.Frame();
+
+			var go = new GameObject("Boiler");
+			go.SetActive(false);
+			var loaded = go.AddComponent<Constructing_FUEL_STILL_BOILER>();
+			HandsRig.Set(loaded, "_myConnectors", new Connector[0]);
+			HandsRig.Set(loaded, "_colliders", new Collider[0]);
+			prefab(loaded);
+			go.SetActive(true);
+			loaded.Structure = structure;
+			LevelLoader.CurrentLoader = new Intro.SimpleLoader();
+			loaded.Load(saved);
+			foreach (System.Action action in LevelLoader.CurrentLoader.DeferredLoading)
+			{
+				action.ExecuteDeferredAction();
+			}
+
+			// Its data, the collector's included, is saved again.
+			Assert.NotNull(SavingUtilities.Save(loaded)?.GetField("Collector"));
 		}
 	}
 }
