@@ -1,3 +1,6 @@
+using System.Collections.Generic;
+using Prinelix.Events;
+using Prinelix.Obfuscated.Users;
 using Prinelix.Serialization.Json;
 using UnityEngine;
 using Xunit;
@@ -44,6 +47,34 @@ namespace Prinelix.Tests
 			Engine.Run(710);
 			Assert.True(statistics.KnockedOut);
 			Assert.False(player.gameObject.activeSelf);
+		}
+
+		[Fact]
+		public void BleedingComesBackFromASaveWithoutCountingAgainAndReviveRemovesIt()
+		{
+			SurvivalRig.Scene();
+			Player player = SurvivalRig.Compose();
+			Player loaded = SurvivalRig.Compose(1);
+			Engine.Frame();
+			player.Statistics.ApplyStatusEffect(StatusEffect.BLEEDING);
+			JObject saved = new JObject(player.Statistics.Save().ToString());
+
+			int counted = 0;
+			EventManager.EventDelegate<AddStatsEvent> listener = e => counted += e.StatsToAdd.StatusEffects;
+			EventManager.AddListener(listener);
+			loaded.Statistics.Load(saved);
+			EventManager.RemoveListener(listener);
+			Assert.True(loaded.Statistics.HasStatusEffect(StatusEffect.BLEEDING));
+			// The effect was counted when it was applied, not again when it is loaded.
+			Assert.Equal(0, counted);
+
+			// Reviving clears the negative effects one by one, telling their listeners.
+			var removed = new List<string>();
+			loaded.Statistics.PlayerEffectRemoved += effect => removed.Add(effect.Name);
+			loaded.Statistics.ApplyDamage(700f);
+			loaded.Statistics.Revive(player.transform);
+			Assert.Equal(new[] { StatusEffectName.BLEEDING }, removed);
+			Assert.False(loaded.Statistics.HasStatusEffect(StatusEffect.BLEEDING));
 		}
 	}
 }
