@@ -79,6 +79,24 @@ namespace Prinelix.Tests
 		}
 
 		[Fact]
+		public void FadesOfNoTimeEndAtOnce()
+		{
+			bool done = false;
+			Fader.Instance.FadeOut(0f, FadeMode.Solid, () => done = true);
+			Engine.Frame();
+			Assert.True(done);
+			Assert.Equal(1f, Fader.Instance.CurrentValue);
+			Assert.False(Fader.Instance.IsFading);
+
+			Fader.Instance.FadeIn(0f);
+			Engine.Frame();
+			Assert.Equal(0f, Fader.Instance.CurrentValue);
+			Assert.False(Fader.Instance.IsFading);
+			// Fully revealed, the cover is put away as after a timed fade-in.
+			Assert.False(Fader.Instance.transform.Find("Cover").gameObject.activeSelf);
+		}
+
+		[Fact]
 		public void TermsBecomeTheirTextWithArgumentsAndGlyphs()
 		{
 			var handler = Localization.GetLanguageHandler();
