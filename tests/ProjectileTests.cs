@@ -72,5 +72,29 @@ namespace Prinelix.Tests
 			Assert.Same(target.transform, arrow.transform.parent);
 			Assert.Equal(Vector3.forward, arrow.transform.forward);
 		}
+
+		[Theory]
+		[InlineData("Rock")]
+		[InlineData("Flesh_Break")]
+		public void ArrowWithoutAGibBreaksOnAStaticSurface(string surface)
+		{
+			// A static collider (no rigidbody) that breaks the arrow, with or without damage; this arrow has no gib.
+			var wall = new GameObject("Wall");
+			wall.transform.position = new Vector3(0f, 1f, 0.6f);
+			wall.AddComponent<BoxCollider>().sharedMaterial = new UnityEngine.PhysicMaterial(surface);
+			Interacting_ARROW arrow = Arrow();
+			Set(arrow.ProjectileMovement, "_gib", null);
+			int exceptions = 0;
+			Application.LogCallback log = (condition, trace, type) => exceptions += type == LogType.Exception ? 1 : 0;
+			Application.logMessageReceived += log;
+			Engine.Frame();
+
+			Fire(arrow);
+			Engine.Frame();
+			Application.logMessageReceived -= log;
+
+			Assert.Equal(0, exceptions);
+			Assert.True(arrow == null);
+		}
 	}
 }
