@@ -1,3 +1,4 @@
+using Prinelix.Serialization;
 using UnityEngine;
 using Xunit;
 
@@ -76,6 +77,45 @@ namespace Prinelix.Tests
 			Assert.Contains(StatusEffect.BLEEDING, player.Statistics.PlayerEffects);
 			Assert.True(player.Statistics.HealthPercent * Statistics.HEALTH_POINTS_MAXIMUM <= 700f - 75f);
 			Assert.Equal(LandAnimalState.Flee, boar.CurrentState);
+		}
+
+		[Fact]
+		public void SpawnerLoadedWithoutItsSavedAnimalSpawnsOneAgainAfterItsRespawnHours()
+		{
+			SurvivalRig.Scene();
+			SurvivalRig.Compose();
+			Engine.DeltaTime = 1f;
+			Hog prefab = Animal<Hog, InteractiveObject_HOG>(Vector3.down * 100f, Vector3.forward, "_hog", "_ragdollPrefab");
+			// Spawners lie 30 units from the player, beyond the 20 they keep clear of, and respawn after more than one empty hour.
+			LandAnimalSpawner Spawner()
+			{
+				var spawner = new GameObject("Spawner").AddComponent<LandAnimalSpawner>();
+				spawner.transform.position = new Vector3(30f, 0f, 0f);
+				SurvivalRig.Set(spawner, "_landCreature", prefab.gameObject);
+				SurvivalRig.Set(spawner, "_canRespawn", true);
+				SurvivalRig.Set(spawner, "_respawnHours", 1);
+				return spawner;
+			}
+			LandAnimalSpawner first = Spawner();
+			Engine.Frame();
+			var saved = new Serialization.Json.JObject(first.Save().ToString());
+			Assert.True(saved.GetField("ActiveAnimal") != null);
+
+			// Loaded again, the spawner finds no saved hog: it lies in none of the loading zones.
+			Object.Destroy(first.gameObject);
+			LevelLoader.CurrentLoader = LevelLoader.Instance;
+			LevelLoader.CurrentLoader.IsLoading = true;
+			LandAnimalSpawner loaded = Spawner();
+			loaded.Load(saved);
+			Engine.Frame();
+			foreach (var action in LevelLoader.CurrentLoader.DeferredLoading)
+				action.ExecuteDeferredAction();
+			LevelLoader.CurrentLoader.IsLoading = false;
+			int hogs = Object.FindObjectsOfType<Hog>().Length;
+
+			// Two empty game hours (100 s each) later it spawns a hog again.
+			Engine.Run(301);
+			Assert.Equal(hogs + 1, Object.FindObjectsOfType<Hog>().Length);
 		}
 	}
 }
