@@ -55,5 +55,24 @@ namespace Prinelix.Tests
 			Engine.Run(900);
 			Assert.False(Singleton<GameTime>.Instance.Paused);
 		}
+
+		[Fact]
+		public void LoadingTheMenuWithNoGameStateGivesTheCamerasAndInputBack()
+		{
+			WorldScene.CreateWorldFiles("4242");
+			PlayerPrefabs.GameScene();
+			LoadLevel(GameState.NewGame_Create);
+			PlayerCamera camera = ((Player)PlayerRegistry.LocalPlayer).PlayerCamera;
+
+			// Back to the main menu: with no game state the loader only loads the scene.
+			Game.State = GameState.None;
+			LevelLoader.LoadLevel(1, LoadSceneMode.Additive, null, null);
+			Engine.Run(60);
+
+			Assert.False(LevelLoader.IsLoadingScene());
+			Assert.True(camera.gameObject.activeSelf);
+			Assert.True(RewiredUtilities.IsMapEnabled(0, RewiredMapCategory.Default));
+			Assert.True(RewiredUtilities.IsMapEnabled(1, RewiredMapCategory.Default));
+		}
 	}
 }
