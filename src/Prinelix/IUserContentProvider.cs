@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 
 namespace Prinelix
@@ -13,10 +14,16 @@ namespace Prinelix
 		public IEnumerable<LoadedContent> LoadedContent;
 	}
 
+	/// <summary>
+	/// Requests user content and reports when it has loaded.
+	/// </summary>
 	public interface IUserContentProvider
 	{
-		event System.Action<LoadedContentArgs> LoadedUserContent;
+		event Action<LoadedContentArgs> LoadedUserContent;
 
+		/// <summary>
+		/// Results arrive through LoadedUserContent.
+		/// </summary>
 		void RequestUserContent();
 	}
 
