@@ -1,3 +1,0 @@
-namespace Prinelix.UI.Crafting
-{
-}
