@@ -192,7 +192,7 @@ public class Interacting_FISHINGROD : ConstructionObject, IChargeable
 
     float deltaTime = Time.deltaTime;
     Vector3 previousPosition = _bobber.transform.position;
-    bool reel = Owner.Input.GetButton(7);
+    bool reel = Owner.Input.GetButton(RewiredAction.Use_Item);
 
     if (Casting)
     {

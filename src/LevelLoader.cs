@@ -6,6 +6,7 @@ using UnityEngine.SceneManagement;
 
 using MEC;
 using Rewired;
+using Prinelix;
 using Prinelix.Events;
 using Prinelix.UI;
 using Prinelix.Utilities;
@@ -332,12 +333,12 @@ public class LevelLoader : MonoBehaviour, ILoader
 
 			// Category 9 is turned off before category 0 is turned on, so the two sets are never
 			// enabled together.
-			RewiredUtilities.SetAndCacheMapsEnabled( RewiredUtilities.Players, false, 9 );
-			RewiredUtilities.SetAndCacheMapsEnabled( RewiredUtilities.Players, true, 0 ); // Enable gameplay controls
+			RewiredUtilities.SetAndCacheMapsEnabled( RewiredUtilities.Players, false, RewiredMapCategory.Intro );
+			RewiredUtilities.SetAndCacheMapsEnabled( RewiredUtilities.Players, true, RewiredMapCategory.Default ); // Enable gameplay controls
 		}
 		else if ( Prinelix.Game.State == Prinelix.GameState.NewGame_Showcase )
 		{
-			RewiredUtilities.SetAndCacheMapsEnabled( RewiredUtilities.Players, true, 9 ); // Reenable main menu controls while showcasing
+			RewiredUtilities.SetAndCacheMapsEnabled( RewiredUtilities.Players, true, RewiredMapCategory.Intro ); // Reenable main menu controls while showcasing
 		}
 
 	}

@@ -84,7 +84,7 @@ public static class RewiredUtilities
             foreach (InputMapCategory category in ReInput.mapping.MapCategories)
             {
                 // only the first category is enabled by default
-                bool state = category.id == 0;
+                bool state = category.id == RewiredMapCategory.Default;
 
                 // add to dictionary
                 _playerInputData[playerId].MapCategoryStates.Add(category.id, state);

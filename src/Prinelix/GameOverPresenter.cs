@@ -60,8 +60,8 @@ namespace Prinelix
 			// Turns off every player's input maps and then enables only map category 16 for player
 			// 0. This leaves player 0 with only map category 16 active while the screen is
 			// showing.
-			RewiredUtilities.SetAndCacheMapsEnabled(RewiredUtilities.Players, false, 0);
-			RewiredUtilities.SetAndCacheMapsEnabled(ReInput.players.GetPlayer(0), true, 16);
+			RewiredUtilities.SetAndCacheMapsEnabled(RewiredUtilities.Players, false, RewiredMapCategory.Default);
+			RewiredUtilities.SetAndCacheMapsEnabled(ReInput.players.GetPlayer(0), true, RewiredMapCategory.Dialogue);
 			yield return Singleton<Fader>.Instance.FadeOut_Async(1f, FadeMode.Solid, (Action)null);
 			string causes = Localization.GetLanguageHandler().LocalizeMany(causesOfDeath, ", ");
 			// With no recorded effects, the label falls back to a generic "you died" text with no

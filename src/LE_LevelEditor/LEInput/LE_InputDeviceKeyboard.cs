@@ -1,4 +1,5 @@
 using LE_LevelEditor.Core;
+using Prinelix;
 using Rewired;
 using UnityEngine;
 
@@ -32,17 +33,17 @@ namespace LE_LevelEditor.LEInput
             var player = ReInput.players.GetPlayer(0);
             // Rewired action ids for player 0. The axes add into one vector, so input on several
             // axes combines diagonally.
-            moveDirection.x += player.GetAxis(43);
-            moveDirection.y += player.GetAxis(45);
-            moveDirection.z += player.GetAxis(62);
-            if (player.GetButtonDown(50))
+            moveDirection.x += player.GetAxis(RewiredAction.Editor_Move_X);
+            moveDirection.y += player.GetAxis(RewiredAction.Editor_Move_Y);
+            moveDirection.z += player.GetAxis(RewiredAction.Editor_Move_Z);
+            if (player.GetButtonDown(RewiredAction.Editor_Rotate))
                 LE_LevelEditorMain.Instance.OnObjectEditModeKey(LE_EObjectEditMode.ROTATE);
-            if (player.GetButtonDown(51))
+            if (player.GetButtonDown(RewiredAction.Editor_Position))
                 LE_LevelEditorMain.Instance.OnObjectEditModeKey(LE_EObjectEditMode.MOVE);
-            if (player.GetButtonDown(48)) LE_LevelEditorMain.Instance.OnSelectedObjectDeleteKey();
-            if (player.GetButtonDown(49)) LE_LevelEditorMain.Instance.OnSelectedObjectDuplicateKey();
+            if (player.GetButtonDown(RewiredAction.Editor_Delete)) LE_LevelEditorMain.Instance.OnSelectedObjectDeleteKey();
+            if (player.GetButtonDown(RewiredAction.Editor_Clone)) LE_LevelEditorMain.Instance.OnSelectedObjectDuplicateKey();
             // The factor scales the vector before MOVE_SPEED, so the two multiply.
-            if (player.GetButton(52)) moveDirection *= MOVE_SPEED_SHIFT_FACTOR;
+            if (player.GetButton(RewiredAction.Editor_Sprint)) moveDirection *= MOVE_SPEED_SHIFT_FACTOR;
             moveDirection *= MOVE_SPEED;
             // The camera is not moved on frames where every axis is at rest.
             if (!Mathf.Approximately(moveDirection.sqrMagnitude, 0f))

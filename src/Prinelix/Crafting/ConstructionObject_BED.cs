@@ -80,8 +80,8 @@ namespace Prinelix.Crafting
 			_cursorVisible = UnityEngine.Cursor.visible;
 			_cursorLockMode = UnityEngine.Cursor.lockState;
 			RewiredUtilities.DisableMaps(RewiredUtilities.GetOtherPlayers(player.Input));
-			RewiredUtilities.SetAndCacheMapsEnabled(player.Input, false, 0);
-			RewiredUtilities.SetAndCacheMapsEnabled(player.Input, true, 16);
+			RewiredUtilities.SetAndCacheMapsEnabled(player.Input, false, RewiredMapCategory.Default);
+			RewiredUtilities.SetAndCacheMapsEnabled(player.Input, true, RewiredMapCategory.Dialogue);
 			UnityEngine.Cursor.visible = true;
 			UnityEngine.Cursor.lockState = CursorLockMode.Confined;
 			var dialog = UI.DialogueBox.Show(player.Input, "BED_DB_SLEEP_TITLE", "BED_DB_SLEEP_SAVE_DESC", "BED_DB_BUTTON_SLEEP", "BED_DB_BUTTON_SAVE", "BED_DB_BUTTON_CANCEL", UI.DialogueIcon.None);
@@ -95,8 +95,8 @@ namespace Prinelix.Crafting
 		{
 			Time.timeScale = 1f;
 			RewiredUtilities.RestoreMapsEnabled(RewiredUtilities.GetOtherPlayers(player.Input));
-			RewiredUtilities.SetAndCacheMapsEnabled(player.Input, false, 16);
-			RewiredUtilities.SetAndCacheMapsEnabled(player.Input, true, 0);
+			RewiredUtilities.SetAndCacheMapsEnabled(player.Input, false, RewiredMapCategory.Dialogue);
+			RewiredUtilities.SetAndCacheMapsEnabled(player.Input, true, RewiredMapCategory.Default);
 			UnityEngine.Cursor.visible = _cursorVisible;
 			UnityEngine.Cursor.lockState = _cursorLockMode;
 		}
@@ -174,7 +174,7 @@ namespace Prinelix.Crafting
 		{
 			// Input is off for all players and IsBusy is raised for the whole sequence; both are
 			// undone at its end.
-			RewiredUtilities.SetAndCacheMapsEnabled(RewiredUtilities.Players, false, 0);
+			RewiredUtilities.SetAndCacheMapsEnabled(RewiredUtilities.Players, false, RewiredMapCategory.Default);
 			_isSleeping = true;
 			++player.Movement.IsBusy;
 			Singleton<Prinelix.UI.Fader>.Instance.FadeOut(3f);
@@ -219,7 +219,7 @@ namespace Prinelix.Crafting
 			AudioListener.volume = 1f;
 			_isSleeping = false;
 			--player.Movement.IsBusy;
-			RewiredUtilities.SetAndCacheMapsEnabled(RewiredUtilities.Players, true, 0);
+			RewiredUtilities.SetAndCacheMapsEnabled(RewiredUtilities.Players, true, RewiredMapCategory.Default);
 		}
 
 		private void CheckShelter(IPlayer player)

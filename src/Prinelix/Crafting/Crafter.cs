@@ -331,8 +331,8 @@ namespace Prinelix.Crafting
             if(StartedPlacing != null)
                 StartedPlacing();
 
-            RewiredUtilities.SetAndCacheMapsEnabled(_player.Input, false, 0);
-            RewiredUtilities.SetAndCacheMapsEnabled(_player.Input, true, 15);
+            RewiredUtilities.SetAndCacheMapsEnabled(_player.Input, false, RewiredMapCategory.Default);
+            RewiredUtilities.SetAndCacheMapsEnabled(_player.Input, true, RewiredMapCategory.Placing);
 
             _player.GameInput.enabled = false;
 
@@ -374,7 +374,7 @@ namespace Prinelix.Crafting
 
                 // Axis 16 adds up to 3 degrees per frame, wrapped into 0..360; for example 359 + 3
                 // becomes 2.
-                yRotation += (_player.Input.GetAxis(16) * ROTATION_SENSITIVITY);
+                yRotation += (_player.Input.GetAxis(RewiredAction.Rotate_Object) * ROTATION_SENSITIVITY);
                 if(yRotation < 0f)
                     yRotation += 360f;
 
@@ -405,7 +405,7 @@ namespace Prinelix.Crafting
 
                 // Button 7 confirms. Being too close is reported before colliding; other refusals
                 // only play the cancel sound.
-                if(_player.Input.GetButtonDown(7))
+                if(_player.Input.GetButtonDown(RewiredAction.Use_Item))
                 {
                     if(closeProximity)
                     {
@@ -442,7 +442,7 @@ namespace Prinelix.Crafting
                         _placing = false;
                     }
                 }
-                else if(_player.Input.GetButtonDown(8))
+                else if(_player.Input.GetButtonDown(RewiredAction.Drag_Item))
                 {
                     _placing = false;
                     cancelConstruction = true;
@@ -476,8 +476,8 @@ namespace Prinelix.Crafting
             // Restores the input maps and game input in the reverse of the setup.
             _ghost.Disable();
 
-            RewiredUtilities.SetAndCacheMapsEnabled(_player.Input, true, 0);
-            RewiredUtilities.SetAndCacheMapsEnabled(_player.Input, false, 15);
+            RewiredUtilities.SetAndCacheMapsEnabled(_player.Input, true, RewiredMapCategory.Default);
+            RewiredUtilities.SetAndCacheMapsEnabled(_player.Input, false, RewiredMapCategory.Placing);
 
             _player.GameInput.enabled = true;
             _player.PlayerUI.Refresh(RefreshUIMode.Refresh);

@@ -67,8 +67,8 @@ namespace Prinelix.Crafting
             
             // Map category 0 is switched off and category 14 on for the whole drag. This is
             // reversed at the end.
-            _player.Input.SetAndCacheMapsEnabled(false, 0);
-            _player.Input.SetAndCacheMapsEnabled(true, 14);
+            _player.Input.SetAndCacheMapsEnabled(false, RewiredMapCategory.Default);
+            _player.Input.SetAndCacheMapsEnabled(true, RewiredMapCategory.Dragging);
 
             _isDragging = true;
 
@@ -156,8 +156,8 @@ namespace Prinelix.Crafting
             
             this._controller.CurrentHandler = null;
 
-            _player.Input.SetAndCacheMapsEnabled(true, 0);
-            _player.Input.SetAndCacheMapsEnabled(false, 14);
+            _player.Input.SetAndCacheMapsEnabled(true, RewiredMapCategory.Default);
+            _player.Input.SetAndCacheMapsEnabled(false, RewiredMapCategory.Dragging);
         }
     }
 }

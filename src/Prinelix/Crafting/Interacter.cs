@@ -125,7 +125,7 @@ namespace Prinelix.Crafting
 			// in GetGameActions.
 			_gameAction.PlayerActionRequiredDescription   = "PLAYER_ACTION_HOLD";
 
-			_gameAction.ElementRequiredId = 9;
+			_gameAction.ElementRequiredId = RewiredAction.Pickup_Item;
 			_gameAction.Action            =   this.Interact_GameAction;
 		}
 		public void CheckInput()
@@ -137,7 +137,7 @@ namespace Prinelix.Crafting
 				// Fires every frame while the hold is timed, with the seconds held so far as the
 				// value.
 				if (_timer > 0.35f ||
-					!_player.Input.GetButton(9))
+					!_player.Input.GetButton(RewiredAction.Pickup_Item))
 				{
 					_time = false;
 					if (_timer < 0.35f)
@@ -161,7 +161,7 @@ namespace Prinelix.Crafting
 			{
 				// A press only starts timing if actions were gathered for the current object.
 				// Otherwise it falls through at once.
-				if (_player.Input.GetButtonDown(9))
+				if (_player.Input.GetButtonDown(RewiredAction.Pickup_Item))
 				{
 					if (_gameActions.Count > 0)
 					{

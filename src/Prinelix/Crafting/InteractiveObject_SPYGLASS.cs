@@ -32,11 +32,11 @@ namespace Prinelix.Crafting
             }
 
             //-- Check if the button is holded to start the spyglass sequence
-            if (Owner.Input.GetButton(8))
+            if (Owner.Input.GetButton(RewiredAction.Drag_Item))
             {
                 // Starts the sequence only on the press frame, and only with nothing under the
                 // raycaster and the player off a ladder.
-                if (Owner.Input.GetButtonDown(8))
+                if (Owner.Input.GetButtonDown(RewiredAction.Drag_Item))
                 {
                     if (Owner.GameInput.Raycaster.CurrentObject == null)
                     {
@@ -148,7 +148,7 @@ namespace Prinelix.Crafting
             float _timer = 0;
             // The loop ends when the timer passes 0.7 s or the item is put away, released or loses
             // its owner.
-            while (_holding && Owner != null && Owner.Input.GetButton(8) && _timer <= _waitingTime)
+            while (_holding && Owner != null && Owner.Input.GetButton(RewiredAction.Drag_Item) && _timer <= _waitingTime)
             {
                 _timer += Time.deltaTime;
                 yield return null;
@@ -182,7 +182,7 @@ namespace Prinelix.Crafting
             float lastPercent = 0f;
             float currentPercent = 0f;
 
-            while (_holding && Owner != null && Owner.Input.GetButton(8))
+            while (_holding && Owner != null && Owner.Input.GetButton(RewiredAction.Drag_Item))
             {
                 if (_timer <= _waitingTime)
                 {
@@ -190,7 +190,7 @@ namespace Prinelix.Crafting
                 }
                 else
                 {
-                    currentPercent = Owner.Input.GetAxis(7);
+                    currentPercent = Owner.Input.GetAxis(RewiredAction.Use_Item);
                     if (Mathf.Abs(lastPercent - currentPercent) > MIN_AXIS_DIFFERENCE)
                     {
                         Owner.SpyGlass.SetZoomPercent(currentPercent);

@@ -43,14 +43,14 @@ namespace Prinelix.Crafting
 		public void CheckInput()
 		{
 			if (_isBusy || !_poll) return;
-			if (_player.Input.GetButtonDown(7))
+			if (_player.Input.GetButtonDown(RewiredAction.Use_Item))
 			{
 				if(_player.Holder.CurrentObject is IUseable usable && ValidatePrimary(usable))
 				{
 					DoPrimaryAction(usable);
 				}
 			}
-			else if (_player.Input.GetButtonDown(8) || _player.Input.GetButton(8))
+			else if (_player.Input.GetButtonDown(RewiredAction.Drag_Item) || _player.Input.GetButton(RewiredAction.Drag_Item))
 			{
 				if (_player.Holder.CurrentObject is IChargeable chargeable && ValidateSecondary(chargeable))
 				{
@@ -105,7 +105,7 @@ namespace Prinelix.Crafting
 				yield return Use(useable, _controller.Raycaster.CurrentObject);
 				// The button and the held object are checked after each use, so a held button
 				// repeats the use until release, a single-use item or failed validation.
-				if (_player.Input.GetButton(7) == false
+				if (_player.Input.GetButton(RewiredAction.Use_Item) == false
 					|| _player.Holder.CurrentObject.IsNullOrDestroyed()
 					|| useable.SingleUse
 					|| ValidatePrimary(useable) == false)
@@ -153,7 +153,7 @@ namespace Prinelix.Crafting
 			float chargedPercent = 1;
 			// Leaving this loop by releasing button 8 at any point falls through to the zoom-out
 			// or decharge below.
-			while (_player.Input.GetButton(8) && stop == false && interrupted == false)
+			while (_player.Input.GetButton(RewiredAction.Drag_Item) && stop == false && interrupted == false)
 			{
 				if (charged == false)
 				{
@@ -178,7 +178,7 @@ namespace Prinelix.Crafting
 						while (timer < chargeDuration && interrupted == false)
 						{
 							timer += Time.deltaTime;
-							if (_player.Input.GetButtonUp(8))
+							if (_player.Input.GetButtonUp(RewiredAction.Drag_Item))
 							{
 								// Interrupted
 								interrupted = true;
@@ -205,7 +205,7 @@ namespace Prinelix.Crafting
 
 				_player.PlayerCamera.MouseLook.DoAimAssist();
 				
-				if (_player.Input.GetButton(7) && charged && chargeable.Reloaded)
+				if (_player.Input.GetButton(RewiredAction.Use_Item) && charged && chargeable.Reloaded)
 				{
 					// Release secondary
 					_player.Character.NoNull(true);
@@ -225,7 +225,7 @@ namespace Prinelix.Crafting
 					_player.Character.NoNull(false);
 				}
 
-				if (_player.Input.GetButton(8) == false || reloading == false)
+				if (_player.Input.GetButton(RewiredAction.Drag_Item) == false || reloading == false)
 				{
 					stop = true;
 				}
@@ -270,7 +270,7 @@ namespace Prinelix.Crafting
 					timer += Time.deltaTime;
 					// Pressing secondary again cuts the decharge short, but only when a reload was
 					// possible.
-					if (_player.Input.GetButton(8) && canRecharge)
+					if (_player.Input.GetButton(RewiredAction.Drag_Item) && canRecharge)
 					{
 						// Interrupted
 						interrupted = true;

@@ -173,8 +173,8 @@ namespace Prinelix.UI
         IEnumerator<float> Play()
         {
             // Make sure no maps are enabled before sequence.
-            RewiredUtilities.SetAndCacheMapsEnabled(RewiredUtilities.Players, false, 0);
-            RewiredUtilities.SetAndCacheMapsEnabled(RewiredUtilities.Players, true, 8);
+            RewiredUtilities.SetAndCacheMapsEnabled(RewiredUtilities.Players, false, RewiredMapCategory.Default);
+            RewiredUtilities.SetAndCacheMapsEnabled(RewiredUtilities.Players, true, RewiredMapCategory.Menu);
             // Audio starts muted and is faded back in once the title screen shows.
             AudioListener.volume = 0f;
 
@@ -240,9 +240,9 @@ namespace Prinelix.UI
         /// Any player pressing action 30, 31 or 39 counts as a press.
         /// </summary>
         bool CheckInputPressed() =>
-            ReInput.players.Players.Any_NonAlloc(p => p.GetButtonDown(30) || 
-                                                      p.GetButtonDown(31) ||
-                                                      p.GetButtonDown(39));
+            ReInput.players.Players.Any_NonAlloc(p => p.GetButtonDown(RewiredAction.UI_Confirm) || 
+                                                      p.GetButtonDown(RewiredAction.UI_Cancel) ||
+                                                      p.GetButtonDown(RewiredAction.UI_Escape));
 
         /// <summary>
         /// Fades the audio volume.

@@ -139,11 +139,11 @@ namespace Prinelix.UI
 			{
 				// Both action ids must be removed exactly as they were added in SetInput, or the
 				// destroyed dialog keeps receiving back-button callbacks.
-				this._input.RemoveInputEventDelegate(Rewired_BackButtonPressed, UpdateLoopType.Update, InputActionEventType.ButtonJustReleased, 31);
+				this._input.RemoveInputEventDelegate(Rewired_BackButtonPressed, UpdateLoopType.Update, InputActionEventType.ButtonJustReleased, RewiredAction.UI_Cancel);
 			}
 			if (this._input != null)
 			{
-				this._input.RemoveInputEventDelegate(Rewired_BackButtonPressed, UpdateLoopType.Update, InputActionEventType.ButtonJustReleased, 39);
+				this._input.RemoveInputEventDelegate(Rewired_BackButtonPressed, UpdateLoopType.Update, InputActionEventType.ButtonJustReleased, RewiredAction.UI_Escape);
 			}
 			// Clearing the events here drops every caller subscription, so handlers never outlive
 			// the dialog.
@@ -165,8 +165,8 @@ namespace Prinelix.UI
 		public void SetInput(Player input)
 		{
 			_input = input;
-			_input.AddInputEventDelegate(Rewired_BackButtonPressed, UpdateLoopType.Update, InputActionEventType.ButtonJustReleased, 31);
-			_input.AddInputEventDelegate(Rewired_BackButtonPressed, UpdateLoopType.Update, InputActionEventType.ButtonJustReleased, 39);
+			_input.AddInputEventDelegate(Rewired_BackButtonPressed, UpdateLoopType.Update, InputActionEventType.ButtonJustReleased, RewiredAction.UI_Cancel);
+			_input.AddInputEventDelegate(Rewired_BackButtonPressed, UpdateLoopType.Update, InputActionEventType.ButtonJustReleased, RewiredAction.UI_Escape);
 		}
 
 		public void SetType(DialogueType type)

@@ -659,7 +659,7 @@ namespace Prinelix.UI
             // read the dialogue message. Player 0's maps are disabled while listening so the key
             // being bound doesn't also trigger gameplay or menu actions.
             _timeoutSequence = Timing.RunCoroutine(InputMapper_TimeoutSequence());
-            RewiredUtilities.SetAndCacheMapsEnabled(Rewired.ReInput.players.GetPlayer(0), false, 8);
+            RewiredUtilities.SetAndCacheMapsEnabled(Rewired.ReInput.players.GetPlayer(0), false, RewiredMapCategory.Menu);
         }
 
         private void EndMapping()
@@ -688,7 +688,7 @@ namespace Prinelix.UI
             }
             // Re-enables the maps disabled in BeginRemapping. It must run on every stop, cancel
             // and error path, or player 0 keeps no active input after rebinding.
-            RewiredUtilities.SetAndCacheMapsEnabled(Rewired.ReInput.players.GetPlayer(0), true, 8);
+            RewiredUtilities.SetAndCacheMapsEnabled(Rewired.ReInput.players.GetPlayer(0), true, RewiredMapCategory.Menu);
         }
 
         private void InputMapper_Started(InputMapper.StartedEventData eventData)

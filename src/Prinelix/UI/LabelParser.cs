@@ -180,31 +180,31 @@ namespace Prinelix.UI
 					switch (attribute.ValueHashCode)
 					{
 						case -247528402: //Up
-							inputString = RewiredUtilities.GetActionElementName(PlayerRegistry.LocalPlayer.Input, 13);
+							inputString = RewiredUtilities.GetActionElementName(PlayerRegistry.LocalPlayer.Input, RewiredAction.Crafting_Menu);
 							break;
 
                         case 105489225: //Right
-                            inputString = RewiredUtilities.GetActionElementName(PlayerRegistry.LocalPlayer.Input, 11);
+                            inputString = RewiredUtilities.GetActionElementName(PlayerRegistry.LocalPlayer.Input, RewiredAction.Watch);
                             break;
 
 						case -1174368926: //RT
-							inputString = RewiredUtilities.GetActionElementName(PlayerRegistry.LocalPlayer.Input, 34);
+							inputString = RewiredUtilities.GetActionElementName(PlayerRegistry.LocalPlayer.Input, RewiredAction.Watch_Cycle_Forward);
 							break;
 
                         case -784466810:
-                            inputString = RewiredUtilities.GetActionElementName(PlayerRegistry.LocalPlayer.Input, 12);
+                            inputString = RewiredUtilities.GetActionElementName(PlayerRegistry.LocalPlayer.Input, RewiredAction.Inventory_Menu);
                             break;
 
                         case 444442249:
-                            inputString = RewiredUtilities.GetActionElementName(PlayerRegistry.LocalPlayer.Input, 7);
+                            inputString = RewiredUtilities.GetActionElementName(PlayerRegistry.LocalPlayer.Input, RewiredAction.Use_Item);
                             break;
 
                         case -1691680381:
-                            inputString = RewiredUtilities.GetActionElementName(PlayerRegistry.LocalPlayer.Input, 10);
+                            inputString = RewiredUtilities.GetActionElementName(PlayerRegistry.LocalPlayer.Input, RewiredAction.Drop_Item);
                             break;
 
 						case -363747654: //Start
-							inputString = RewiredUtilities.GetActionElementName(PlayerRegistry.LocalPlayer.Input, 8);
+							inputString = RewiredUtilities.GetActionElementName(PlayerRegistry.LocalPlayer.Input, RewiredAction.Drag_Item);
 							break;
 					}
 

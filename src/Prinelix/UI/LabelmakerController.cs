@@ -37,8 +37,8 @@ namespace Prinelix.UI
 				return;
 			}
 			// Map 16 is enabled before map 0 is disabled, and Hide reverses both.
-			RewiredUtilities.SetAndCacheMapsEnabled(this._player.Input, true, 16);
-			RewiredUtilities.SetAndCacheMapsEnabled(this._player.Input, false, 0);
+			RewiredUtilities.SetAndCacheMapsEnabled(this._player.Input, true, RewiredMapCategory.Dialogue);
+			RewiredUtilities.SetAndCacheMapsEnabled(this._player.Input, false, RewiredMapCategory.Default);
 			this._player.PlayerCamera.MouseLook.Freeze(true);
 			this._dialogue = DialogueBox.Show(this._player.Input, "LABELMAKER_DB_TITLE", string.Empty, DialogueButton.OkCancel, DialogueIcon.None, DialogueType.Input);
 			this._dialogue.InputField.CharacterLimit = 20;
@@ -59,8 +59,8 @@ namespace Prinelix.UI
 				this._dialogue.InputField.KeyDown -= this.DialogueInputField_KeyDown;
 				this._dialogue.Destroy();
 			}
-			RewiredUtilities.SetAndCacheMapsEnabled(this._player.Input, false, 16);
-			RewiredUtilities.SetAndCacheMapsEnabled(this._player.Input, true, 0);
+			RewiredUtilities.SetAndCacheMapsEnabled(this._player.Input, false, RewiredMapCategory.Dialogue);
+			RewiredUtilities.SetAndCacheMapsEnabled(this._player.Input, true, RewiredMapCategory.Default);
 			this._player.PlayerCamera.MouseLook.Freeze(false);
 			this._player.PlayerUI.Refresh(RefreshUIMode.Refresh);
 		}

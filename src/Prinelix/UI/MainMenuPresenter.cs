@@ -332,7 +332,7 @@ namespace Prinelix.UI
                 var player = RewiredUtilities.Players[j];
                 // The same action id 39 must be used when removing the delegate in
                 // UnsubscribeFromInputEvents.
-                player.AddInputEventDelegate(RewiredPlayer_EscapeButtonDown, UpdateLoopType.Update, InputActionEventType.ButtonJustPressed, 39);
+                player.AddInputEventDelegate(RewiredPlayer_EscapeButtonDown, UpdateLoopType.Update, InputActionEventType.ButtonJustPressed, RewiredAction.UI_Escape);
             }
         }
 
@@ -345,7 +345,7 @@ namespace Prinelix.UI
             for (int j = 0; j < RewiredUtilities.Players.Count; j++)
             {
                 var player = RewiredUtilities.Players[j];
-                player.RemoveInputEventDelegate(RewiredPlayer_EscapeButtonDown, UpdateLoopType.Update, InputActionEventType.ButtonJustPressed, 39);
+                player.RemoveInputEventDelegate(RewiredPlayer_EscapeButtonDown, UpdateLoopType.Update, InputActionEventType.ButtonJustPressed, RewiredAction.UI_Escape);
             }
         }
 
@@ -377,8 +377,8 @@ namespace Prinelix.UI
             // maps turned on. Hide reverses both, so the two category numbers must stay paired
             // with it.
             RewiredUtilities.DisableMaps(RewiredUtilities.GetOtherPlayers(_currentPlayerInput));
-            RewiredUtilities.SetAndCacheMapsEnabled(_currentPlayerInput, false, 0);
-            RewiredUtilities.SetAndCacheMapsEnabled(_currentPlayerInput, true, 8);
+            RewiredUtilities.SetAndCacheMapsEnabled(_currentPlayerInput, false, RewiredMapCategory.Default);
+            RewiredUtilities.SetAndCacheMapsEnabled(_currentPlayerInput, true, RewiredMapCategory.Menu);
 
             EventManager.RaiseEvent(new MainMenuOpenedEvent(_currentPlayerInput.id, true));
 
@@ -422,8 +422,8 @@ namespace Prinelix.UI
             player?.PlayerCamera.Freeze(false);
             EventManager.RaiseEvent(new MainMenuOpenedEvent(_currentPlayerInput.id, false));
             RewiredUtilities.RestoreMapsEnabled(RewiredUtilities.GetOtherPlayers(_currentPlayerInput));
-            RewiredUtilities.SetAndCacheMapsEnabled(_currentPlayerInput, true, 0);
-            RewiredUtilities.SetAndCacheMapsEnabled(_currentPlayerInput, false, 8);
+            RewiredUtilities.SetAndCacheMapsEnabled(_currentPlayerInput, true, RewiredMapCategory.Default);
+            RewiredUtilities.SetAndCacheMapsEnabled(_currentPlayerInput, false, RewiredMapCategory.Menu);
             // Clearing the owner is what lets the escape handler open the menu again for any
             // player.
             _currentPlayerInput = null;

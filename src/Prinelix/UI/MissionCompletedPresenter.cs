@@ -57,8 +57,8 @@ namespace Prinelix.UI
 
 			// Gameplay maps for all players are turned off first; only the local player's category
 			// 16 map is then turned on, so the menu is the only input live.
-			RewiredUtilities.SetAndCacheMapsEnabled(RewiredUtilities.Players, false, 0);
-			RewiredUtilities.SetAndCacheMapsEnabled(PlayerRegistry.LocalPlayer.Input, true, 16);
+			RewiredUtilities.SetAndCacheMapsEnabled(RewiredUtilities.Players, false, RewiredMapCategory.Default);
+			RewiredUtilities.SetAndCacheMapsEnabled(PlayerRegistry.LocalPlayer.Input, true, RewiredMapCategory.Dialogue);
 			PlayerRegistry.LocalPlayer.PlayerUI.Refresh(RefreshUIMode.Clear);
 
 			CreateActionLabels();
@@ -76,8 +76,8 @@ namespace Prinelix.UI
 		{
 			Time.timeScale = 1;
 			
-			RewiredUtilities.SetAndCacheMapsEnabled(RewiredUtilities.Players, true, 0);
-			RewiredUtilities.SetAndCacheMapsEnabled(PlayerRegistry.LocalPlayer.Input, false, 16);
+			RewiredUtilities.SetAndCacheMapsEnabled(RewiredUtilities.Players, true, RewiredMapCategory.Default);
+			RewiredUtilities.SetAndCacheMapsEnabled(PlayerRegistry.LocalPlayer.Input, false, RewiredMapCategory.Dialogue);
 			PlayerRegistry.LocalPlayer.PlayerUI.Refresh(RefreshUIMode.Refresh);
 
 			EventManager.RaiseEvent(new FreezeNotificationsEvent(false));

@@ -112,7 +112,7 @@ namespace Prinelix.UI
             {
                 _timer += Time.deltaTime;
                 // Ends timing on timeout or release, whichever comes first.
-                if (_timer > 0.25f || !_player.Input.GetButton(13))
+                if (_timer > 0.25f || !_player.Input.GetButton(RewiredAction.Crafting_Menu))
                 {
                     _time = false;
                     // A release at exactly 0.25 s, or a timeout, counts as a hold, so the menu
@@ -144,7 +144,7 @@ namespace Prinelix.UI
                 // While timing, the open-menu logic below is skipped for this frame.
                 return;
             }
-            else if (_player.Input.GetButtonDown(13))
+            else if (_player.Input.GetButtonDown(RewiredAction.Crafting_Menu))
             {
                 _timer = 0;
                 _time = true;
@@ -154,7 +154,7 @@ namespace Prinelix.UI
             if (_open)
             {
                 _radialPresenter.UpdateSelector();
-                if (!_player.Input.GetButton(13))
+                if (!_player.Input.GetButton(RewiredAction.Crafting_Menu))
                 {
                     // Select the current item before hiding.
                     _radialPresenter.SelectCurrentElement();
@@ -196,9 +196,9 @@ namespace Prinelix.UI
         public void Show()
         {
             // Reset the input state.
-            _player.Input.SetAndCacheMapsEnabled(true, 6);
+            _player.Input.SetAndCacheMapsEnabled(true, RewiredMapCategory.Quick_Crafting);
             // Map 6 is enabled and map 0 disabled while open; Hide reverses exactly these two.
-            _player.Input.SetAndCacheMapsEnabled(false, 0);
+            _player.Input.SetAndCacheMapsEnabled(false, RewiredMapCategory.Default);
             // Make sure we can't free-look while crafting.
             _player.PlayerCamera.MouseLook.Freeze(true);
             // Clears the player HUD while the menu is open.
@@ -220,8 +220,8 @@ namespace Prinelix.UI
             {
                 return;
             }
-            _player.Input.SetAndCacheMapsEnabled(false, 6);
-            _player.Input.SetAndCacheMapsEnabled(true, 0);
+            _player.Input.SetAndCacheMapsEnabled(false, RewiredMapCategory.Quick_Crafting);
+            _player.Input.SetAndCacheMapsEnabled(true, RewiredMapCategory.Default);
             _player.PlayerCamera.MouseLook.Freeze(false);
             _radialPresenter.Hide();
             _open = false;

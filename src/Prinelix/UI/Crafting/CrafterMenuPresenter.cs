@@ -152,22 +152,22 @@ namespace Prinelix.UI.Crafting
                 return;
             }
 
-            if(this._player.Input.GetButtonDown(31))
+            if(this._player.Input.GetButtonDown(RewiredAction.UI_Cancel))
             {
                 this.Hide(true);
             }
 
-            if(this._player.Input.GetButtonDown(35))
+            if(this._player.Input.GetButtonDown(RewiredAction.Crafting_Navigate_Left))
             {
                 this.PreviousCategoryButton_Click(null);
             }
 
-            if(this._player.Input.GetButtonDown(36))
+            if(this._player.Input.GetButtonDown(RewiredAction.Crafting_Navigate_Right))
             {
                 this.NextCategoryButton_Click(null);
             }
 
-            if(this._player.Input.GetButtonDown(78))
+            if(this._player.Input.GetButtonDown(RewiredAction.Crafting_Menu_Pin))
             {
                 this.PinCurrentCombination();
             }
@@ -311,8 +311,8 @@ namespace Prinelix.UI.Crafting
             // inside the menu do not cache the maps twice.
             if(!this._view.Visible)
             {
-                global::RewiredUtilities.SetAndCacheMapsEnabled(this._player.Input, false, 0);
-                global::RewiredUtilities.SetAndCacheMapsEnabled(this._player.Input, true, 4);
+                global::RewiredUtilities.SetAndCacheMapsEnabled(this._player.Input, false, RewiredMapCategory.Default);
+                global::RewiredUtilities.SetAndCacheMapsEnabled(this._player.Input, true, RewiredMapCategory.Crafting);
                 this._player.PlayerCamera.MouseLook.Freeze(true);
                 this._player.PlayerUI.Refresh(RefreshUIMode.Clear);
 
@@ -337,8 +337,8 @@ namespace Prinelix.UI.Crafting
                 return;
             }
 
-            global::RewiredUtilities.SetAndCacheMapsEnabled(this._player.Input, true, 0);
-            global::RewiredUtilities.SetAndCacheMapsEnabled(this._player.Input, false, 4);
+            global::RewiredUtilities.SetAndCacheMapsEnabled(this._player.Input, true, RewiredMapCategory.Default);
+            global::RewiredUtilities.SetAndCacheMapsEnabled(this._player.Input, false, RewiredMapCategory.Crafting);
             this._player.PlayerCamera.MouseLook.Freeze(false);
 
             // Pass refresh only when the gameplay UI should be restored; crafting a combination

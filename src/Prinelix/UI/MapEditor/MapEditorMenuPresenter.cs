@@ -56,7 +56,7 @@ namespace Prinelix.UI.MapEditor
             var player = ReInput.players.GetPlayer(0);
             // Enables the input maps for category 11 for player 0. Quit disables them again before
             // leaving the scene.
-            player.SetAndCacheMapsEnabled(true, 11);
+            player.SetAndCacheMapsEnabled(true, RewiredMapCategory.Map_Editor);
         }
 
         /// <summary>
@@ -159,7 +159,7 @@ namespace Prinelix.UI.MapEditor
             var player = ReInput.players.GetPlayer(0);
             // The pause toggle is ignored while the save menu is open, so a single press cannot
             // stack menus.
-            if (player.GetButtonDown(39) && !_childPanelOpen)
+            if (player.GetButtonDown(RewiredAction.UI_Escape) && !_childPanelOpen)
             {
                 if (_view.Visible)
                 {
@@ -211,7 +211,7 @@ namespace Prinelix.UI.MapEditor
         {
             var player = ReInput.players.GetPlayer(0);
             // Turns off the input maps enabled in Start before the fade begins.
-            player.SetAndCacheMapsEnabled(false, 11);
+            player.SetAndCacheMapsEnabled(false, RewiredMapCategory.Map_Editor);
 
             // The scene at build index 1 loads only after the 3-second fade has finished.
             Fader.Instance.FadeOut(3f, FadeMode.Solid, () => SceneManager.LoadScene(1));

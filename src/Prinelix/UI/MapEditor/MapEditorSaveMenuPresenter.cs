@@ -100,8 +100,8 @@ namespace Prinelix.UI.MapEditor
         public void Show()
         {
             var player = Rewired.ReInput.players.GetPlayer(0);
-            RewiredUtilities.SetAndCacheMapsEnabled(player, false, 11);
-            RewiredUtilities.SetAndCacheMapsEnabled(player, true, 8);
+            RewiredUtilities.SetAndCacheMapsEnabled(player, false, RewiredMapCategory.Map_Editor);
+            RewiredUtilities.SetAndCacheMapsEnabled(player, true, RewiredMapCategory.Menu);
 
             // CurrentMap must be set before Show is called. A null map throws on the EditorData
             // access below.
@@ -118,8 +118,8 @@ namespace Prinelix.UI.MapEditor
         public void Hide()
         {
             var player = Rewired.ReInput.players.GetPlayer(0);
-            RewiredUtilities.SetAndCacheMapsEnabled(player, true, 11);
-            RewiredUtilities.SetAndCacheMapsEnabled(player, false, 8);
+            RewiredUtilities.SetAndCacheMapsEnabled(player, true, RewiredMapCategory.Map_Editor);
+            RewiredUtilities.SetAndCacheMapsEnabled(player, false, RewiredMapCategory.Menu);
 
             _view.Hide();
         }
