@@ -41,7 +41,7 @@ namespace Prinelix.Tests
 		}
 
 		/// <summary>A piece snapped onto the fire's structure; <paramref name="prefab"/> sets its fields.</summary>
-		private T Placed<T>(System.Action<T> prefab) where T : Constructing
+		private static T Piece<T>(System.Action<T> prefab) where T : Constructing
 		{
 			var go = new GameObject(typeof(T).Name);
 			go.SetActive(false);
@@ -50,11 +50,30 @@ namespace Prinelix.Tests
 			HandsRig.Set(piece, "_colliders", new Collider[0]);
 			prefab(piece);
 			go.SetActive(true);
+			return piece;
+		}
+
+		private T Placed<T>(System.Action<T> prefab) where T : Constructing
+		{
+			T piece = Piece(prefab);
 			var connector = new GameObject("Connector").AddComponent<Connector>();
 			connector.Constructing = _fire;
 			piece.SnappedConnector = connector;
 			piece.Place();
 			return piece;
+		}
+
+		// The fuel still's boiler prefab: its collector and its events.
+		private static void BoilerParts(Constructing_FUEL_STILL_BOILER boiler)
+		{
+			var collector = new GameObject("Collector").AddComponent<Constructing_FUEL_STILL_COLLECTOR>();
+			collector.Damaged = new DamageUnityEvent();
+			collector.transform.SetParent(boiler.transform);
+			HandsRig.Set(boiler, "_collector", collector);
+			boiler.StartedBoiling = new UnityEngine.Events.UnityEvent();
+			boiler.StoppedBoiling = new UnityEngine.Events.UnityEvent();
+			boiler.Boiled = new FloatUnityEvent();
+			boiler.Refilled = new UnityEngine.Events.UnityEvent();
 		}
 
 		private InteractiveObject_FOOD HeldMeat(float cookingHours, float smokingHours = 0f)
@@ -125,17 +144,8 @@ namespace Prinelix.Tests
 		[Fact]
 		public void FuelStillBoilsAMashIntoOneFuelEveryTwoHoursUpToFive()
 		{
-			var collector = new GameObject("Collector").AddComponent<Constructing_FUEL_STILL_COLLECTOR>();
-			collector.Damaged = new DamageUnityEvent();
-			var boiler = Placed<Constructing_FUEL_STILL_BOILER>(b =>
-			{
-				collector.transform.SetParent(b.transform);
-				HandsRig.Set(b, "_collector", collector);
-				b.StartedBoiling = new UnityEngine.Events.UnityEvent();
-				b.StoppedBoiling = new UnityEngine.Events.UnityEvent();
-				b.Boiled = new FloatUnityEvent();
-				b.Refilled = new UnityEngine.Events.UnityEvent();
-			});
+			var boiler = Placed<Constructing_FUEL_STILL_BOILER>(BoilerParts);
+			var collector = boiler.GetComponentInChildren<Constructing_FUEL_STILL_COLLECTOR>();
 			// The prefab hands each boiled unit on to its collector.
 			boiler.Boiled.AddListener(collector.Refill);
 			collector.Refill(3f);
@@ -158,30 +168,13 @@ namespace Prinelix.Tests
 		[Fact]
 		public void FuelStillLoadedWithoutItsFireIsStillSaved()
 		{
-			System.Action<Constructing_FUEL_STILL_BOILER> prefab = b =>
-			{
-				var collector = new GameObject("Collector").AddComponent<Constructing_FUEL_STILL_COLLECTOR>();
-				collector.Damaged = new DamageUnityEvent();
-				collector.transform.SetParent(b.transform);
-				HandsRig.Set(b, "_collector", collector);
-				b.StartedBoiling = new UnityEngine.Events.UnityEvent();
-				b.StoppedBoiling = new UnityEngine.Events.UnityEvent();
-				b.Boiled = new FloatUnityEvent();
-				b.Refilled = new UnityEngine.Events.UnityEvent();
-			};
-			JObject saved = SavingUtilities.Save(Placed(prefab));
+			JObject saved = SavingUtilities.Save(Placed<Constructing_FUEL_STILL_BOILER>(BoilerParts));
 			Construction_STRUCTURE structure = _fire.Structure;
 			// The campfire it stood on is gone by the time the still is loaded again.
 			Object.Destroy(_fire.gameObject);
 			Engine.Frame();
 
-			var go = new GameObject("Boiler");
-			go.SetActive(false);
-			var loaded = go.AddComponent<Constructing_FUEL_STILL_BOILER>();
-			HandsRig.Set(loaded, "_myConnectors", new Connector[0]);
-			HandsRig.Set(loaded, "_colliders", new Collider[0]);
-			prefab(loaded);
-			go.SetActive(true);
+			var loaded = Piece<Constructing_FUEL_STILL_BOILER>(BoilerParts);
 			loaded.Structure = structure;
 			LevelLoader.CurrentLoader = new Intro.SimpleLoader();
 			loaded.Load(saved);
