@@ -4,6 +4,7 @@ using System.Collections;
 using System.Diagnostics;
 using System.IO;
 using System.Linq;
+using System.Runtime.Serialization;
 using System.Runtime.Serialization.Formatters.Binary;
 
 using UnityEngine;
@@ -54,6 +55,28 @@ namespace Prinelix.Terrain
         public static IEnumerable<Map> AllMapList
         {
             get { return _defaultMapList.Concat(_userMapList).Concat(_remoteMaps); }
+        }
+
+        /// <summary>
+        /// The binder lets a map editor file resolve only to MapEditorData and its biome. Any
+        /// other type name throws, and LoadMap reports that as a failed load.
+        /// </summary>
+        private sealed class MapEditorDataBinder : SerializationBinder
+        {
+            public override Type BindToType(string assemblyName, string typeName)
+            {
+                if (typeName == typeof(MapEditorData).FullName)
+                {
+                    return typeof(MapEditorData);
+                }
+
+                if (typeName == typeof(global::Zone.BiomeType).FullName)
+                {
+                    return typeof(global::Zone.BiomeType);
+                }
+
+                throw new SerializationException("Unexpected type in map editor file: " + typeName);
+            }
         }
 
         static Maps() 
@@ -202,6 +225,7 @@ namespace Prinelix.Terrain
                 {
                     // Binary Serialized data
                     BinaryFormatter bf = new BinaryFormatter();
+                    bf.Binder = new MapEditorDataBinder();
 
                     MapEditorData mapEditorData = (MapEditorData)bf.Deserialize(mapfile);
                     map.EditorData = mapEditorData;
