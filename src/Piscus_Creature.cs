@@ -1185,16 +1185,13 @@ public class Piscus_Creature : StateMachine<Piscus_Creature>, IPlayerProximityHa
 	//Abilities
 	public void Damaged(IBase sender, IBaseActionEventData data)
 	{
-		// Health drops even when ApplyDamage returns early with no target. In that case the Die
-		// state is not entered here.
 		_interactiveObject.HealthPoints -= data.Value;
 		ApplyDamage(data.Value);
 	}
 	public virtual void ApplyDamage(float damageTaken)
 	{
-		if (_currentTarget == null) return;
-		
-		_animation.Animation_Damage(_currentTarget.transform.position);
+		if (_currentTarget != null)
+			_animation.Animation_Damage(_currentTarget.transform.position);
 		
 		//Is Dead
 		if (_interactiveObject.HealthPoints <= 0)
@@ -1202,6 +1199,8 @@ public class Piscus_Creature : StateMachine<Piscus_Creature>, IPlayerProximityHa
 			CurrentState = PiscusBehaviour.Die;
 			return;
 		}
+
+		if (_currentTarget == null) return;
 
 		// A creature already attacking keeps attacking when hit.
 		if (_currentAttackTarget != null)

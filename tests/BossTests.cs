@@ -86,5 +86,19 @@ namespace Prinelix.Tests
 			// Two hits (1 each) and a monster kill (50).
 			Assert.Equal(52f, player.PlayerSkills.Save().GetField("hunting").GetValue<float>());
 		}
+
+		[Fact]
+		public void BossHitToDeathFromAfarWithNoTargetDies()
+		{
+			SurvivalRig.Scene();
+			Boss_Shark shark = Boss<Boss_Shark>(new Vector3(0f, -1f, 0f));
+			Engine.Run(60);
+
+			var goal = shark.GetComponent<InteractiveObject_GOAL>();
+			var spear = new GameObject("Spear").AddComponent<InteractiveObject>();
+			goal.Damage(60f, spear);
+			goal.Damage(60f, spear);
+			Assert.Equal(Piscus_Creature.PiscusBehaviour.Die, shark.CurrentState);
+		}
 	}
 }
