@@ -1380,16 +1380,16 @@ public class Piscus_Creature : StateMachine<Piscus_Creature>, IPlayerProximityHa
 		if (hit_Left && hit_Right)
 		{
 			_cornerTrapTimer += FixedTime.TimeStep(this);
-			// After half a second blocked on both sides, the turn direction is locked toward the
-			// heavier hit until the corner clears.
+			// After half a second blocked on both sides, the turn direction is locked away from
+			// the heavier hit until the corner clears.
 			if (_cornerTrapTimer > 0.5f && selectTurnLeft == false && selectTurnRight == false)
 			{
 				if(hit_Left_Weight > hit_Right_Weight)
 				{
-					selectTurnLeft = true;
+					selectTurnRight = true;
 				}else
 				{
-					selectTurnRight = true;
+					selectTurnLeft = true;
 				}
 			}
 		}else if(_cornerTrapTimer > 0)

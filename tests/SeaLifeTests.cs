@@ -60,6 +60,25 @@ namespace Prinelix.Tests
 			Assert.Equal(Piscus_Creature.PiscusBehaviour.Flee, shark.CurrentState);
 		}
 
+		[Fact]
+		public void SharkCorneredBetweenTwoWallsTurnsAwayFromTheCloserOne()
+		{
+			Random.InitState(3);
+			SurvivalRig.Scene();
+			Piscus_Creature shark = Shark(new Vector3(0f, -3f, 0f));
+			SurvivalRig.Set(shark, "_avoidanceMask", (LayerMask)1);
+			foreach (float x in new[] { -1.8f, 4.2f })
+			{
+				var wall = new GameObject("Wall").AddComponent<BoxCollider>();
+				wall.transform.position = new Vector3(x, -3f, 10f);
+				wall.size = new Vector3(1f, 20f, 20f);
+			}
+
+			// Blocked on both sides for half a second, it turns right, away from the nearer wall.
+			Engine.Run(110);
+			Assert.True(shark.transform.forward.x > 0.5f, shark.transform.forward.ToString());
+		}
+
 		/// <summary>
 		/// The player's detail spawner manager and its spawners, each filling its cells from a pool:
 		/// the fish spawner places one fish (living from -10 to 0) in every cell, the others nothing.
