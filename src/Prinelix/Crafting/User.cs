@@ -33,9 +33,7 @@ namespace Prinelix.Crafting
 
 		public void SetEnabled(bool enabled)
 		{
-			// The flag is inverted on purpose: passing true stops input polling and passing false
-			// resumes it.
-			_poll = !enabled;
+			_poll = enabled;
 		}
 		
 		#region Execution
