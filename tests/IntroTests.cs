@@ -99,5 +99,16 @@ namespace Prinelix.Tests
 			WorldScene.RunUntil(() => PlayerRegistry.AllPlayers.Count == 1 && !LevelLoader.IsLoadingScene(), 3000);
 			Assert.NotSame(player, PlayerRegistry.LocalPlayer);
 		}
+
+		[Fact]
+		public void CockpitRaisesTheFirstStepOnTheFirstInteraction()
+		{
+			var cockpit = new GameObject("Cockpit").AddComponent<Interactive_AIRCRAFT_COCKPIT>();
+			var raised = new List<InteractionSequence>();
+			cockpit.Interacted = new InteractionSequenceEvent();
+			cockpit.Interacted.AddListener(raised.Add);
+			cockpit.Interact(null);
+			Assert.Equal(new[] { InteractionSequence.CheckSystems }, raised);
+		}
 	}
 }

@@ -35,10 +35,10 @@ namespace Prinelix.Intro
             true;
 
         /// <summary>
-        /// Stages start at 1 and are cast straight to InteractionSequence, so they must match that
+        /// Stages start at 0 and are cast straight to InteractionSequence, so they must match that
         /// enum's values.
         /// </summary>
-        private int _currentStage = 1;
+        private int _currentStage = 0;
         #endregion //PROPERTIES
 
         #region ISELECTABLE INTERFACE
@@ -116,7 +116,7 @@ namespace Prinelix.Intro
             if (Interacted != null)
             {
                 // The stage is raised before it is incremented, so the first interaction sends
-                // stage 1.
+                // stage 0, CheckSystems.
                 Interacted.Invoke((InteractionSequence)_currentStage);
             }
 
