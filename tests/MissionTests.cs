@@ -54,6 +54,26 @@ namespace Prinelix.Tests
 			Assert.True(completed);
 		}
 
+		[Fact]
+		public void AChecklistRowIsBusyFromItsObjectivesCompletionUntilItsCheckHasPlayed()
+		{
+			var row = new GameObject("Row");
+			row.SetActive(false);
+			var view = row.AddComponent<Prinelix.UI.UChecklistElementView>();
+			SurvivalRig.Set(view, "_descriptionLabel", row.AddComponent<Prinelix.UI.TMPLabelViewAdapter>());
+			SurvivalRig.Set(view, "_checkBoxAnimator", row.AddComponent<Animator>());
+			var controller = row.AddComponent<Prinelix.UI.ChecklistElementController>();
+			SurvivalRig.Set(controller, "_view", view);
+			row.SetActive(true);
+			var objective = new Objective(1);
+			controller.Initialize(objective);
+
+			objective.Complete();
+			Assert.True(view.IsBusy);
+			Engine.Run(3);
+			Assert.False(view.IsBusy);
+		}
+
 		private static MissionControllerBase Mission(Vector3 position, BaseObject rewardPrefab)
 		{
 			var mission = new GameObject("Mission");

@@ -38,11 +38,10 @@ namespace Prinelix.UI
 
 		private IEnumerator<float> Complete_Sequence()
 		{
-			// Waits one frame before _animating is set, so IsBusy stays false during that first
-			// frame.
-			yield return Timing.WaitForOneFrame;
-
+			// Busy from the call on, through the frame waited before the animation plays.
 			_animating = true;
+
+			yield return Timing.WaitForOneFrame;
 
 			var activeState = Animator.StringToHash("Check");
 			_checkBoxAnimator.Play(activeState);
