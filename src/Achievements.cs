@@ -91,13 +91,28 @@ public class Achievements : MonoBehaviour, INeedPlayerComponent, ISaveable
 	}
 
 	/// <summary>
-	/// Only the EventManager listeners are removed here; the other subscriptions made in SetPlayer
-	/// are left in place.
+	/// Removes every subscription made in SetPlayer from whichever of its sources still exist.
 	/// </summary>
 	private void OnDestroy()
 	{
 		Prinelix.Events.EventManager.RemoveListener<Prinelix.Obfuscated.Users.AddStatsEvent>(EventManager_AddStatsEvent);
 		Prinelix.Events.EventManager.RemoveListener<ScavengedShelterEvent>(EventManager_ScavengedShelterEvent);
+
+		if(!_player.IsNullOrDestroyed())
+		{
+			_player.Crafter.Crafted -= Crafter_Crafted;
+			_player.Statistics.Ate -= Statistics_Ate;
+			_player.Statistics.PlayerEffectApplied -= Statistics_PlayerEffectApplied;
+		}
+		if(Singleton<GameTime>.Instance != null)
+			Singleton<GameTime>.Instance.DayTick -= GameTime_DayTick;
+		if(Tutorial.Instance != null)
+			Tutorial.Instance.Completed -= Tutorial_Completed;
+		if(Singleton<StrandedWorld>.Instance != null && Singleton<StrandedWorld>.Instance.ZoneEvents != null)
+		{
+			Singleton<StrandedWorld>.Instance.ZoneEvents.CropPlanted -= ZoneEvents_CropPlanted;
+			Singleton<StrandedWorld>.Instance.ZoneEvents.CampFirePlaced -= ZoneEvents_CampFirePlaced;
+		}
 	}
 
 	private void Tutorial_Completed()
